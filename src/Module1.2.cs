@@ -593,7 +593,7 @@ internal unsafe partial class Module1
         }
         uint file = (uint)(*(int*)((nint)self + 76L));
         std.dk* result;
-        if (file != 0 && setvbuf(file, _Buffer, mode, (uint)_Count) == 0)
+        if (file != 0 && setvbuf((_iobuf*)file, _Buffer, mode, (uint)_Count) == 0)
         {
             // Only after setvbuf succeeds is the stream reinitialised on the same file. On
             // failure, or with no file, null is returned.
@@ -638,7 +638,7 @@ internal unsafe partial class Module1
             if (*(int*)((nint)self + 56L) == 0)
             {
                 int handle = (int)file;
-                if (ungetc((byte)_Meta, handle) != -1)
+                if (ungetc((byte)_Meta, (_iobuf*)handle) != -1)
                 {
                     return _Meta;
                 }
@@ -662,7 +662,7 @@ internal unsafe partial class Module1
         uint file = (uint)(*(int*)((nint)self + 76L));
         if (file != 0)
         {
-            _unlock_file(file);
+            _unlock_file((_iobuf*)file);
         }
     }
 
@@ -671,7 +671,7 @@ internal unsafe partial class Module1
         uint file = (uint)(*(int*)((nint)self + 76L));
         if (file != 0)
         {
-            _lock_file(file);
+            _lock_file((_iobuf*)file);
         }
     }
 
@@ -753,7 +753,7 @@ internal unsafe partial class Module1
         bool gotChar = false;
         if (file != 0)
         {
-            int ch = daz(file);
+            int ch = daz((std.dk*)file);
             if (ch != -1)
             {
                 *(sbyte*)((nint)self + 5L) = (sbyte)ch;
@@ -773,7 +773,7 @@ internal unsafe partial class Module1
         uint file = (uint)(*(int*)self);
         // A failed advance turns the iterator into the end iterator. Otherwise the cached
         // character is marked stale.
-        if (file == 0 || dba(file) == -1)
+        if (file == 0 || dba((std.dk*)file) == -1)
         {
             *(int*)self = 0;
             *(sbyte*)((nint)self + 4L) = 1;
@@ -826,7 +826,7 @@ internal unsafe partial class Module1
     internal static void cvq(std.kz* self, uint _Newcapacity)
     {
         byte** lastPtr = (byte**)((nint)self + 4L);
-        nint endAddress = (nint)self + 8L;
+        nint endAddress = (nint)((nint)self + 8L);
         void* memory;
         if (_Newcapacity >= 4096u)
         {
@@ -1315,5 +1315,757 @@ internal unsafe partial class Module1
     {
         // The first word holds a GCHandle to the stored message string.
         return (string)((System.Runtime.InteropServices.GCHandle)(new System.IntPtr(*(int*)self))).Target;
+    }
+
+    /// <summary>
+    /// The module's start: the language support runs once a domain, before any member is used.
+    /// </summary>
+    static Module1()
+    {
+        g.LanguageSupport languageSupport;
+        cxx(&languageSupport);
+        try
+        {
+            cxz(&languageSupport);
+        }
+        finally
+        {
+            cxy(&languageSupport);
+        }
+    }
+
+    [System.Security.SecurityCritical]
+    internal static void cxr(g.LanguageSupport* self)
+    {
+        cxe();
+        cxf();
+        cxg();
+        cxh();
+        cxi();
+        cxj();
+        cxk();
+        azq = System.AppDomain.CurrentDomain.IsDefaultAppDomain();
+        if (azq)
+        {
+            cxm(self);
+        }
+        // There are no vtables to fix up and no per-process or per-domain initialisers to run, so
+        // the steps that these fields track finish as soon as they are reached.
+        azr = g.Progress.Finished;
+        azo = g.Progress.Finished;
+        azf = g.Progress.Finished;
+        azi = g.Progress.Finished;
+        cxq(self);
+        azn = 1;
+    }
+
+    [System.Security.SecurityCritical]
+    internal static void cxd()
+    {
+        // The default domain starts the native runtime pieces, once a process; cxt ends them.
+        azj = true;
+        if (cxb())
+        {
+            __scrt_current_native_startup_state = __scrt_native_startup_state.initialized;
+            azs = true;
+            azp = true;
+        }
+    }
+
+    [System.Security.SecurityCritical]
+    internal static void cxu()
+    {
+        // Only a domain that ran the default domain's start (cxd) ends it.
+        if (cxc())
+        {
+            cxt(null);
+        }
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static bool cwz()
+    {
+        // No per-process initialisers: all managed state of the module is per domain.
+        return false;
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static bool cxa()
+    {
+        // The module carries native runtime pieces, whose start belongs to the default domain.
+        return true;
+    }
+
+    [System.Security.SecurityCritical]
+    internal static mp* cyd(mp* self)
+    {
+        *(int*)self = (int)(System.IntPtr)System.Runtime.InteropServices.GCHandle.Alloc(null);
+        return self;
+    }
+
+    [System.Security.SecurityCritical]
+    internal static void cyb(mp* self, string message)
+    {
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)(new System.IntPtr(*(int*)self));
+        handle.Target = message;
+    }
+
+    [System.Security.SecurityCritical]
+    internal static void cyc(mp* self)
+    {
+        ((System.Runtime.InteropServices.GCHandle)(new System.IntPtr(*(int*)self))).Free();
+    }
+
+    [System.Security.SecurityCritical]
+    internal static void _app_exit_callback()
+    {
+        delegate*<void>* begin = __onexitbegin_app_domain;
+        delegate*<void>* end = __onexitend_app_domain;
+        // The list is taken before it runs, so each entry runs once, last registered first.
+        __onexitbegin_app_domain = null;
+        __onexitend_app_domain = null;
+        __exit_list_size_app_domain = 0;
+        while (end > begin)
+        {
+            end--;
+            if (*end != null)
+            {
+                (*end)();
+            }
+        }
+    }
+
+    [System.Security.SecurityCritical]
+    internal static void _exit_callback()
+    {
+        // The domain's list is the only one the module holds: what the last unload finds left of
+        // it runs here.
+        _app_exit_callback();
+    }
+
+    internal static void ConstructEmptyString(std.az* self)
+    {
+        *(int*)((nint)self + 16L) = 0;
+        *(int*)((nint)self + 20L) = 15;
+        *(sbyte*)self = 0;
+    }
+
+    internal static void DestroyString(std.az* self)
+    {
+        // From a capacity of 16 on, the characters live in a block of capacity + 1 bytes.
+        uint capacity = (uint)(*(int*)((nint)self + 20L));
+        if (capacity >= 16u)
+        {
+            FreeBlock((void*)(*(int*)self), capacity + 1);
+        }
+        ConstructEmptyString(self);
+    }
+
+    internal static void StringGrow(std.az* self, uint _Newsize)
+    {
+        uint size = (uint)(*(int*)((nint)self + 16L));
+        uint capacity = (uint)(*(int*)((nint)self + 20L));
+        // Growth is 1.5 times the capacity, or the request rounded up to 16n - 1 if that is more.
+        uint grown = _Newsize | 15;
+        if (grown < capacity + (capacity >> 1))
+        {
+            grown = capacity + (capacity >> 1);
+        }
+        std.kz block;
+        cvq(&block, grown + 1);
+        sbyte* chars = (sbyte*)(*(int*)&block);
+        memmove((void*)chars, (void*)cva(self), size + 1);
+        DestroyString(self);
+        *(int*)self = (int)chars;
+        *(int*)((nint)self + 16L) = (int)size;
+        *(int*)((nint)self + 20L) = (int)grown;
+    }
+
+    internal static std.az* bcd(std.az* self, sbyte* _Ptr, uint _Count)
+    {
+        if (_Count > (uint)(*(int*)((nint)self + 20L)))
+        {
+            StringGrow(self, _Count);
+        }
+        sbyte* chars = cva(self);
+        memmove((void*)chars, (void*)_Ptr, _Count);
+        *(int*)((nint)self + 16L) = (int)_Count;
+        *(sbyte*)((nint)chars + (int)_Count) = 0;
+        return self;
+    }
+
+    internal static std.az* bce(std.az* self, sbyte* _Ptr, uint _Count)
+    {
+        uint size = (uint)(*(int*)((nint)self + 16L));
+        if (_Count > (uint)(*(int*)((nint)self + 20L)) - size)
+        {
+            StringGrow(self, size + _Count);
+        }
+        sbyte* chars = cva(self);
+        memmove((void*)((nint)chars + (int)size), (void*)_Ptr, _Count);
+        size += _Count;
+        *(int*)((nint)self + 16L) = (int)size;
+        *(sbyte*)((nint)chars + (int)size) = 0;
+        return self;
+    }
+
+    internal static void ciw(std.az* self, uint _Newsize)
+    {
+        // Cuts the string at _Newsize; the caller has checked that it lies within the string.
+        *(int*)((nint)self + 16L) = (int)_Newsize;
+        *(sbyte*)((nint)cva(self) + (int)_Newsize) = 0;
+    }
+
+    internal static uint cvi(sbyte* _Haystack, uint _Hay_size, uint _Start_at, sbyte _Ch)
+    {
+        // The search runs back from _Start_at, or from the last character when that lies past it.
+        if (_Hay_size != 0)
+        {
+            uint position = _Start_at < _Hay_size ? _Start_at : _Hay_size - 1;
+            do
+            {
+                if (*(sbyte*)((nint)_Haystack + (int)position) == _Ch)
+                {
+                    return position;
+                }
+            }
+            while (position-- != 0);
+        }
+        return 4294967295u;
+    }
+
+    internal static void crs()
+    {
+        throw new System.ArgumentOutOfRangeException(null, "invalid string position");
+    }
+
+    internal static void baz()
+    {
+        throw new System.OverflowException("bad array new length");
+    }
+
+    internal static void cqn()
+    {
+        throw new System.OverflowException("vector too long");
+    }
+
+    internal static void* bcx(uint _Bytes)
+    {
+        // Big blocks are aligned to 32 bytes. The block @new gave sits just before, and its
+        // address in the word before the aligned block, for FreeBlock.
+        uint blockSize = _Bytes + 39;
+        if (blockSize <= _Bytes)
+        {
+            baz();
+        }
+        uint container = (uint)@new(blockSize);
+        uint aligned = (container + 39) & ~31u;
+        *(uint*)((nint)aligned - 4) = container;
+        return (void*)aligned;
+    }
+
+    /// <summary>
+    /// Frees a block from cqj, cry or cvq. The byte count tells which allocator it came from, so
+    /// it must be the count the block was allocated with.
+    /// </summary>
+    internal static void FreeBlock(void* block, uint byteCount)
+    {
+        if (byteCount >= 4096u)
+        {
+            delete((void*)(*(uint*)((nint)block - 4)), byteCount + 39);
+        }
+        else
+        {
+            delete(block, byteCount);
+        }
+    }
+
+    internal static void FreeVectorBlock(std.kz* self)
+    {
+        int first = *(int*)self;
+        if (first != 0)
+        {
+            FreeBlock((void*)first, (uint)(*(int*)((nint)self + 8L) - first));
+            *(int*)self = 0;
+            *(int*)((nint)self + 4L) = 0;
+            *(int*)((nint)self + 8L) = 0;
+        }
+    }
+
+    internal static void cpt(std.lb* self)
+    {
+        cpz(self, (ushort*)(*(int*)self), (ushort*)(*(int*)((nint)self + 4L)));
+        FreeVectorBlock((std.kz*)self);
+    }
+
+    internal static void cpv(std.lc* self)
+    {
+        cqb(self, (SidTuneInfo.model_t*)(*(int*)self), (SidTuneInfo.model_t*)(*(int*)((nint)self + 4L)));
+        FreeVectorBlock((std.kz*)self);
+    }
+
+    internal static void cvo(std.kz* self, byte* _First, byte* _Last, std.forward_iterator_tag __unnamed003)
+    {
+        uint count = (uint)(int)((nint)_Last - (nint)_First);
+        if (count != 0)
+        {
+            cvq(self, count);
+            *(int*)((nint)self + 4L) = (int)cqq(self, _First, _Last, (byte*)(*(int*)self));
+        }
+    }
+
+    internal static void cuz(std.kz* self, uint _Newcapacity)
+    {
+        // The bytes move to a block of exactly the new capacity, and the old block is freed.
+        byte* first = (byte*)(*(int*)self);
+        byte* last = (byte*)(*(int*)((nint)self + 4L));
+        std.kz grown;
+        cvq(&grown, _Newcapacity);
+        *(int*)((nint)(&grown) + 4L) = (int)cqt(first, last, (byte*)(*(int*)&grown), cpx(self));
+        cps(self, first, last);
+        FreeVectorBlock(self);
+        cuy((std.li*)self, (std.li*)&grown);
+    }
+
+    internal static void PushSidAddress(std.lb* self, ushort address)
+    {
+        ushort* last = (ushort*)(*(int*)((nint)self + 4L));
+        if ((nint)last == *(int*)((nint)self + 8L))
+        {
+            ushort* first = (ushort*)(*(int*)self);
+            uint capacity = cqi(self, (uint)(((nint)last - (nint)first) >> 1) + 1);
+            ushort* grown = cqj((std.ld*)self, capacity);
+            last = cql(first, last, grown, (std.ld*)self);
+            cpt(self);
+            *(int*)self = (int)grown;
+            *(int*)((nint)self + 8L) = (int)(grown + capacity);
+        }
+        *last = address;
+        *(int*)((nint)self + 4L) = (int)(last + 1);
+    }
+
+    internal static void PushSidModel(std.lc* self, SidTuneInfo.model_t model)
+    {
+        SidTuneInfo.model_t* last = (SidTuneInfo.model_t*)(*(int*)((nint)self + 4L));
+        if ((nint)last == *(int*)((nint)self + 8L))
+        {
+            SidTuneInfo.model_t* first = (SidTuneInfo.model_t*)(*(int*)self);
+            uint capacity = crx(self, (uint)(((nint)last - (nint)first) >> 2) + 1);
+            SidTuneInfo.model_t* grown = cry((std.le*)self, capacity);
+            last = crz(first, last, grown, (std.le*)self);
+            cpv(self);
+            *(int*)self = (int)grown;
+            *(int*)((nint)self + 8L) = (int)(grown + capacity);
+        }
+        *last = model;
+        *(int*)((nint)self + 4L) = (int)(last + 1);
+    }
+
+    /// <summary>
+    /// Reads a PSID or RSID tune; anything that is not a whole one gives null.
+    /// </summary>
+    internal static libsidplayfp.SidTuneBase* ctm(byte* sourceBuffer, uint bufferLen)
+    {
+        if (bufferLen < 0x76u)
+        {
+            return null;
+        }
+        // The header's 16-bit words are big-endian too: endian_32 reads them with two zero bytes.
+        uint magic = endian_big32(sourceBuffer);
+        bool isRsid = magic == 0x52534944u;
+        uint version = endian_32(0, 0, sourceBuffer[4], sourceBuffer[5]);
+        uint dataOffset = version == 1 ? 0x76u : 0x7Cu;
+        uint loadAddress = endian_32(0, 0, sourceBuffer[8], sourceBuffer[9]);
+        uint songs = endian_32(0, 0, sourceBuffer[0x0E], sourceBuffer[0x0F]);
+        uint startSong = endian_32(0, 0, sourceBuffer[0x10], sourceBuffer[0x11]);
+        // A zero load address is the first two data bytes, little-endian.
+        uint dataStart = loadAddress == 0 ? dataOffset + 2 : dataOffset;
+        if (!isRsid && magic != 0x50534944u || version < (isRsid ? 2u : 1u) || version > 4
+            || endian_32(0, 0, sourceBuffer[6], sourceBuffer[7]) != dataOffset || bufferLen <= dataStart
+            || songs == 0 || songs > 256 || startSong == 0 || startSong > songs)
+        {
+            return null;
+        }
+        if (loadAddress == 0)
+        {
+            loadAddress = endian_32(0, 0, sourceBuffer[dataOffset + 1], sourceBuffer[dataOffset]);
+        }
+        uint initAddress = endian_32(0, 0, sourceBuffer[0x0A], sourceBuffer[0x0B]);
+        uint flags = version >= 2 ? endian_32(0, 0, sourceBuffer[0x76], sourceBuffer[0x77]) : 0;
+
+        libsidplayfp.SidTuneBase* tune = (libsidplayfp.SidTuneBase*)@new(24);
+        libsidplayfp.SidTuneInfoImpl* info = (libsidplayfp.SidTuneInfoImpl*)@new(196);
+        for (int offset = 0; offset < 196; offset += 4)
+        {
+            *(int*)((nint)info + offset) = 0;
+        }
+        *(int*)tune = 0;
+        *(int*)((nint)tune + 4L) = (int)info;
+        std.kz* data = (std.kz*)((nint)tune + 8L);
+        cvf(data, sourceBuffer, sourceBuffer + bufferLen, cpx(data));
+        *(uint*)((nint)tune + 20L) = endian_big32(sourceBuffer + 0x12);
+
+        // The format text, "PSID v2" and the like, is the info's own block.
+        sbyte* format = (sbyte*)@new(8);
+        memmove((void*)format, (void*)sourceBuffer, 4);
+        format[4] = (sbyte)' ';
+        format[5] = (sbyte)'v';
+        format[6] = (sbyte)('0' + version);
+        format[7] = 0;
+        *(int*)((nint)info + 4L) = (int)format;
+        *(int*)((nint)info + 8L) = (int)songs;
+        *(int*)((nint)info + 12L) = (int)startSong;
+        *(int*)((nint)info + 24L) = (int)((flags >> 2) & 3);
+        // PSID gives C64 or PSID-specific, RSID gives R64 or BASIC, by flag bit 1.
+        *(int*)((nint)info + 28L) = (int)((isRsid ? 2u : 0u) + ((flags >> 1) & 1));
+        *(int*)((nint)info + 32L) = (int)bufferLen;
+        *(int*)((nint)info + 36L) = (int)(bufferLen - dataStart);
+        *(ushort*)((nint)info + 40L) = (ushort)loadAddress;
+        *(ushort*)((nint)info + 42L) = (ushort)(initAddress == 0 ? loadAddress : initAddress);
+        *(ushort*)((nint)info + 44L) = (ushort)endian_32(0, 0, sourceBuffer[0x0C], sourceBuffer[0x0D]);
+        if (version >= 2)
+        {
+            *(byte*)((nint)info + 46L) = sourceBuffer[0x78];
+            *(byte*)((nint)info + 47L) = sourceBuffer[0x79];
+        }
+        ConstructEmptyString((std.az*)((nint)info + 48L));
+        ConstructEmptyString((std.az*)((nint)info + 72L));
+        ConstructEmptyString((std.az*)((nint)info + 96L));
+        ConstructEmptyString((std.az*)((nint)info + 168L));
+
+        std.lc* models = (std.lc*)((nint)info + 120L);
+        std.lb* addresses = (std.lb*)((nint)info + 132L);
+        PushSidModel(models, (SidTuneInfo.model_t)((flags >> 4) & 3));
+        PushSidAddress(addresses, 0xD400);
+        // The second SID comes with v3, the third with v4: an address byte that is even and
+        // within $42..$7F or $E0..$FE gives $Dxx0, any other means no such chip.
+        for (uint chip = 1; chip < 3 && version >= chip + 2; chip++)
+        {
+            byte addressByte = sourceBuffer[0x79 + chip];
+            if ((addressByte & 1) == 0 && (addressByte >= 0x42 && addressByte <= 0x7F || addressByte >= 0xE0))
+            {
+                PushSidModel(models, (SidTuneInfo.model_t)((flags >> (int)(4 + 2 * chip)) & 3));
+                PushSidAddress(addresses, (ushort)(0xD000 | addressByte << 4));
+            }
+        }
+
+        // Name, author and released: 32 bytes each, NUL-padded.
+        std.kz* infoStrings = (std.kz*)((nint)info + 144L);
+        cvq(infoStrings, 72);
+        for (uint field = 0; field < 3; field++)
+        {
+            sbyte* text = (sbyte*)(sourceBuffer + 0x16 + 32 * field);
+            uint length = 0;
+            while (length < 32 && text[length] != 0)
+            {
+                length++;
+            }
+            std.az* infoString = (std.az*)(*(int*)((nint)infoStrings + 4L));
+            ConstructEmptyString(infoString);
+            bcd(infoString, text, length);
+            *(int*)((nint)infoStrings + 4L) += 24;
+        }
+        ctg(tune, 0);
+        return tune;
+    }
+
+    internal static uint ctg(libsidplayfp.SidTuneBase* self, uint songNum)
+    {
+        libsidplayfp.SidTuneInfoImpl* info = (libsidplayfp.SidTuneInfoImpl*)(*(int*)((nint)self + 4L));
+        if (songNum == 0 || songNum > csf(info))
+        {
+            songNum = csg(info);
+        }
+        *(int*)((nint)info + 16L) = (int)songNum;
+        // A set speed bit means the CIA timer (60 Hz unless the tune sets it), a clear one the
+        // vertical blank (0). Songs past 32 share bit 31.
+        uint speedBits = *(uint*)((nint)self + 20L);
+        int bit = songNum > 32 ? 31 : (int)songNum - 1;
+        *(int*)((nint)info + 20L) = ((speedBits >> bit) & 1) != 0 ? 60 : 0;
+        return songNum;
+    }
+
+    internal static void DestroyStrings(std.kz* self)
+    {
+        for (int text = *(int*)self; text != *(int*)((nint)self + 4L); text += 24)
+        {
+            DestroyString((std.az*)text);
+        }
+        FreeVectorBlock(self);
+    }
+
+    internal static void cpw(libsidplayfp.SidTuneInfoImpl* self)
+    {
+        delete((void*)(*(int*)((nint)self + 4L)), 8);
+        DestroyString((std.az*)((nint)self + 48L));
+        DestroyString((std.az*)((nint)self + 72L));
+        DestroyString((std.az*)((nint)self + 96L));
+        DestroyString((std.az*)((nint)self + 168L));
+        DestroyStrings((std.kz*)((nint)self + 144L));
+        DestroyStrings((std.kz*)((nint)self + 156L));
+        cpm((std.lc*)((nint)self + 120L));
+        cpl((std.lb*)((nint)self + 132L));
+    }
+
+    /// <summary>
+    /// The owners' deleting destructors: bit 0 of flags frees the object after it is destroyed.
+    /// cqw takes a tune, with its info and its copy of the file.
+    /// </summary>
+    internal static void cqw(uint self, uint flags)
+    {
+        cpi((std.la*)((nint)self + 4L));
+        std.kz* data = (std.kz*)((nint)self + 8L);
+        cps(data, (byte*)(*(int*)data), (byte*)(*(int*)((nint)data + 4L)));
+        FreeVectorBlock(data);
+        if ((flags & 1) != 0)
+        {
+            delete((void*)self, 24);
+        }
+    }
+
+    internal static void crb(uint self, uint flags)
+    {
+        // An md5Internal owns nothing beyond itself.
+        if ((flags & 1) != 0)
+        {
+            delete((void*)self, 108);
+        }
+    }
+
+    internal static void crh(uint self, uint flags)
+    {
+        ctj((std.mb*)self);
+        if ((flags & 1) != 0)
+        {
+            delete((void*)self, 200);
+        }
+    }
+
+    internal static void cpr(uint self)
+    {
+        cum((std.mb*)self);
+        czd((std.dj*)self);
+        delete((void*)self, 88);
+    }
+
+    internal static void cwm(MD5* self)
+    {
+        // RFC 1321: no bits counted, and the four state words' starting values.
+        *(uint*)self = 0;
+        *(uint*)((nint)self + 4L) = 0;
+        *(uint*)((nint)self + 8L) = 0x67452301u;
+        *(uint*)((nint)self + 12L) = 0xefcdab89u;
+        *(uint*)((nint)self + 16L) = 0x98badcfeu;
+        *(uint*)((nint)self + 20L) = 0x10325476u;
+    }
+
+    internal static void cwo(MD5* self, void* data, int nbytes)
+    {
+        byte* input = (byte*)data;
+        uint left = (uint)nbytes;
+        uint offset = (*(uint*)self >> 3) & 63;
+        // The bit count is 64 bits wide, kept as two words, low first.
+        uint bits = left << 3;
+        *(uint*)((nint)self + 4L) += left >> 29;
+        *(uint*)self += bits;
+        if (*(uint*)self < bits)
+        {
+            *(uint*)((nint)self + 4L) += 1;
+        }
+        // Bytes wait in the block at +24 until it holds 64; whole blocks of the input are
+        // processed where they lie.
+        byte* block = (byte*)((nint)self + 24L);
+        if (offset != 0)
+        {
+            uint copy = offset + left > 64 ? 64 - offset : left;
+            memmove((void*)(block + offset), (void*)input, copy);
+            if (offset + copy < 64)
+            {
+                return;
+            }
+            input += copy;
+            left -= copy;
+            ProcessBlock(self, block);
+        }
+        for (; left >= 64; left -= 64, input += 64)
+        {
+            ProcessBlock(self, input);
+        }
+        if (left != 0)
+        {
+            memmove((void*)block, (void*)input, left);
+        }
+    }
+
+    internal static void cwp(MD5* self)
+    {
+        // 0x80 and zeros up to 56 bytes into a block, then the bit count from before the padding.
+        byte* padding = stackalloc byte[64];
+        byte* length = stackalloc byte[8];
+        padding[0] = 0x80;
+        for (int i = 0; i < 8; i++)
+        {
+            length[i] = (byte)(*(uint*)((nint)self + (i >> 2) * 4) >> ((i & 3) * 8));
+        }
+        cwo(self, padding, (int)(((55 - (*(uint*)self >> 3)) & 63) + 1));
+        cwo(self, length, 8);
+        byte* digest = cwq(self);
+        for (int i = 0; i < 16; i++)
+        {
+            digest[i] = (byte)(*(uint*)((nint)self + 8 + (i >> 2) * 4) >> ((i & 3) * 8));
+        }
+    }
+
+    internal static readonly uint[] Md5Constants =
+    {
+        0xd76aa478u, 0xe8c7b756u, 0x242070dbu, 0xc1bdceeeu, 0xf57c0fafu, 0x4787c62au, 0xa8304613u, 0xfd469501u,
+        0x698098d8u, 0x8b44f7afu, 0xffff5bb1u, 0x895cd7beu, 0x6b901122u, 0xfd987193u, 0xa679438eu, 0x49b40821u,
+        0xf61e2562u, 0xc040b340u, 0x265e5a51u, 0xe9b6c7aau, 0xd62f105du, 0x02441453u, 0xd8a1e681u, 0xe7d3fbc8u,
+        0x21e1cde6u, 0xc33707d6u, 0xf4d50d87u, 0x455a14edu, 0xa9e3e905u, 0xfcefa3f8u, 0x676f02d9u, 0x8d2a4c8au,
+        0xfffa3942u, 0x8771f681u, 0x6d9d6122u, 0xfde5380cu, 0xa4beea44u, 0x4bdecfa9u, 0xf6bb4b60u, 0xbebfbc70u,
+        0x289b7ec6u, 0xeaa127fau, 0xd4ef3085u, 0x04881d05u, 0xd9d4d039u, 0xe6db99e5u, 0x1fa27cf8u, 0xc4ac5665u,
+        0xf4292244u, 0x432aff97u, 0xab9423a7u, 0xfc93a039u, 0x655b59c3u, 0x8f0ccc92u, 0xffeff47du, 0x85845dd1u,
+        0x6fa87e4fu, 0xfe2ce6e0u, 0xa3014314u, 0x4e0811a1u, 0xf7537e82u, 0xbd3af235u, 0x2ad7d2bbu, 0xeb86d391u
+    };
+
+    internal static readonly int[] Md5Shifts = { 7, 12, 17, 22, 5, 9, 14, 20, 4, 11, 16, 23, 6, 10, 15, 21 };
+
+    /// <summary>
+    /// One 64-byte block through the four rounds of RFC 1321, with the round functions cwg..cwj.
+    /// </summary>
+    internal static void ProcessBlock(MD5* self, byte* block)
+    {
+        uint* state = (uint*)((nint)self + 8L);
+        uint a = state[0];
+        uint b = state[1];
+        uint c = state[2];
+        uint d = state[3];
+        for (int step = 0; step < 64; step++)
+        {
+            uint f;
+            int word;
+            switch (step >> 4)
+            {
+            case 0:
+                f = cwg(self, b, c, d);
+                word = step;
+                break;
+            case 1:
+                f = cwh(self, b, c, d);
+                word = (5 * step + 1) & 15;
+                break;
+            case 2:
+                f = cwi(self, b, c, d);
+                word = (3 * step + 5) & 15;
+                break;
+            default:
+                f = cwj(self, b, c, d);
+                word = (7 * step) & 15;
+                break;
+            }
+            byte* x = block + 4 * word;
+            uint sum = a + f + Md5Constants[step] + (uint)(x[0] | x[1] << 8 | x[2] << 16 | x[3] << 24);
+            int shift = Md5Shifts[(step >> 4) * 4 + (step & 3)];
+            a = d;
+            d = c;
+            c = b;
+            b += sum << shift | sum >> (32 - shift);
+        }
+        state[0] += a;
+        state[1] += b;
+        state[2] += c;
+        state[3] += d;
+    }
+
+    /// <summary>
+    /// The file buffer's underflow and uflow, as the runtime calls them through the table at +0.
+    /// </summary>
+    [System.Runtime.InteropServices.UnmanagedFunctionPointer(System.Runtime.InteropServices.CallingConvention.Cdecl)]
+    internal delegate int FileBufferVirtual(std.md* self);
+
+    // Kept alive for as long as the table that the runtime calls them through.
+    internal static readonly FileBufferVirtual fileBufferUnderflow = FileBufferUnderflow;
+
+    internal static readonly FileBufferVirtual fileBufferUflow = FileBufferUflow;
+
+    internal static readonly int fileBufferTable = MakeFileBufferTable();
+
+    internal static int MakeFileBufferTable()
+    {
+        int table = (int)@new(16);
+        *(nint*)table = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(fileBufferUnderflow);
+        *(nint*)((nint)table + 8L) = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(fileBufferUflow);
+        return table;
+    }
+
+    /// <summary>
+    /// Makes a file stream buffer, bound to no file yet, in a block from @new.
+    /// </summary>
+    internal static std.md* ConstructFileBuffer(std.md* self)
+    {
+        *(int*)self = fileBufferTable;
+        cuv(self, 0, std.md._Initfl._Newfl);
+        return self;
+    }
+
+    internal static int FileBufferUflow(std.md* self)
+    {
+        // The runtime calls this once the read area is empty: a back slot that was in use is left
+        // (cut) before the file is read.
+        uint file = (uint)(*(int*)((nint)self + 76L));
+        if (file == 0)
+        {
+            return -1;
+        }
+        cut(self);
+        return fgetc((_iobuf*)file);
+    }
+
+    internal static int FileBufferUnderflow(std.md* self)
+    {
+        // A peek takes the next character and puts it back (cug), so the next take finds it again.
+        int meta = FileBufferUflow(self);
+        if (meta != -1)
+        {
+            cug(self, meta);
+        }
+        return meta;
+    }
+
+    internal static void cuv(std.md* self, int _File, std.md._Initfl _Which)
+    {
+        // Binds the buffer to _File afresh: no converter, the back slot unused, nothing saved, and
+        // the file closed by this buffer only when it was opened for it.
+        day((std.dk*)self);
+        *(int*)((nint)self + 56L) = 0;
+        *(int*)((nint)self + 60L) = 0;
+        *(int*)((nint)self + 72L) = _Which == std.md._Initfl._Openfl ? 1 : 0;
+        *(int*)((nint)self + 76L) = _File;
+        *(int*)((nint)self + 80L) = 0;
+        *(int*)((nint)self + 84L) = 0;
+    }
+
+    internal static void cum(std.mb* self)
+    {
+        // ctj hands in the stream's file buffer itself.
+        std.md* buffer = (std.md*)self;
+        uint file = (uint)(*(int*)((nint)buffer + 76L));
+        if (file != 0)
+        {
+            cut(buffer);
+            if (*(int*)((nint)buffer + 72L) != 0)
+            {
+                fclose((_iobuf*)file);
+            }
+        }
+        cuv(buffer, 0, std.md._Initfl._Closefl);
+    }
+
+    internal static std.dl* cvg(std.locale* _Loc)
+    {
+        // The runtime makes the locale's converter (dbd).
+        std.locale.facet* converter = null;
+        dbd(&converter, _Loc);
+        return (std.dl*)converter;
     }
 }
