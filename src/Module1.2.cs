@@ -1419,8 +1419,8 @@ internal unsafe partial class Module1
     [System.Security.SecurityCritical]
     internal static void _app_exit_callback()
     {
-        delegate*<void>* begin = __onexitbegin_app_domain;
-        delegate*<void>* end = __onexitend_app_domain;
+        void** begin = __onexitbegin_app_domain;
+        void** end = __onexitend_app_domain;
         // The list is taken before it runs, so each entry runs once, last registered first.
         __onexitbegin_app_domain = null;
         __onexitend_app_domain = null;
@@ -1430,7 +1430,7 @@ internal unsafe partial class Module1
             end--;
             if (*end != null)
             {
-                (*end)();
+                ((delegate*<void>)*end)();
             }
         }
     }

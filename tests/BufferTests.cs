@@ -1,0 +1,92 @@
+using System;
+using Xunit;
+
+public unsafe class BufferTests
+{
+    static string Chars(std.az* text) => new string(Module1.cva(text));
+
+    [Fact]
+    public void SiblingNameReplacesTheExtension()
+    {
+        std.az* name = Native.Zeroed<std.az>(24);
+        Module1.ConstructEmptyString(name);
+        Module1.cto(name, Native.Text("tune.mus"), Native.Text(".str"));
+        Assert.Equal("tune.str", Chars(name));
+        // A long name moves to the heap; a long extension grows the string while appending.
+        Module1.cto(name, Native.Text("songs/a.long.tune.name.mus"), Native.Text(".str"));
+        Assert.Equal("songs/a.long.tune.name.str", Chars(name));
+        Module1.cto(name, Native.Text("a.b"), Native.Text(".an-extension-longer-than-the-name-was-before"));
+        Assert.Equal("a.an-extension-longer-than-the-name-was-before", Chars(name));
+        Module1.DestroyString(name);
+
+        var e = Assert.Throws<ArgumentOutOfRangeException>(() => Module1.cto(name, Native.Text("nodot"), Native.Text(".str")));
+        Assert.Contains("invalid string position", e.Message);
+    }
+
+    [Fact]
+    public void ByteBufferFromRangeGrowsSwapsAndReleases()
+    {
+        byte[] bytes = new byte[100];
+        for (int i = 0; i < bytes.Length; i++)
+        {
+            bytes[i] = (byte)(i * 7);
+        }
+        byte* source = Native.Bytes(bytes);
+        std.kz* buffer = Native.Zeroed<std.kz>(12);
+        Module1.cvf(buffer, source, source + 100, Module1.cpx(buffer));
+        int* fields = (int*)buffer;
+        Assert.Equal(100, fields[1] - fields[0]);
+        Assert.Equal(100, fields[2] - fields[0]);
+
+        // Past 4096 bytes the block comes from bcx, aligned to 32 bytes.
+        Module1.cuo(buffer, 5000);
+        Module1.cuo(buffer, 50);
+        Assert.Equal(0, fields[0] & 31);
+        Assert.Equal(100, fields[1] - fields[0]);
+        Assert.Equal(5000, fields[2] - fields[0]);
+        for (int i = 0; i < bytes.Length; i++)
+        {
+            Assert.Equal(bytes[i], ((byte*)fields[0])[i]);
+        }
+
+        std.kz* other = Native.Zeroed<std.kz>(12);
+        Module1.cuy((std.li*)buffer, (std.li*)other);
+        int block = ((int*)other)[0];
+        Assert.Equal(new[] { 0, 0, 0 }, new[] { fields[0], fields[1], fields[2] });
+        Assert.Equal(100, ((int*)other)[1] - block);
+
+        // Freed the way it was allocated, the block is handed out again.
+        Module1.FreeVectorBlock(other);
+        Module1.cuo(buffer, 5000);
+        Assert.Equal(block, fields[0]);
+    }
+
+    [Fact]
+    public void GrowthIsHalfAgainUpToEachLimit()
+    {
+        int* vector = Native.Zeroed<int>(12);
+        vector[0] = 0x1000;
+        vector[2] = 0x1000 + 40;
+        Assert.Equal(60u, Module1.cqp((std.kz*)vector, 41));
+        Assert.Equal(100u, Module1.cqp((std.kz*)vector, 100));
+        Assert.Equal(30u, Module1.cqi((std.lb*)vector, 21));
+        Assert.Equal(15u, Module1.crx((std.lc*)vector, 11));
+        Assert.Equal(20u, Module1.crx((std.lc*)vector, 20));
+
+        // A span of 3,200,000,000 bytes is past the point where half again would pass each limit.
+        vector[0] = -1600000000;
+        vector[2] = 1600000000;
+        Assert.Equal(2147483647u, Module1.cqp((std.kz*)vector, 1));
+        Assert.Equal(2147483647u, Module1.cqi((std.lb*)vector, 1));
+        Assert.Equal(1073741823u, Module1.crx((std.lc*)vector, 1));
+    }
+
+    [Fact]
+    public void RequestsPastTheLimitsFail()
+    {
+        Assert.Contains("bad array new length", Assert.Throws<OverflowException>(() => Module1.cqj(null, 2147483648u)).Message);
+        Assert.Contains("bad array new length", Assert.Throws<OverflowException>(() => Module1.cry(null, 1073741824u)).Message);
+        std.kz* buffer = Native.Zeroed<std.kz>(12);
+        Assert.Contains("vector too long", Assert.Throws<OverflowException>(() => Module1.cuo(buffer, 2147483648u)).Message);
+    }
+}
