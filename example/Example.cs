@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Text;
+
+/// <summary>
+/// Prints what Module1 reads from a PSID or RSID tune file: its name and extension, the tune's
+/// info, and each song's speed.
+/// </summary>
+internal static unsafe class Example
+{
+    private static int Main(string[] args)
+    {
+        if (args.Length != 1)
+        {
+            Console.Error.WriteLine("usage: Example TUNE-FILE");
+            return 2;
+        }
+        byte[] path = Encoding.UTF8.GetBytes(args[0] + "\0");
+        byte[] file = File.ReadAllBytes(args[0]);
+        libsidplayfp.SidTuneBase* tune;
+        fixed (byte* name = path)
+        fixed (byte* data = file)
+        {
+            Console.WriteLine("File:      " + new string((sbyte*)name + Module1.cvu((sbyte*)name)));
+            Console.WriteLine("Extension: " + new string(Module1.cvw((sbyte*)name)));
+            tune = Module1.cte(data, (uint)file.Length);
+        }
+        if (tune == null)
+        {
+            Console.Error.WriteLine(args[0] + ": not a PSID or RSID tune");
+            return 1;
+        }
+        libsidplayfp.SidTuneInfoImpl* info = (libsidplayfp.SidTuneInfoImpl*)Module1.ctf(tune);
+        Console.WriteLine("Format:    " + new string(Module1.csw(info)));
+        int* infoStrings = (int*)((nint)info + 144);
+        for (uint i = 0; i < Module1.cso(info); i++)
+        {
+            Console.WriteLine("Info {0}:    {1}", i + 1, new string(Module1.cva((std.az*)(infoStrings[0] + 24 * i))));
+        }
+        Console.WriteLine("Songs:     {0} (start song {1})", Module1.csf(info), Module1.csg(info));
+        Console.WriteLine("Load:      ${0:X4}  Init: ${1:X4}  Play: ${2:X4}", Module1.csc(info), Module1.csd(info), Module1.cse(info));
+        Console.WriteLine("Clock:     {0}  Compatibility: {1}", Module1.csv(info), Module1.csn(info));
+        Console.WriteLine("File size: {0} bytes, C64 data {1} bytes", Module1.cst(info), Module1.csu(info));
+        Console.WriteLine("Relocation: start page ${0:X2}, {1} pages", Module1.csk(info), Module1.csl(info));
+        int* models = (int*)((nint)info + 120);
+        int* addresses = (int*)((nint)info + 132);
+        for (int i = 0; i < (models[1] - models[0]) / 4; i++)
+        {
+            Console.WriteLine("SID {0}:     ${1:X4} {2}", i + 1, ((ushort*)addresses[0])[i], ((SidTuneInfo.model_t*)models[0])[i]);
+        }
+        for (uint song = 1; song <= Module1.csf(info); song++)
+        {
+            Module1.ctf(tune, song);
+            Console.WriteLine("Song {0}:    speed {1}", Module1.csh(info), Module1.csj(info) == 0 ? "vertical blank" : "CIA timer");
+        }
+        std.lv* owner = (std.lv*)Module1.@new(4);
+        *(int*)owner = (int)tune;
+        Module1.cqz(owner);
+        return 0;
+    }
+}
