@@ -1604,7 +1604,7 @@ internal unsafe partial class Module1
         FreeVectorBlock((std.kz*)self);
     }
 
-    internal static void cvo(std.kz* self, byte* _First, byte* _Last, std.forward_iterator_tag __unnamed003)
+    internal static void cvo(std.kz* self, byte* _First, byte* _Last, std.forward_iterator_tag _Tag)
     {
         uint count = (uint)(int)((nint)_Last - (nint)_First);
         if (count != 0)
