@@ -35,7 +35,9 @@ internal static unsafe class Example
         int* infoStrings = (int*)((nint)info + 144);
         for (uint i = 0; i < Module1.cso(info); i++)
         {
-            Console.WriteLine("Info {0}:    {1}", i + 1, new string(Module1.cva((std.az*)(infoStrings[0] + 24 * i))));
+            std.az* text = (std.az*)(infoStrings[0] + 24 * i);
+            // The header's texts are Latin-1.
+            Console.WriteLine("Info {0}:    {1}", i + 1, new string(Module1.cva(text), 0, *(int*)((nint)text + 16), Encoding.GetEncoding(28591)));
         }
         Console.WriteLine("Songs:     {0} (start song {1})", Module1.csf(info), Module1.csg(info));
         Console.WriteLine("Load:      ${0:X4}  Init: ${1:X4}  Play: ${2:X4}", Module1.csc(info), Module1.csd(info), Module1.cse(info));

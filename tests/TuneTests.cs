@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using Xunit;
 
@@ -149,5 +151,27 @@ public unsafe class TuneTests
         Assert.True(Read(Tune("RSID", 1, 0x1000, 0, 1, 1, 0, 0, new byte[] { 0x60 })) == null);
         Assert.True(Read(Tune("PSID", 2, 0x1000, 0, 2, 3, 0, 0, new byte[] { 0x60 })) == null);
         Assert.False(Read(whole) == null);
+    }
+
+    [Fact]
+    public void TheExampleShowsTheHeadersLatin1Texts()
+    {
+        byte[] bytes = Tune("PSID", 2, 0x1000, 0, 1, 1, 0, 0, new byte[] { 0x60 });
+        Encoding.GetEncoding(28591).GetBytes("Søren Jürgen").CopyTo(bytes, 0x36);
+        string path = Path.GetTempFileName();
+        File.WriteAllBytes(path, bytes);
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            MethodInfo main = Assembly.Load("Example").GetType("Example").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
+            Assert.Equal(0, main.Invoke(null, new object[] { new[] { path } }));
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Contains("Info 2:    Søren Jürgen" + Environment.NewLine, output.ToString());
     }
 }
