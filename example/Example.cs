@@ -35,7 +35,7 @@ internal static unsafe class Example
         int* infoStrings = (int*)((nint)info + 144);
         for (uint i = 0; i < Module1.cso(info); i++)
         {
-            std.az* text = (std.az*)(infoStrings[0] + 24 * i);
+            std.basic_string* text = (std.basic_string*)(infoStrings[0] + 24 * i);
             // The header's texts are Latin-1.
             Console.WriteLine("Info {0}:    {1}", i + 1, new string(Module1.cva(text), 0, *(int*)((nint)text + 16), Encoding.GetEncoding(28591)));
         }
@@ -55,7 +55,7 @@ internal static unsafe class Example
             Module1.ctf(tune, song);
             Console.WriteLine("Song {0}:    speed {1}", Module1.csh(info), Module1.csj(info) == 0 ? "vertical blank" : "CIA timer");
         }
-        std.lv* owner = (std.lv*)Module1.@new(4);
+        std.unique_ptr_SidTuneBase* owner = (std.unique_ptr_SidTuneBase*)Module1.@new(4);
         *(int*)owner = (int)tune;
         Module1.cqz(owner);
         return 0;

@@ -4,7 +4,7 @@ internal unsafe partial class Module1
     /// The size handed to the sized delete must match the size the info object was allocated with.
     /// A null stored pointer frees nothing.
     /// </summary>
-    internal static void cpi(std.la* self)
+    internal static void cpi(std.unique_ptr_SidTuneInfoImpl* self)
     {
         uint stored = (uint)(*(int*)self);
         if (stored != 0)
@@ -17,34 +17,34 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void cpl(std.lb* self)
+    internal static void cpl(std.vector_uint16* self)
     {
         cpt(self);
     }
 
-    internal static void cpm(std.lc* self)
+    internal static void cpm(std.vector_model_t* self)
     {
         cpv(self);
     }
 
-    internal static void cps(std.kz* self, byte* _First, byte* _Last)
+    internal static void cps(std.vector_uint8* self, byte* _First, byte* _Last)
     {
     }
 
-    internal static std.lf* cpx(std.kz* self)
+    internal static std.allocator_uint8* cpx(std.vector_uint8* self)
     {
-        return (std.lf*)self;
+        return (std.allocator_uint8*)self;
     }
 
-    internal static void cpz(std.lb* self, ushort* _First, ushort* _Last)
-    {
-    }
-
-    internal static void cqb(std.lc* self, SidTuneInfo.model_t* _First, SidTuneInfo.model_t* _Last)
+    internal static void cpz(std.vector_uint16* self, ushort* _First, ushort* _Last)
     {
     }
 
-    internal static uint cqi(std.lb* self, uint _Newsize)
+    internal static void cqb(std.vector_model_t* self, SidTuneInfo.model_t* _First, SidTuneInfo.model_t* _Last)
+    {
+    }
+
+    internal static uint cqi(std.vector_uint16* self, uint _Newsize)
     {
         // Capacity is counted in 2-byte elements, which is why the byte span is shifted right by
         // one.
@@ -74,7 +74,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static ushort* cqj(std.ld* self, uint _Count)
+    internal static ushort* cqj(std.allocator_uint16* self, uint _Count)
     {
         // Counts above this limit would overflow the doubled byte count, so baz() is reached
         // before any multiplication.
@@ -102,7 +102,7 @@ internal unsafe partial class Module1
         return (ushort*)memory;
     }
 
-    internal static ushort* cql(ushort* _First, ushort* _Last, ushort* _Dest, std.ld* _Al)
+    internal static ushort* cql(ushort* _First, ushort* _Last, ushort* _Dest, std.allocator_uint16* _Al)
     {
         int byteCount = (int)((nint)_Last - (nint)_First);
         memmove((void*)_Dest, (void*)_First, (uint)byteCount);
@@ -111,11 +111,11 @@ internal unsafe partial class Module1
         return (ushort*)((byteCount >> 1) * 2 + (nint)_Dest);
     }
 
-    internal static void cqm(std.kz* self, byte* _First, byte* _Last)
+    internal static void cqm(std.vector_uint8* self, byte* _First, byte* _Last)
     {
     }
 
-    internal static uint cqp(std.kz* self, uint _Newsize)
+    internal static uint cqp(std.vector_uint8* self, uint _Newsize)
     {
         // This buffer holds bytes, so the capacity is the raw span and the limit is 2147483647
         // bytes.
@@ -142,9 +142,9 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static byte* cqq(std.kz* self, byte* _First, byte* _Last, byte* _Dest)
+    internal static byte* cqq(std.vector_uint8* self, byte* _First, byte* _Last, byte* _Dest)
     {
-        return cqt(_First, _Last, _Dest, (std.lf*)self);
+        return cqt(_First, _Last, _Dest, (std.allocator_uint8*)self);
     }
 
     internal static byte* cqr(byte* _First, byte* _Last, byte* _Dest)
@@ -162,21 +162,21 @@ internal unsafe partial class Module1
         return (byte*)((int)byteCount + (nint)_Dest);
     }
 
-    internal static byte* cqt(byte* _First, byte* _Last, byte* _Dest, std.lf* _Al)
+    internal static byte* cqt(byte* _First, byte* _Last, byte* _Dest, std.allocator_uint8* _Al)
     {
         int byteCount = (int)((nint)_Last - (nint)_First);
         memmove((void*)_Dest, (void*)_First, (uint)byteCount);
         return (byte*)(byteCount + (nint)_Dest);
     }
 
-    internal static byte* cqu(byte* _First, byte* _Last, byte* _Dest, std.lf* _Al)
+    internal static byte* cqu(byte* _First, byte* _Last, byte* _Dest, std.allocator_uint8* _Al)
     {
         int byteCount = (int)((nint)_Last - (nint)_First);
         memmove((void*)_Dest, (void*)_First, (uint)byteCount);
         return (byte*)(byteCount + (nint)_Dest);
     }
 
-    internal static void cqz(std.lv* self)
+    internal static void cqz(std.unique_ptr_SidTuneBase* self)
     {
         uint stored = (uint)(*(int*)self);
         if (stored != 0)
@@ -191,7 +191,7 @@ internal unsafe partial class Module1
         return _stricmp(s1, s2) == 0;
     }
 
-    internal static void crf(std.lw* self)
+    internal static void crf(std.unique_ptr_md5Internal* self)
     {
         uint stored = (uint)(*(int*)self);
         if (stored != 0)
@@ -214,7 +214,7 @@ internal unsafe partial class Module1
         return endian_32(*ptr, *(ptr + 1L), *(ptr + 2L), *(ptr + 3L));
     }
 
-    internal static void cro(std.ly* self)
+    internal static void cro(std.unique_ptr_ifstream* self)
     {
         uint stored = (uint)(*(int*)self);
         if (stored != 0)
@@ -223,7 +223,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static uint crx(std.lc* self, uint _Newsize)
+    internal static uint crx(std.vector_model_t* self, uint _Newsize)
     {
         // Elements here are 4 bytes wide, so the span is shifted by two and the cap is 1073741823
         // elements.
@@ -250,7 +250,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static SidTuneInfo.model_t* cry(std.le* self, uint _Count)
+    internal static SidTuneInfo.model_t* cry(std.allocator_model_t* self, uint _Count)
     {
         // This limit keeps the byte count (_Count * 4) within 32 bits.
         if (_Count > 1073741823u)
@@ -274,7 +274,7 @@ internal unsafe partial class Module1
         return (SidTuneInfo.model_t*)memory;
     }
 
-    internal static SidTuneInfo.model_t* crz(SidTuneInfo.model_t* _First, SidTuneInfo.model_t* _Last, SidTuneInfo.model_t* _Dest, std.le* _Al)
+    internal static SidTuneInfo.model_t* crz(SidTuneInfo.model_t* _First, SidTuneInfo.model_t* _Last, SidTuneInfo.model_t* _Dest, std.allocator_model_t* _Al)
     {
         int byteCount = (int)((nint)_Last - (nint)_First);
         memmove((void*)_Dest, (void*)_First, (uint)byteCount);
@@ -345,7 +345,7 @@ internal unsafe partial class Module1
 
     internal static sbyte* css(libsidplayfp.SidTuneInfoImpl* self)
     {
-        std.az* text = (std.az*)((nint)self + 168L);
+        std.basic_string* text = (std.basic_string*)((nint)self + 168L);
         sbyte* result;
         sbyte* chars;
         // Small-string layout: once the capacity at offset 20 reaches 16, the characters live on
@@ -390,7 +390,7 @@ internal unsafe partial class Module1
 
     internal static sbyte* csy(libsidplayfp.SidTuneInfoImpl* self)
     {
-        std.az* text = (std.az*)((nint)self + 48L);
+        std.basic_string* text = (std.basic_string*)((nint)self + 48L);
         sbyte* result;
         sbyte* chars;
         if (16u <= (uint)(*(int*)((nint)text + 20L)))
@@ -407,7 +407,7 @@ internal unsafe partial class Module1
 
     internal static sbyte* csz(libsidplayfp.SidTuneInfoImpl* self)
     {
-        std.az* text = (std.az*)((nint)self + 72L);
+        std.basic_string* text = (std.basic_string*)((nint)self + 72L);
         sbyte* result;
         sbyte* chars;
         if (16u <= (uint)(*(int*)((nint)text + 20L)))
@@ -429,7 +429,7 @@ internal unsafe partial class Module1
         // rather than a pointer to "".
         if (*(int*)((nint)self + 112L) != 0)
         {
-            std.az* text = (std.az*)((nint)self + 96L);
+            std.basic_string* text = (std.basic_string*)((nint)self + 96L);
             sbyte* chars;
             if (16u <= (uint)(*(int*)((nint)text + 20L)))
             {
@@ -509,14 +509,14 @@ internal unsafe partial class Module1
         return (SidTuneInfo*)(*(int*)((nint)self + 4L));
     }
 
-    internal static void ctj(std.mb* self)
+    internal static void ctj(std.ifstream* self)
     {
-        std.mb* inner = (std.mb*)((nint)self + 112L);
+        std.ifstream* inner = (std.ifstream*)((nint)self + 112L);
         cum(inner);
         czd((std.dj*)inner);
     }
 
-    internal static void cto(std.az* destString, sbyte* sourceName, sbyte* sourceExt)
+    internal static void cto(std.basic_string* destString, sbyte* sourceName, sbyte* sourceExt)
     {
         sbyte* nameEnd = sourceName;
         if (*sourceName != 0)
@@ -562,9 +562,9 @@ internal unsafe partial class Module1
         bce(destString, sourceExt, extLength);
     }
 
-    internal static void ctx(std.md* self, std.locale* _Loc)
+    internal static void ctx(std.filebuf* self, std.locale* _Loc)
     {
-        std.dl* converter = cvg(_Loc);
+        std.codecvt* converter = cvg(_Loc);
         // When dah reports true, the converter slot is cleared. cug relies on a zero slot to push
         // characters straight back with ungetc.
         if (dah((std.codecvt_base*)converter))
@@ -574,11 +574,11 @@ internal unsafe partial class Module1
         else
         {
             *(int*)((nint)self + 56L) = (int)converter;
-            day((std.dk*)self);
+            day((std.streambuf*)self);
         }
     }
 
-    internal static std.dk* ctz(std.md* self, sbyte* _Buffer, long _Count)
+    internal static std.streambuf* ctz(std.filebuf* self, sbyte* _Buffer, long _Count)
     {
         int mode;
         // A null buffer with zero count selects a different setvbuf mode than a supplied buffer
@@ -592,13 +592,13 @@ internal unsafe partial class Module1
             mode = 0;
         }
         uint file = (uint)(*(int*)((nint)self + 76L));
-        std.dk* result;
+        std.streambuf* result;
         if (file != 0 && setvbuf((_iobuf*)file, _Buffer, mode, (uint)_Count) == 0)
         {
             // Only after setvbuf succeeds is the stream reinitialised on the same file. On
             // failure, or with no file, null is returned.
-            cuv(self, *(int*)((nint)self + 76L), std.md._Initfl._Openfl);
-            result = (std.dk*)self;
+            cuv(self, *(int*)((nint)self + 76L), std.filebuf._Initfl._Openfl);
+            result = (std.streambuf*)self;
         }
         else
         {
@@ -607,15 +607,15 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static int cug(std.md* self, int _Meta)
+    internal static int cug(std.filebuf* self, int _Meta)
     {
         // If a character already lies before the read position and it equals _Meta (or _Meta is
         // end-of-file), the position simply steps back.
-        if (czo((std.dk*)self) != null && (nuint)(nint)czp((std.dk*)self) < (nuint)(nint)czo((std.dk*)self))
+        if (czo((std.streambuf*)self) != null && (nuint)(nint)czp((std.streambuf*)self) < (nuint)(nint)czo((std.streambuf*)self))
         {
-            if (_Meta == -1 || (byte)(*(sbyte*)((nint)czo((std.dk*)self) - 1)) == _Meta)
+            if (_Meta == -1 || (byte)(*(sbyte*)((nint)czo((std.streambuf*)self) - 1)) == _Meta)
             {
-                dav((std.dk*)self);
+                dav((std.streambuf*)self);
                 int result;
                 if (_Meta == -1)
                 {
@@ -643,10 +643,10 @@ internal unsafe partial class Module1
                     return _Meta;
                 }
             }
-            std.md* backChar = (std.md*)((nint)self + 60L);
+            std.filebuf* backChar = (std.filebuf*)((nint)self + 60L);
             // The one-byte slot at offset 60 holds a single put-back character. If the read area
             // already points at it, a second character is refused with -1.
-            if ((nint)czo((std.dk*)self) != (nint)backChar)
+            if ((nint)czo((std.streambuf*)self) != (nint)backChar)
             {
                 *(sbyte*)backChar = (sbyte)_Meta;
                 cus(self);
@@ -657,7 +657,7 @@ internal unsafe partial class Module1
         return -1;
     }
 
-    internal static void cui(std.md* self)
+    internal static void cui(std.filebuf* self)
     {
         uint file = (uint)(*(int*)((nint)self + 76L));
         if (file != 0)
@@ -666,7 +666,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void cuj(std.md* self)
+    internal static void cuj(std.filebuf* self)
     {
         uint file = (uint)(*(int*)((nint)self + 76L));
         if (file != 0)
@@ -675,7 +675,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void cuo(std.kz* self, uint _Newcapacity)
+    internal static void cuo(std.vector_uint8* self, uint _Newcapacity)
     {
         // Capacity only ever grows here. A request at or below the current size does nothing.
         if (_Newcapacity > (uint)(*(int*)((nint)self + 8) - *(int*)self))
@@ -689,34 +689,34 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void cus(std.md* self)
+    internal static void cus(std.filebuf* self)
     {
-        std.md* backChar = (std.md*)((nint)self + 60L);
+        std.filebuf* backChar = (std.filebuf*)((nint)self + 60L);
         // The real read area is saved at offsets 80 and 84 only when it is not already the slot.
         // This keeps a repeated call from overwriting the saved range with the slot itself.
-        if ((nint)czp((std.dk*)self) != (nint)backChar)
+        if ((nint)czp((std.streambuf*)self) != (nint)backChar)
         {
-            *(int*)((nint)self + 80L) = (int)czp((std.dk*)self);
-            *(int*)((nint)self + 84L) = (int)czm((std.dk*)self);
+            *(int*)((nint)self + 80L) = (int)czp((std.streambuf*)self);
+            *(int*)((nint)self + 84L) = (int)czm((std.streambuf*)self);
         }
         // The read area becomes the single byte at offset 60, ending at 61.
-        czk((std.dk*)self, (sbyte*)backChar, (sbyte*)backChar, (sbyte*)((nint)self + 61L));
+        czk((std.streambuf*)self, (sbyte*)backChar, (sbyte*)backChar, (sbyte*)((nint)self + 61L));
     }
 
-    internal static void cut(std.md* self)
+    internal static void cut(std.filebuf* self)
     {
         // Restores the saved read area only while the one-byte slot is active.
-        if ((nint)czp((std.dk*)self) == (nint)self + 60L)
+        if ((nint)czp((std.streambuf*)self) == (nint)self + 60L)
         {
             int savedBegin = *(int*)((nint)self + 80L);
-            czk((std.dk*)self, (sbyte*)savedBegin, (sbyte*)savedBegin, (sbyte*)(*(int*)((nint)self + 84L)));
+            czk((std.streambuf*)self, (sbyte*)savedBegin, (sbyte*)savedBegin, (sbyte*)(*(int*)((nint)self + 84L)));
         }
     }
 
     /// <summary>
     /// Swaps all three pointers (first, last, end) so both buffers stay consistent.
     /// </summary>
-    internal static void cuy(std.li* self, std.li* _Right)
+    internal static void cuy(std.vector_storage* self, std.vector_storage* _Right)
     {
         int first = *(int*)self;
         *(int*)self = *(int*)_Right;
@@ -729,7 +729,7 @@ internal unsafe partial class Module1
         *(int*)((nint)_Right + 8L) = end;
     }
 
-    internal static sbyte* cva(std.az* self)
+    internal static sbyte* cva(std.basic_string* self)
     {
         sbyte* result;
         sbyte* chars;
@@ -745,7 +745,7 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static sbyte cvb(std.db* self)
+    internal static sbyte cvb(std.istreambuf_iterator* self)
     {
         // A zero file pointer marks the end iterator. Reaching end-of-file turns this iterator
         // into one.
@@ -753,7 +753,7 @@ internal unsafe partial class Module1
         bool gotChar = false;
         if (file != 0)
         {
-            int ch = daz((std.dk*)file);
+            int ch = daz((std.streambuf*)file);
             if (ch != -1)
             {
                 *(sbyte*)((nint)self + 5L) = (sbyte)ch;
@@ -768,12 +768,12 @@ internal unsafe partial class Module1
         return *(sbyte*)((nint)self + 5L);
     }
 
-    internal static void cvc(std.db* self)
+    internal static void cvc(std.istreambuf_iterator* self)
     {
         uint file = (uint)(*(int*)self);
         // A failed advance turns the iterator into the end iterator. Otherwise the cached
         // character is marked stale.
-        if (file == 0 || dba((std.dk*)file) == -1)
+        if (file == 0 || dba((std.streambuf*)file) == -1)
         {
             *(int*)self = 0;
             *(sbyte*)((nint)self + 4L) = 1;
@@ -784,7 +784,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static std.kz* cvf(std.kz* self, byte* _First, byte* _Last, std.lf* _Al)
+    internal static std.vector_uint8* cvf(std.vector_uint8* self, byte* _First, byte* _Last, std.allocator_uint8* _Al)
     {
         *(int*)self = 0;
         *(int*)((nint)self + 4L) = 0;
@@ -795,7 +795,7 @@ internal unsafe partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static bool cvl(std.db* self, std.db* _Right)
+    internal static bool cvl(std.istreambuf_iterator* self, std.istreambuf_iterator* _Right)
     {
         // Any pending read is forced first, so an iterator sitting at end-of-file compares equal
         // to the end iterator.
@@ -814,7 +814,7 @@ internal unsafe partial class Module1
         return selfAtEnd == rightAtEnd;
     }
 
-    internal static void cvp(std.me* self)
+    internal static void cvp(std.unique_ptr_filebuf* self)
     {
         uint stored = (uint)(*(int*)self);
         if (stored != 0)
@@ -823,7 +823,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void cvq(std.kz* self, uint _Newcapacity)
+    internal static void cvq(std.vector_uint8* self, uint _Newcapacity)
     {
         byte** lastPtr = (byte**)((nint)self + 4L);
         nint endAddress = (nint)((nint)self + 8L);
@@ -848,7 +848,7 @@ internal unsafe partial class Module1
         *(int*)endAddress = (int)((nint)block + (int)_Newcapacity);
     }
 
-    internal static byte* cvs(byte* _First, byte* _Last, byte* _Dest, std.lf* _Al)
+    internal static byte* cvs(byte* _First, byte* _Last, byte* _Dest, std.allocator_uint8* _Al)
     {
         int byteCount = (int)((nint)_Last - (nint)_First);
         memmove((void*)_Dest, (void*)_First, (uint)byteCount);
@@ -1055,22 +1055,22 @@ internal unsafe partial class Module1
 
     internal static void cws(System.Exception innerException, System.Exception nestedException)
     {
-        throw new g.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+        throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
     }
 
     internal static void cwt(string errorMessage)
     {
-        throw new g.ModuleLoadException(errorMessage);
+        throw new CrtImplementationDetails.ModuleLoadException(errorMessage);
     }
 
     internal static void cwt(string errorMessage, System.Exception innerException)
     {
-        throw new g.ModuleLoadException(errorMessage, innerException);
+        throw new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
     }
 
     internal static void cwu(System.EventHandler handler)
     {
-        g.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+        CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
     }
 
     [System.Security.SecuritySafeCritical]
@@ -1151,38 +1151,38 @@ internal unsafe partial class Module1
 
     internal static void cxh()
     {
-        azr = g.Progress.NotStarted;
+        azr = CrtImplementationDetails.Progress.NotStarted;
     }
 
     internal static void cxi()
     {
-        azo = g.Progress.NotStarted;
+        azo = CrtImplementationDetails.Progress.NotStarted;
     }
 
     internal static void cxj()
     {
-        azf = g.Progress.NotStarted;
+        azf = CrtImplementationDetails.Progress.NotStarted;
     }
 
     internal static void cxk()
     {
-        azi = g.Progress.NotStarted;
+        azi = CrtImplementationDetails.Progress.NotStarted;
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static void cxm(g.LanguageSupport* self)
+    internal static void cxm(CrtImplementationDetails.LanguageSupport* self)
     {
         // Each step first records its own failure message, so a failure names the stage that
         // broke.
-        cyb((mp*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        cyb((gcroot*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
         cxd();
     }
 
     [System.Diagnostics.DebuggerStepThrough]
     [System.Security.SecurityCritical]
-    internal static void cxq(g.LanguageSupport* self)
+    internal static void cxq(CrtImplementationDetails.LanguageSupport* self)
     {
-        cyb((mp*)self, "The C++ module failed to load during registration for the unload events.\n");
+        cyb((gcroot*)self, "The C++ module failed to load during registration for the unload events.\n");
         cwu(cxv);
     }
 
@@ -1232,7 +1232,7 @@ internal unsafe partial class Module1
     [System.Security.SecurityCritical]
     [System.Diagnostics.DebuggerStepThrough]
     [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
-    internal static void cxw(g.LanguageSupport* self, System.Exception innerException)
+    internal static void cxw(CrtImplementationDetails.LanguageSupport* self, System.Exception innerException)
     {
         try
         {
@@ -1256,22 +1256,22 @@ internal unsafe partial class Module1
     }
 
     [System.Security.SecurityCritical]
-    internal static g.LanguageSupport* cxx(g.LanguageSupport* self)
+    internal static CrtImplementationDetails.LanguageSupport* cxx(CrtImplementationDetails.LanguageSupport* self)
     {
-        cyd((mp*)self);
+        cyd((gcroot*)self);
         return self;
     }
 
     [System.Security.SecurityCritical]
-    internal static void cxy(g.LanguageSupport* self)
+    internal static void cxy(CrtImplementationDetails.LanguageSupport* self)
     {
-        cyc((mp*)self);
+        cyc((gcroot*)self);
     }
 
     [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
     [System.Diagnostics.DebuggerStepThrough]
     [System.Security.SecurityCritical]
-    internal static void cxz(g.LanguageSupport* self)
+    internal static void cxz(CrtImplementationDetails.LanguageSupport* self)
     {
         bool registered = false;
         System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
@@ -1279,7 +1279,7 @@ internal unsafe partial class Module1
         {
             // cyb records the message that is used if loading fails. cya reads it back in the
             // catch blocks.
-            cyb((mp*)self, "The C++ module failed to load.\n");
+            cyb((gcroot*)self, "The C++ module failed to load.\n");
             System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
@@ -1298,7 +1298,7 @@ internal unsafe partial class Module1
             {
                 cxw(self, exception);
             }
-            cwt(cya((mp*)self), exception);
+            cwt(cya((gcroot*)self), exception);
         }
         catch
         {
@@ -1306,12 +1306,12 @@ internal unsafe partial class Module1
             {
                 cxw(self, null);
             }
-            cwt(cya((mp*)self), null);
+            cwt(cya((gcroot*)self), null);
         }
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static string cya(mp* self)
+    internal static string cya(gcroot* self)
     {
         // The first word holds a GCHandle to the stored message string.
         return (string)((System.Runtime.InteropServices.GCHandle)(new System.IntPtr(*(int*)self))).Target;
@@ -1322,7 +1322,7 @@ internal unsafe partial class Module1
     /// </summary>
     static Module1()
     {
-        g.LanguageSupport languageSupport;
+        CrtImplementationDetails.LanguageSupport languageSupport;
         cxx(&languageSupport);
         try
         {
@@ -1335,7 +1335,7 @@ internal unsafe partial class Module1
     }
 
     [System.Security.SecurityCritical]
-    internal static void cxr(g.LanguageSupport* self)
+    internal static void cxr(CrtImplementationDetails.LanguageSupport* self)
     {
         cxe();
         cxf();
@@ -1351,10 +1351,10 @@ internal unsafe partial class Module1
         }
         // There are no vtables to fix up and no per-process or per-domain initialisers to run, so
         // the steps that these fields track finish as soon as they are reached.
-        azr = g.Progress.Finished;
-        azo = g.Progress.Finished;
-        azf = g.Progress.Finished;
-        azi = g.Progress.Finished;
+        azr = CrtImplementationDetails.Progress.Finished;
+        azo = CrtImplementationDetails.Progress.Finished;
+        azf = CrtImplementationDetails.Progress.Finished;
+        azi = CrtImplementationDetails.Progress.Finished;
         cxq(self);
         azn = 1;
     }
@@ -1397,21 +1397,21 @@ internal unsafe partial class Module1
     }
 
     [System.Security.SecurityCritical]
-    internal static mp* cyd(mp* self)
+    internal static gcroot* cyd(gcroot* self)
     {
         *(int*)self = (int)(System.IntPtr)System.Runtime.InteropServices.GCHandle.Alloc(null);
         return self;
     }
 
     [System.Security.SecurityCritical]
-    internal static void cyb(mp* self, string message)
+    internal static void cyb(gcroot* self, string message)
     {
         System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)(new System.IntPtr(*(int*)self));
         handle.Target = message;
     }
 
     [System.Security.SecurityCritical]
-    internal static void cyc(mp* self)
+    internal static void cyc(gcroot* self)
     {
         ((System.Runtime.InteropServices.GCHandle)(new System.IntPtr(*(int*)self))).Free();
     }
@@ -1443,14 +1443,14 @@ internal unsafe partial class Module1
         _app_exit_callback();
     }
 
-    internal static void ConstructEmptyString(std.az* self)
+    internal static void ConstructEmptyString(std.basic_string* self)
     {
         *(int*)((nint)self + 16L) = 0;
         *(int*)((nint)self + 20L) = 15;
         *(sbyte*)self = 0;
     }
 
-    internal static void DestroyString(std.az* self)
+    internal static void DestroyString(std.basic_string* self)
     {
         // From a capacity of 16 on, the characters live in a block of capacity + 1 bytes.
         uint capacity = (uint)(*(int*)((nint)self + 20L));
@@ -1461,7 +1461,7 @@ internal unsafe partial class Module1
         ConstructEmptyString(self);
     }
 
-    internal static void StringGrow(std.az* self, uint _Newsize)
+    internal static void StringGrow(std.basic_string* self, uint _Newsize)
     {
         uint size = (uint)(*(int*)((nint)self + 16L));
         uint capacity = (uint)(*(int*)((nint)self + 20L));
@@ -1471,7 +1471,7 @@ internal unsafe partial class Module1
         {
             grown = capacity + (capacity >> 1);
         }
-        std.kz block;
+        std.vector_uint8 block;
         cvq(&block, grown + 1);
         sbyte* chars = (sbyte*)(*(int*)&block);
         memmove((void*)chars, (void*)cva(self), size + 1);
@@ -1481,7 +1481,7 @@ internal unsafe partial class Module1
         *(int*)((nint)self + 20L) = (int)grown;
     }
 
-    internal static std.az* bcd(std.az* self, sbyte* _Ptr, uint _Count)
+    internal static std.basic_string* bcd(std.basic_string* self, sbyte* _Ptr, uint _Count)
     {
         if (_Count > (uint)(*(int*)((nint)self + 20L)))
         {
@@ -1494,7 +1494,7 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static std.az* bce(std.az* self, sbyte* _Ptr, uint _Count)
+    internal static std.basic_string* bce(std.basic_string* self, sbyte* _Ptr, uint _Count)
     {
         uint size = (uint)(*(int*)((nint)self + 16L));
         if (_Count > (uint)(*(int*)((nint)self + 20L)) - size)
@@ -1509,7 +1509,7 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static void ciw(std.az* self, uint _Newsize)
+    internal static void ciw(std.basic_string* self, uint _Newsize)
     {
         // Cuts the string at _Newsize; the caller has checked that it lies within the string.
         *(int*)((nint)self + 16L) = (int)_Newsize;
@@ -1580,7 +1580,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void FreeVectorBlock(std.kz* self)
+    internal static void FreeVectorBlock(std.vector_uint8* self)
     {
         int first = *(int*)self;
         if (first != 0)
@@ -1592,19 +1592,19 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void cpt(std.lb* self)
+    internal static void cpt(std.vector_uint16* self)
     {
         cpz(self, (ushort*)(*(int*)self), (ushort*)(*(int*)((nint)self + 4L)));
-        FreeVectorBlock((std.kz*)self);
+        FreeVectorBlock((std.vector_uint8*)self);
     }
 
-    internal static void cpv(std.lc* self)
+    internal static void cpv(std.vector_model_t* self)
     {
         cqb(self, (SidTuneInfo.model_t*)(*(int*)self), (SidTuneInfo.model_t*)(*(int*)((nint)self + 4L)));
-        FreeVectorBlock((std.kz*)self);
+        FreeVectorBlock((std.vector_uint8*)self);
     }
 
-    internal static void cvo(std.kz* self, byte* _First, byte* _Last, std.forward_iterator_tag _Tag)
+    internal static void cvo(std.vector_uint8* self, byte* _First, byte* _Last, std.forward_iterator_tag _Tag)
     {
         uint count = (uint)(int)((nint)_Last - (nint)_First);
         if (count != 0)
@@ -1614,28 +1614,28 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void cuz(std.kz* self, uint _Newcapacity)
+    internal static void cuz(std.vector_uint8* self, uint _Newcapacity)
     {
         // The bytes move to a block of exactly the new capacity, and the old block is freed.
         byte* first = (byte*)(*(int*)self);
         byte* last = (byte*)(*(int*)((nint)self + 4L));
-        std.kz grown;
+        std.vector_uint8 grown;
         cvq(&grown, _Newcapacity);
         *(int*)((nint)(&grown) + 4L) = (int)cqt(first, last, (byte*)(*(int*)&grown), cpx(self));
         cps(self, first, last);
         FreeVectorBlock(self);
-        cuy((std.li*)self, (std.li*)&grown);
+        cuy((std.vector_storage*)self, (std.vector_storage*)&grown);
     }
 
-    internal static void PushSidAddress(std.lb* self, ushort address)
+    internal static void PushSidAddress(std.vector_uint16* self, ushort address)
     {
         ushort* last = (ushort*)(*(int*)((nint)self + 4L));
         if ((nint)last == *(int*)((nint)self + 8L))
         {
             ushort* first = (ushort*)(*(int*)self);
             uint capacity = cqi(self, (uint)(((nint)last - (nint)first) >> 1) + 1);
-            ushort* grown = cqj((std.ld*)self, capacity);
-            last = cql(first, last, grown, (std.ld*)self);
+            ushort* grown = cqj((std.allocator_uint16*)self, capacity);
+            last = cql(first, last, grown, (std.allocator_uint16*)self);
             cpt(self);
             *(int*)self = (int)grown;
             *(int*)((nint)self + 8L) = (int)(grown + capacity);
@@ -1644,15 +1644,15 @@ internal unsafe partial class Module1
         *(int*)((nint)self + 4L) = (int)(last + 1);
     }
 
-    internal static void PushSidModel(std.lc* self, SidTuneInfo.model_t model)
+    internal static void PushSidModel(std.vector_model_t* self, SidTuneInfo.model_t model)
     {
         SidTuneInfo.model_t* last = (SidTuneInfo.model_t*)(*(int*)((nint)self + 4L));
         if ((nint)last == *(int*)((nint)self + 8L))
         {
             SidTuneInfo.model_t* first = (SidTuneInfo.model_t*)(*(int*)self);
             uint capacity = crx(self, (uint)(((nint)last - (nint)first) >> 2) + 1);
-            SidTuneInfo.model_t* grown = cry((std.le*)self, capacity);
-            last = crz(first, last, grown, (std.le*)self);
+            SidTuneInfo.model_t* grown = cry((std.allocator_model_t*)self, capacity);
+            last = crz(first, last, grown, (std.allocator_model_t*)self);
             cpv(self);
             *(int*)self = (int)grown;
             *(int*)((nint)self + 8L) = (int)(grown + capacity);
@@ -1701,7 +1701,7 @@ internal unsafe partial class Module1
         }
         *(int*)tune = 0;
         *(int*)((nint)tune + 4L) = (int)info;
-        std.kz* data = (std.kz*)((nint)tune + 8L);
+        std.vector_uint8* data = (std.vector_uint8*)((nint)tune + 8L);
         cvf(data, sourceBuffer, sourceBuffer + bufferLen, cpx(data));
         *(uint*)((nint)tune + 20L) = endian_big32(sourceBuffer + 0x12);
 
@@ -1728,13 +1728,13 @@ internal unsafe partial class Module1
             *(byte*)((nint)info + 46L) = sourceBuffer[0x78];
             *(byte*)((nint)info + 47L) = sourceBuffer[0x79];
         }
-        ConstructEmptyString((std.az*)((nint)info + 48L));
-        ConstructEmptyString((std.az*)((nint)info + 72L));
-        ConstructEmptyString((std.az*)((nint)info + 96L));
-        ConstructEmptyString((std.az*)((nint)info + 168L));
+        ConstructEmptyString((std.basic_string*)((nint)info + 48L));
+        ConstructEmptyString((std.basic_string*)((nint)info + 72L));
+        ConstructEmptyString((std.basic_string*)((nint)info + 96L));
+        ConstructEmptyString((std.basic_string*)((nint)info + 168L));
 
-        std.lc* models = (std.lc*)((nint)info + 120L);
-        std.lb* addresses = (std.lb*)((nint)info + 132L);
+        std.vector_model_t* models = (std.vector_model_t*)((nint)info + 120L);
+        std.vector_uint16* addresses = (std.vector_uint16*)((nint)info + 132L);
         PushSidModel(models, (SidTuneInfo.model_t)((flags >> 4) & 3));
         PushSidAddress(addresses, 0xD400);
         // The second SID comes with v3, the third with v4: an address byte that is even and
@@ -1750,7 +1750,7 @@ internal unsafe partial class Module1
         }
 
         // Name, author and released: 32 bytes each, NUL-padded.
-        std.kz* infoStrings = (std.kz*)((nint)info + 144L);
+        std.vector_uint8* infoStrings = (std.vector_uint8*)((nint)info + 144L);
         cvq(infoStrings, 72);
         for (uint field = 0; field < 3; field++)
         {
@@ -1760,7 +1760,7 @@ internal unsafe partial class Module1
             {
                 length++;
             }
-            std.az* infoString = (std.az*)(*(int*)((nint)infoStrings + 4L));
+            std.basic_string* infoString = (std.basic_string*)(*(int*)((nint)infoStrings + 4L));
             ConstructEmptyString(infoString);
             bcd(infoString, text, length);
             *(int*)((nint)infoStrings + 4L) += 24;
@@ -1785,11 +1785,11 @@ internal unsafe partial class Module1
         return songNum;
     }
 
-    internal static void DestroyStrings(std.kz* self)
+    internal static void DestroyStrings(std.vector_uint8* self)
     {
         for (int text = *(int*)self; text != *(int*)((nint)self + 4L); text += 24)
         {
-            DestroyString((std.az*)text);
+            DestroyString((std.basic_string*)text);
         }
         FreeVectorBlock(self);
     }
@@ -1797,14 +1797,14 @@ internal unsafe partial class Module1
     internal static void cpw(libsidplayfp.SidTuneInfoImpl* self)
     {
         delete((void*)(*(int*)((nint)self + 4L)), 8);
-        DestroyString((std.az*)((nint)self + 48L));
-        DestroyString((std.az*)((nint)self + 72L));
-        DestroyString((std.az*)((nint)self + 96L));
-        DestroyString((std.az*)((nint)self + 168L));
-        DestroyStrings((std.kz*)((nint)self + 144L));
-        DestroyStrings((std.kz*)((nint)self + 156L));
-        cpm((std.lc*)((nint)self + 120L));
-        cpl((std.lb*)((nint)self + 132L));
+        DestroyString((std.basic_string*)((nint)self + 48L));
+        DestroyString((std.basic_string*)((nint)self + 72L));
+        DestroyString((std.basic_string*)((nint)self + 96L));
+        DestroyString((std.basic_string*)((nint)self + 168L));
+        DestroyStrings((std.vector_uint8*)((nint)self + 144L));
+        DestroyStrings((std.vector_uint8*)((nint)self + 156L));
+        cpm((std.vector_model_t*)((nint)self + 120L));
+        cpl((std.vector_uint16*)((nint)self + 132L));
     }
 
     /// <summary>
@@ -1813,8 +1813,8 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void cqw(uint self, uint flags)
     {
-        cpi((std.la*)((nint)self + 4L));
-        std.kz* data = (std.kz*)((nint)self + 8L);
+        cpi((std.unique_ptr_SidTuneInfoImpl*)((nint)self + 4L));
+        std.vector_uint8* data = (std.vector_uint8*)((nint)self + 8L);
         cps(data, (byte*)(*(int*)data), (byte*)(*(int*)((nint)data + 4L)));
         FreeVectorBlock(data);
         if ((flags & 1) != 0)
@@ -1834,7 +1834,7 @@ internal unsafe partial class Module1
 
     internal static void crh(uint self, uint flags)
     {
-        ctj((std.mb*)self);
+        ctj((std.ifstream*)self);
         if ((flags & 1) != 0)
         {
             delete((void*)self, 200);
@@ -1843,7 +1843,7 @@ internal unsafe partial class Module1
 
     internal static void cpr(uint self)
     {
-        cum((std.mb*)self);
+        cum((std.ifstream*)self);
         czd((std.dj*)self);
         delete((void*)self, 88);
     }
@@ -1981,7 +1981,7 @@ internal unsafe partial class Module1
     /// The file buffer's underflow and uflow, as the runtime calls them through the table at +0.
     /// </summary>
     [System.Runtime.InteropServices.UnmanagedFunctionPointer(System.Runtime.InteropServices.CallingConvention.Cdecl)]
-    internal delegate int FileBufferVirtual(std.md* self);
+    internal delegate int FileBufferVirtual(std.filebuf* self);
 
     // Kept alive for as long as the table that the runtime calls them through.
     internal static readonly FileBufferVirtual fileBufferUnderflow = FileBufferUnderflow;
@@ -2001,14 +2001,14 @@ internal unsafe partial class Module1
     /// <summary>
     /// Makes a file stream buffer, bound to no file yet, in a block from @new.
     /// </summary>
-    internal static std.md* ConstructFileBuffer(std.md* self)
+    internal static std.filebuf* ConstructFileBuffer(std.filebuf* self)
     {
         *(int*)self = fileBufferTable;
-        cuv(self, 0, std.md._Initfl._Newfl);
+        cuv(self, 0, std.filebuf._Initfl._Newfl);
         return self;
     }
 
-    internal static int FileBufferUflow(std.md* self)
+    internal static int FileBufferUflow(std.filebuf* self)
     {
         // The runtime calls this once the read area is empty: a back slot that was in use is left
         // (cut) before the file is read.
@@ -2021,7 +2021,7 @@ internal unsafe partial class Module1
         return fgetc((_iobuf*)file);
     }
 
-    internal static int FileBufferUnderflow(std.md* self)
+    internal static int FileBufferUnderflow(std.filebuf* self)
     {
         // A peek takes the next character and puts it back (cug), so the next take finds it again.
         int meta = FileBufferUflow(self);
@@ -2032,23 +2032,23 @@ internal unsafe partial class Module1
         return meta;
     }
 
-    internal static void cuv(std.md* self, int _File, std.md._Initfl _Which)
+    internal static void cuv(std.filebuf* self, int _File, std.filebuf._Initfl _Which)
     {
         // Binds the buffer to _File afresh: no converter, the back slot unused, nothing saved, and
         // the file closed by this buffer only when it was opened for it.
-        day((std.dk*)self);
+        day((std.streambuf*)self);
         *(int*)((nint)self + 56L) = 0;
         *(int*)((nint)self + 60L) = 0;
-        *(int*)((nint)self + 72L) = _Which == std.md._Initfl._Openfl ? 1 : 0;
+        *(int*)((nint)self + 72L) = _Which == std.filebuf._Initfl._Openfl ? 1 : 0;
         *(int*)((nint)self + 76L) = _File;
         *(int*)((nint)self + 80L) = 0;
         *(int*)((nint)self + 84L) = 0;
     }
 
-    internal static void cum(std.mb* self)
+    internal static void cum(std.ifstream* self)
     {
         // ctj hands in the stream's file buffer itself.
-        std.md* buffer = (std.md*)self;
+        std.filebuf* buffer = (std.filebuf*)self;
         uint file = (uint)(*(int*)((nint)buffer + 76L));
         if (file != 0)
         {
@@ -2058,14 +2058,14 @@ internal unsafe partial class Module1
                 fclose((_iobuf*)file);
             }
         }
-        cuv(buffer, 0, std.md._Initfl._Closefl);
+        cuv(buffer, 0, std.filebuf._Initfl._Closefl);
     }
 
-    internal static std.dl* cvg(std.locale* _Loc)
+    internal static std.codecvt* cvg(std.locale* _Loc)
     {
         // The runtime makes the locale's converter (dbd).
         std.locale.facet* converter = null;
         dbd(&converter, _Loc);
-        return (std.dl*)converter;
+        return (std.codecvt*)converter;
     }
 }

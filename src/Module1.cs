@@ -170,12 +170,12 @@ internal unsafe partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	internal static extern void cze(std.dk* p0);
+	internal static extern void cze(std.streambuf* p0);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern std.di* czf(std.di* p0, std.dk* p1, [MarshalAs(UnmanagedType.U1)] bool p2, int p3);
+	internal static extern std.di* czf(std.di* p0, std.streambuf* p1, [MarshalAs(UnmanagedType.U1)] bool p2, int p3);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -185,57 +185,57 @@ internal unsafe partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern sbyte* czh(std.dk* p0);
+	internal static extern sbyte* czh(std.streambuf* p0);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void czi(std.dk* p0, sbyte* p1, sbyte* p2, sbyte* p3);
+	internal static extern void czi(std.streambuf* p0, sbyte* p1, sbyte* p2, sbyte* p3);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	internal static extern sbyte* czj(std.dk* p0);
+	internal static extern sbyte* czj(std.streambuf* p0);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void czk(std.dk* p0, sbyte* p1, sbyte* p2, sbyte* p3);
+	internal static extern void czk(std.streambuf* p0, sbyte* p1, sbyte* p2, sbyte* p3);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void czl(std.dk* p0, int p1);
+	internal static extern void czl(std.streambuf* p0, int p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	internal static extern sbyte* czm(std.dk* p0);
+	internal static extern sbyte* czm(std.streambuf* p0);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern sbyte* czn(std.dk* p0);
+	internal static extern sbyte* czn(std.streambuf* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	internal static extern sbyte* czo(std.dk* p0);
+	internal static extern sbyte* czo(std.streambuf* p0);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern sbyte* czp(std.dk* p0);
+	internal static extern sbyte* czp(std.streambuf* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	internal static extern void czi(std.dk* p0, sbyte* p1, sbyte* p2);
+	internal static extern void czi(std.streambuf* p0, sbyte* p1, sbyte* p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern std.dk* czq(std.dk* p0);
+	internal static extern std.streambuf* czq(std.streambuf* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -245,12 +245,12 @@ internal unsafe partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	internal static extern sbyte* czs(std.dk* p0);
+	internal static extern sbyte* czs(std.streambuf* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern int czt(std.dk* p0, sbyte p1);
+	internal static extern int czt(std.streambuf* p0, sbyte p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -260,12 +260,12 @@ internal unsafe partial class Module1
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern std.dk* czv(std.dj* p0);
+	internal static extern std.streambuf* czv(std.dj* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern long czw(std.dk* p0, sbyte* p1, long p2);
+	internal static extern long czw(std.streambuf* p0, sbyte* p1, long p2);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -459,82 +459,82 @@ internal unsafe partial class Module1
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern long dao(std.dk* p0, sbyte* p1, long p2);
+	internal static extern long dao(std.streambuf* p0, sbyte* p1, long p2);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern long dap(std.dk* p0, sbyte* p1, long p2);
+	internal static extern long dap(std.streambuf* p0, sbyte* p1, long p2);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	internal static extern std.dh* daq(std.dh* p0, std.dk* p1, [MarshalAs(UnmanagedType.U1)] bool p2, int p3);
+	internal static extern std.dh* daq(std.dh* p0, std.streambuf* p1, [MarshalAs(UnmanagedType.U1)] bool p2, int p3);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern long dar(std.dk* p0);
+	internal static extern long dar(std.streambuf* p0);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern void das(std.dk* p0, int p1);
+	internal static extern void das(std.streambuf* p0, int p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	internal static extern long dat(std.dk* p0);
+	internal static extern long dat(std.streambuf* p0);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern sbyte* dau(std.dk* p0);
+	internal static extern sbyte* dau(std.streambuf* p0);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern sbyte* dav(std.dk* p0);
+	internal static extern sbyte* dav(std.streambuf* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	internal static extern int daw(std.dl* p0, _Mbstatet* p1, sbyte* p2, sbyte* p3, sbyte** p4, sbyte* p5, sbyte* p6, sbyte** p7);
+	internal static extern int daw(std.codecvt* p0, _Mbstatet* p1, sbyte* p2, sbyte* p3, sbyte** p4, sbyte* p5, sbyte* p6, sbyte** p7);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern int dax(std.dl* p0, _Mbstatet* p1, sbyte* p2, sbyte* p3, sbyte** p4, sbyte* p5, sbyte* p6, sbyte** p7);
+	internal static extern int dax(std.codecvt* p0, _Mbstatet* p1, sbyte* p2, sbyte* p3, sbyte** p4, sbyte* p5, sbyte* p6, sbyte** p7);
 
 	[SuppressUnmanagedCodeSecurity]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern void day(std.dk* p0, sbyte** p1, sbyte** p2, int* p3, sbyte** p4, sbyte** p5, int* p6);
+	internal static extern void day(std.streambuf* p0, sbyte** p1, sbyte** p2, int* p3, sbyte** p4, sbyte** p5, int* p6);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void day(std.dk* p0);
+	internal static extern void day(std.streambuf* p0);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern int daz(std.dk* p0);
+	internal static extern int daz(std.streambuf* p0);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern int dba(std.dk* p0);
+	internal static extern int dba(std.streambuf* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern std.locale* dbb(std.dk* p0, std.locale* p1);
+	internal static extern std.locale* dbb(std.streambuf* p0, std.locale* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	internal static extern int dbc(std.dl* p0, _Mbstatet* p1, sbyte* p2, sbyte* p3, sbyte** p4);
+	internal static extern int dbc(std.codecvt* p0, _Mbstatet* p1, sbyte* p2, sbyte* p3, sbyte** p4);
 
 	[SuppressUnmanagedCodeSecurity]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
@@ -759,25 +759,25 @@ internal unsafe partial class Module1
 	/// may move the value and leave such pointers dangling. The same holds for every static below.
 	/// </summary>
 	[FixedAddressValueType]
-	internal static g.Progress azf;
+	internal static CrtImplementationDetails.Progress azf;
 
 	[FixedAddressValueType]
 	internal static int azh;
 
 	[FixedAddressValueType]
-	internal static g.Progress azi;
+	internal static CrtImplementationDetails.Progress azi;
 
 	[FixedAddressValueType]
 	internal static int azn;
 
 	[FixedAddressValueType]
-	internal static g.Progress azo;
+	internal static CrtImplementationDetails.Progress azo;
 
 	[FixedAddressValueType]
 	internal static bool azq;
 
 	[FixedAddressValueType]
-	internal static g.Progress azr;
+	internal static CrtImplementationDetails.Progress azr;
 
 	/// <summary>
 	/// Holds function pointers that take and return nothing; it is kept together with

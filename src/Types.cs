@@ -19,13 +19,13 @@ namespace std
 	/// (first, next, end). The runtime replacement works on it.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, Size = 56)]
-	internal struct dk { }
+	internal struct streambuf { }
 
 	internal struct dh { }
 
 	internal struct dg { }
 
-	internal struct dl { }
+	internal struct codecvt { }
 
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	internal struct locale
@@ -45,59 +45,59 @@ namespace std
 
 	/// <summary>Owns a SidTuneInfoImpl: +0 the pointer.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
-	internal struct la { }
+	internal struct unique_ptr_SidTuneInfoImpl { }
 
 	/// <summary>Vector of 16-bit SID chip addresses: +0 first, +4 last, +8 end.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct lb { }
+	internal struct vector_uint16 { }
 
-	/// <summary>Vector of SID models, laid out as lb.</summary>
+	/// <summary>Vector of SID models, laid out as vector_uint16.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct lc { }
+	internal struct vector_model_t { }
 
-	/// <summary>Vector of bytes, laid out as lb.</summary>
+	/// <summary>Vector of bytes, laid out as vector_uint16.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct kz { }
+	internal struct vector_uint8 { }
 
-	internal struct lf { }
+	internal struct allocator_uint8 { }
 
-	internal struct ld { }
+	internal struct allocator_uint16 { }
 
-	internal struct le { }
+	internal struct allocator_model_t { }
 
 	/// <summary>Owns a tune (libsidplayfp.SidTuneBase).</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
-	internal struct lv { }
+	internal struct unique_ptr_SidTuneBase { }
 
 	/// <summary>Owns an md5Internal.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
-	internal struct lw { }
+	internal struct unique_ptr_md5Internal { }
 
-	/// <summary>Owns an input file stream (mb).</summary>
+	/// <summary>Owns an input file stream (ifstream).</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
-	internal struct ly { }
+	internal struct unique_ptr_ifstream { }
 
-	/// <summary>Owns a file stream buffer (md).</summary>
+	/// <summary>Owns a file stream buffer (filebuf).</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
-	internal struct me { }
+	internal struct unique_ptr_filebuf { }
 
 	/// <summary>
 	/// String: +0 a 16-byte inline buffer, or the heap pointer once the capacity reaches 16; +16
 	/// size; +20 capacity.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
-	internal struct az { }
+	internal struct basic_string { }
 
 	/// <summary>Input file stream: its file stream buffer sits at +112.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 200)]
-	internal struct mb { }
+	internal struct ifstream { }
 
 	/// <summary>
 	/// File stream buffer: +0 the stream-buffer base, +56 converter, +60 the one-byte back slot,
 	/// +72 whether it closes its file, +76 the FILE, +80/+84 the saved read area.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, Size = 88)]
-	internal struct md
+	internal struct filebuf
 	{
 		internal enum _Initfl
 		{
@@ -109,11 +109,11 @@ namespace std
 
 	/// <summary>Vector storage as swapped: +0 first, +4 last, +8 end.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct li { }
+	internal struct vector_storage { }
 
 	/// <summary>Stream-buffer iterator: +0 the stream buffer (0 = end), +4 "got" flag, +5 cached char.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
-	internal struct db { }
+	internal struct istreambuf_iterator { }
 
 	internal struct forward_iterator_tag { }
 }
@@ -187,7 +187,7 @@ internal struct EHExceptionRecord { }
 
 /// <summary>+0 a GCHandle, kept in an int.</summary>
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct mp { }
+internal struct gcroot { }
 
 internal struct _s__ThrowInfo { }
 
@@ -201,7 +201,7 @@ internal enum __scrt_native_startup_state
 	initialized
 }
 
-namespace g
+namespace CrtImplementationDetails
 {
 	internal enum Progress
 	{
@@ -210,7 +210,7 @@ namespace g
 		Finished
 	}
 
-	/// <summary>+0 an mp holding the message that a failing load reports.</summary>
+	/// <summary>+0 an gcroot holding the message that a failing load reports.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	internal struct LanguageSupport { }
 

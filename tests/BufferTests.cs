@@ -3,12 +3,12 @@ using Xunit;
 
 public unsafe class BufferTests
 {
-    static string Chars(std.az* text) => new string(Module1.cva(text));
+    static string Chars(std.basic_string* text) => new string(Module1.cva(text));
 
     [Fact]
     public void SiblingNameReplacesTheExtension()
     {
-        std.az* name = Native.Zeroed<std.az>(24);
+        std.basic_string* name = Native.Zeroed<std.basic_string>(24);
         Module1.ConstructEmptyString(name);
         Module1.cto(name, Native.Text("tune.mus"), Native.Text(".str"));
         Assert.Equal("tune.str", Chars(name));
@@ -32,7 +32,7 @@ public unsafe class BufferTests
             bytes[i] = (byte)(i * 7);
         }
         byte* source = Native.Bytes(bytes);
-        std.kz* buffer = Native.Zeroed<std.kz>(12);
+        std.vector_uint8* buffer = Native.Zeroed<std.vector_uint8>(12);
         Module1.cvf(buffer, source, source + 100, Module1.cpx(buffer));
         int* fields = (int*)buffer;
         Assert.Equal(100, fields[1] - fields[0]);
@@ -49,8 +49,8 @@ public unsafe class BufferTests
             Assert.Equal(bytes[i], ((byte*)fields[0])[i]);
         }
 
-        std.kz* other = Native.Zeroed<std.kz>(12);
-        Module1.cuy((std.li*)buffer, (std.li*)other);
+        std.vector_uint8* other = Native.Zeroed<std.vector_uint8>(12);
+        Module1.cuy((std.vector_storage*)buffer, (std.vector_storage*)other);
         int block = ((int*)other)[0];
         Assert.Equal(new[] { 0, 0, 0 }, new[] { fields[0], fields[1], fields[2] });
         Assert.Equal(100, ((int*)other)[1] - block);
@@ -67,18 +67,18 @@ public unsafe class BufferTests
         int* vector = Native.Zeroed<int>(12);
         vector[0] = 0x1000;
         vector[2] = 0x1000 + 40;
-        Assert.Equal(60u, Module1.cqp((std.kz*)vector, 41));
-        Assert.Equal(100u, Module1.cqp((std.kz*)vector, 100));
-        Assert.Equal(30u, Module1.cqi((std.lb*)vector, 21));
-        Assert.Equal(15u, Module1.crx((std.lc*)vector, 11));
-        Assert.Equal(20u, Module1.crx((std.lc*)vector, 20));
+        Assert.Equal(60u, Module1.cqp((std.vector_uint8*)vector, 41));
+        Assert.Equal(100u, Module1.cqp((std.vector_uint8*)vector, 100));
+        Assert.Equal(30u, Module1.cqi((std.vector_uint16*)vector, 21));
+        Assert.Equal(15u, Module1.crx((std.vector_model_t*)vector, 11));
+        Assert.Equal(20u, Module1.crx((std.vector_model_t*)vector, 20));
 
         // A span of 3,200,000,000 bytes is past the point where half again would pass each limit.
         vector[0] = -1600000000;
         vector[2] = 1600000000;
-        Assert.Equal(2147483647u, Module1.cqp((std.kz*)vector, 1));
-        Assert.Equal(2147483647u, Module1.cqi((std.lb*)vector, 1));
-        Assert.Equal(1073741823u, Module1.crx((std.lc*)vector, 1));
+        Assert.Equal(2147483647u, Module1.cqp((std.vector_uint8*)vector, 1));
+        Assert.Equal(2147483647u, Module1.cqi((std.vector_uint16*)vector, 1));
+        Assert.Equal(1073741823u, Module1.crx((std.vector_model_t*)vector, 1));
     }
 
     [Fact]
@@ -86,7 +86,7 @@ public unsafe class BufferTests
     {
         Assert.Contains("bad array new length", Assert.Throws<OverflowException>(() => Module1.cqj(null, 2147483648u)).Message);
         Assert.Contains("bad array new length", Assert.Throws<OverflowException>(() => Module1.cry(null, 1073741824u)).Message);
-        std.kz* buffer = Native.Zeroed<std.kz>(12);
+        std.vector_uint8* buffer = Native.Zeroed<std.vector_uint8>(12);
         Assert.Contains("vector too long", Assert.Throws<OverflowException>(() => Module1.cuo(buffer, 2147483648u)).Message);
     }
 }

@@ -4,27 +4,27 @@ using Xunit;
 
 public unsafe class FileBufferTests
 {
-    static std.md* Bind(std.md* buffer, string text)
+    static std.filebuf* Bind(std.filebuf* buffer, string text)
     {
         string path = Path.GetTempFileName();
         File.WriteAllText(path, text);
         Module1.ConstructFileBuffer(buffer);
-        Module1.cuv(buffer, (int)Module1.dbe(Native.Text(path), 1, 64), std.md._Initfl._Openfl);
+        Module1.cuv(buffer, (int)Module1.dbe(Native.Text(path), 1, 64), std.filebuf._Initfl._Openfl);
         return buffer;
     }
 
-    static std.md* NewBuffer() => Module1.ConstructFileBuffer((std.md*)Module1.@new(88));
+    static std.filebuf* NewBuffer() => Module1.ConstructFileBuffer((std.filebuf*)Module1.@new(88));
 
-    static std.db* Iterator(std.md* buffer)
+    static std.istreambuf_iterator* Iterator(std.filebuf* buffer)
     {
-        std.db* iterator = Native.Zeroed<std.db>(8);
+        std.istreambuf_iterator* iterator = Native.Zeroed<std.istreambuf_iterator>(8);
         *(int*)iterator = (int)buffer;
         return iterator;
     }
 
-    static string ReadToEnd(std.db* iterator)
+    static string ReadToEnd(std.istreambuf_iterator* iterator)
     {
-        std.db* end = Native.Zeroed<std.db>(8);
+        std.istreambuf_iterator* end = Native.Zeroed<std.istreambuf_iterator>(8);
         var text = new StringBuilder();
         for (; !Module1.cvl(iterator, end); Module1.cvc(iterator))
         {
@@ -33,9 +33,9 @@ public unsafe class FileBufferTests
         return text.ToString();
     }
 
-    static void Release(std.md* buffer)
+    static void Release(std.filebuf* buffer)
     {
-        std.me* owner = Native.Zeroed<std.me>(4);
+        std.unique_ptr_filebuf* owner = Native.Zeroed<std.unique_ptr_filebuf>(4);
         *(int*)owner = (int)buffer;
         Module1.cvp(owner);
     }
@@ -46,9 +46,9 @@ public unsafe class FileBufferTests
     public void ReadsAFileToTheEndWithAPutBackThenClosesIt()
     {
         int openBefore = OpenFiles();
-        std.mb* stream = (std.mb*)Module1.@new(200);
-        std.md* buffer = Bind((std.md*)((nint)stream + 112), "hello");
-        std.db* iterator = Iterator(buffer);
+        std.ifstream* stream = (std.ifstream*)Module1.@new(200);
+        std.filebuf* buffer = Bind((std.filebuf*)((nint)stream + 112), "hello");
+        std.istreambuf_iterator* iterator = Iterator(buffer);
         Assert.Equal((sbyte)'h', Module1.cvb(iterator));
         Module1.cvc(iterator);
         Assert.Equal((sbyte)'e', Module1.cvb(iterator));
@@ -57,7 +57,7 @@ public unsafe class FileBufferTests
         Assert.Equal('e', Module1.cug(buffer, 'e'));
         Assert.Equal("ello", ReadToEnd(iterator));
 
-        std.ly* owner = Native.Zeroed<std.ly>(4);
+        std.unique_ptr_ifstream* owner = Native.Zeroed<std.unique_ptr_ifstream>(4);
         *(int*)owner = (int)stream;
         Module1.cro(owner);
         Assert.Equal(openBefore, OpenFiles());
@@ -66,11 +66,11 @@ public unsafe class FileBufferTests
     [Fact]
     public void SetbufLocaleAndLockOnABoundFile()
     {
-        std.md* buffer = NewBuffer();
+        std.filebuf* buffer = NewBuffer();
         Assert.True(Module1.ctz(buffer, null, 0) == null);
         Bind(buffer, "abc");
-        Assert.True(Module1.ctz(buffer, null, 0) == (std.dk*)buffer);
-        Assert.True(Module1.ctz(buffer, (sbyte*)Module1.@new(512), 512) == (std.dk*)buffer);
+        Assert.True(Module1.ctz(buffer, null, 0) == (std.streambuf*)buffer);
+        Assert.True(Module1.ctz(buffer, (sbyte*)Module1.@new(512), 512) == (std.streambuf*)buffer);
         Module1.ctx(buffer, Native.Zeroed<std.locale>(4));
         Assert.Equal(0, *(int*)((nint)buffer + 56));
         Module1.cuj(buffer);
@@ -83,7 +83,7 @@ public unsafe class FileBufferTests
     public void AMissingFileGivesNoFileAndTheEndAtOnce()
     {
         Assert.True(Module1.dbe(Native.Text("/nonexistent/tune.sid"), 1, 64) == null);
-        std.md* buffer = NewBuffer();
+        std.filebuf* buffer = NewBuffer();
         Assert.Equal("", ReadToEnd(Iterator(buffer)));
         Release(buffer);
     }
@@ -91,14 +91,14 @@ public unsafe class FileBufferTests
     [Fact]
     public void BackSlotHoldsOneCharacterUntilItIsRead()
     {
-        std.md* buffer = Bind(NewBuffer(), "xyz");
+        std.filebuf* buffer = Bind(NewBuffer(), "xyz");
         // With a converter stored, cug does not try ungetc and uses the one-byte slot.
         *(int*)((nint)buffer + 56) = 1;
         Assert.Equal('Q', Module1.cug(buffer, 'Q'));
-        Assert.True(Module1.czo((std.dk*)buffer) == (sbyte*)((nint)buffer + 60));
+        Assert.True(Module1.czo((std.streambuf*)buffer) == (sbyte*)((nint)buffer + 60));
         Assert.Equal(-1, Module1.cug(buffer, 'R'));
         *(int*)((nint)buffer + 56) = 0;
-        Assert.Equal('Q', Module1.dba((std.dk*)buffer));
+        Assert.Equal('Q', Module1.dba((std.streambuf*)buffer));
         // The character just read from the slot is put back by stepping back over it.
         Assert.Equal('Q', Module1.cug(buffer, 'Q'));
         Assert.Equal("Qxyz", ReadToEnd(Iterator(buffer)));

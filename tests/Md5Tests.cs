@@ -15,7 +15,7 @@ public unsafe class Md5Tests
         Module1.cwa(md5);
         byte* digest = Module1.cwb(md5);
         string hex = string.Concat(Enumerable.Range(0, 16).Select(i => digest[i].ToString("x2")));
-        std.lw* owner = Native.Zeroed<std.lw>(4);
+        std.unique_ptr_md5Internal* owner = Native.Zeroed<std.unique_ptr_md5Internal>(4);
         *(int*)owner = (int)md5;
         Module1.crf(owner);
         return hex;

@@ -20,15 +20,15 @@ public unsafe class StartTests
         Assert.True(Module1.cxc());
         Assert.False(Module1.cxb());
         Assert.Equal(__scrt_native_startup_state.initialized, Module1.__scrt_current_native_startup_state);
-        Assert.Equal(g.Progress.Finished, Module1.azo);
+        Assert.Equal(CrtImplementationDetails.Progress.Finished, Module1.azo);
 
         void** exitList = (void**)Module1.@new(16);
         exitList[0] = (delegate*<void>)&FirstRegistered;
         exitList[1] = (delegate*<void>)&SecondRegistered;
         Module1.__onexitbegin_app_domain = exitList;
         Module1.__onexitend_app_domain = exitList + 2;
-        g.ModuleUninitializer._ModuleUninitializer.SingletonDomainUnload(null, EventArgs.Empty);
-        g.ModuleUninitializer._ModuleUninitializer.SingletonDomainUnload(null, EventArgs.Empty);
+        CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.SingletonDomainUnload(null, EventArgs.Empty);
+        CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.SingletonDomainUnload(null, EventArgs.Empty);
 
         Assert.Equal("21", exits);
         Assert.Equal(1, Module1.azh);
@@ -42,18 +42,18 @@ public unsafe class StartTests
     [Fact]
     public void LoadFailuresReportTheRecordedStep()
     {
-        g.LanguageSupport support;
+        CrtImplementationDetails.LanguageSupport support;
         Module1.cxx(&support);
         Module1.cxm(&support);
-        string message = Module1.cya((mp*)&support);
+        string message = Module1.cya((gcroot*)&support);
         Module1.cxy(&support);
         var cause = new InvalidOperationException("cause");
-        var failure = Assert.Throws<g.ModuleLoadException>(() => Module1.cwt(message, cause));
+        var failure = Assert.Throws<CrtImplementationDetails.ModuleLoadException>(() => Module1.cwt(message, cause));
         Assert.Equal("The C++ module failed to load while attempting to initialize the default appdomain.\n", failure.Message);
         Assert.Same(cause, failure.InnerException);
 
         var nested = new InvalidOperationException("nested");
-        var both = Assert.Throws<g.ModuleLoadExceptionHandlerException>(() => Module1.cws(cause, nested));
+        var both = Assert.Throws<CrtImplementationDetails.ModuleLoadExceptionHandlerException>(() => Module1.cws(cause, nested));
         Assert.Same(cause, both.InnerException);
         Assert.Same(nested, both.NestedException);
     }

@@ -54,7 +54,7 @@ public unsafe class TuneTests
 
     static void Release(libsidplayfp.SidTuneBase* tune)
     {
-        std.lv* owner = Native.Zeroed<std.lv>(4);
+        std.unique_ptr_SidTuneBase* owner = Native.Zeroed<std.unique_ptr_SidTuneBase>(4);
         *(int*)owner = (int)tune;
         Module1.cqz(owner);
     }
@@ -84,7 +84,7 @@ public unsafe class TuneTests
         Assert.True(Module1.cta(info) == null);
 
         int* strings = (int*)((nint)info + 144);
-        string[] texts = Enumerable.Range(0, 3).Select(i => new string(Module1.cva((std.az*)(strings[0] + 24 * i)))).ToArray();
+        string[] texts = Enumerable.Range(0, 3).Select(i => new string(Module1.cva((std.basic_string*)(strings[0] + 24 * i)))).ToArray();
         Assert.Equal(new[] { "A name that fills all 32 bytes!!", "Someone", "2026 Nobody" }, texts);
         // A v3 header has a second SID only: the third address byte is not read.
         Assert.Equal(new[] { (int)SidTuneInfo.model_t.MOS8580, (int)SidTuneInfo.model_t.MOS6581 }, Vector(info, 120, 4));
