@@ -4,15 +4,15 @@ internal unsafe partial class Module1
     /// The size handed to the sized delete must match the size the info object was allocated with.
     /// A null stored pointer frees nothing.
     /// </summary>
-    internal static void cpi(std.unique_ptr_SidTuneInfoImpl* self)
+    internal static void DestroyInfoOwner(std.unique_ptr_SidTuneInfoImpl* self)
     {
         uint stored = (uint)(*(int*)self);
         if (stored != 0)
         {
             libsidplayfp.SidTuneInfoImpl* info = (libsidplayfp.SidTuneInfoImpl*)stored;
-            cpw(info);
+            DestroyInfo(info);
             uint size = 196;
-            // cpw runs on the object before its memory is released, so it must come first.
+            // DestroyInfo runs on the object before its memory is released, so it must come first.
             delete((void*)info, size);
         }
     }
@@ -176,12 +176,12 @@ internal unsafe partial class Module1
         return (byte*)(byteCount + (nint)_Dest);
     }
 
-    internal static void cqz(std.unique_ptr_SidTuneBase* self)
+    internal static void DestroyTuneOwner(std.unique_ptr_SidTuneBase* self)
     {
         uint stored = (uint)(*(int*)self);
         if (stored != 0)
         {
-            cqw(stored, 1u);
+            DeleteTune(stored, 1u);
         }
     }
 
@@ -281,64 +281,64 @@ internal unsafe partial class Module1
         return (SidTuneInfo.model_t*)((byteCount >> 2) * 4 + (nint)_Dest);
     }
 
-    internal static ushort csc(libsidplayfp.SidTuneInfoImpl* self)
+    internal static ushort LoadAddress(libsidplayfp.SidTuneInfoImpl* self)
     {
         return *(ushort*)((nint)self + 40L);
     }
 
-    internal static ushort csd(libsidplayfp.SidTuneInfoImpl* self)
+    internal static ushort InitAddress(libsidplayfp.SidTuneInfoImpl* self)
     {
         return *(ushort*)((nint)self + 42L);
     }
 
-    internal static ushort cse(libsidplayfp.SidTuneInfoImpl* self)
+    internal static ushort PlayAddress(libsidplayfp.SidTuneInfoImpl* self)
     {
         return *(ushort*)((nint)self + 44L);
     }
 
-    internal static uint csf(libsidplayfp.SidTuneInfoImpl* self)
+    internal static uint Songs(libsidplayfp.SidTuneInfoImpl* self)
     {
         return (uint)(*(int*)((nint)self + 8L));
     }
 
-    internal static uint csg(libsidplayfp.SidTuneInfoImpl* self)
+    internal static uint StartSong(libsidplayfp.SidTuneInfoImpl* self)
     {
         return (uint)(*(int*)((nint)self + 12L));
     }
 
-    internal static uint csh(libsidplayfp.SidTuneInfoImpl* self)
+    internal static uint CurrentSong(libsidplayfp.SidTuneInfoImpl* self)
     {
         return (uint)(*(int*)((nint)self + 16L));
     }
 
-    internal static int csj(libsidplayfp.SidTuneInfoImpl* self)
+    internal static int SongSpeed(libsidplayfp.SidTuneInfoImpl* self)
     {
         return *(int*)((nint)self + 20L);
     }
 
-    internal static byte csk(libsidplayfp.SidTuneInfoImpl* self)
+    internal static byte RelocStartPage(libsidplayfp.SidTuneInfoImpl* self)
     {
         return *(byte*)((nint)self + 46L);
     }
 
-    internal static byte csl(libsidplayfp.SidTuneInfoImpl* self)
+    internal static byte RelocPages(libsidplayfp.SidTuneInfoImpl* self)
     {
         return *(byte*)((nint)self + 47L);
     }
 
-    internal static SidTuneInfo.compatibility_t csn(libsidplayfp.SidTuneInfoImpl* self)
+    internal static SidTuneInfo.compatibility_t Compatibility(libsidplayfp.SidTuneInfoImpl* self)
     {
         return (SidTuneInfo.compatibility_t)(*(int*)((nint)self + 28L));
     }
 
-    internal static uint cso(libsidplayfp.SidTuneInfoImpl* self)
+    internal static uint InfoStringCount(libsidplayfp.SidTuneInfoImpl* self)
     {
         // This is the element count of the vector whose begin and end pointers sit at offsets 144
         // and 148. Each element is 24 bytes.
         return (uint)((*(int*)((nint)self + 144L + 4L) - *(int*)((nint)self + 144L)) / 24);
     }
 
-    internal static uint csq(libsidplayfp.SidTuneInfoImpl* self)
+    internal static uint CommentStringCount(libsidplayfp.SidTuneInfoImpl* self)
     {
         return (uint)((*(int*)((nint)self + 156L + 4L) - *(int*)((nint)self + 156L)) / 24);
     }
@@ -362,22 +362,22 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static uint cst(libsidplayfp.SidTuneInfoImpl* self)
+    internal static uint DataFileLength(libsidplayfp.SidTuneInfoImpl* self)
     {
         return (uint)(*(int*)((nint)self + 32L));
     }
 
-    internal static uint csu(libsidplayfp.SidTuneInfoImpl* self)
+    internal static uint C64DataLength(libsidplayfp.SidTuneInfoImpl* self)
     {
         return (uint)(*(int*)((nint)self + 36L));
     }
 
-    internal static SidTuneInfo.clock_t csv(libsidplayfp.SidTuneInfoImpl* self)
+    internal static SidTuneInfo.clock_t ClockSpeed(libsidplayfp.SidTuneInfoImpl* self)
     {
         return (SidTuneInfo.clock_t)(*(int*)((nint)self + 24L));
     }
 
-    internal static sbyte* csw(libsidplayfp.SidTuneInfoImpl* self)
+    internal static sbyte* FormatString(libsidplayfp.SidTuneInfoImpl* self)
     {
         return (sbyte*)(*(int*)((nint)self + 4L));
     }
@@ -388,7 +388,7 @@ internal unsafe partial class Module1
         return *(byte*)((nint)self + 192L) != 0;
     }
 
-    internal static sbyte* csy(libsidplayfp.SidTuneInfoImpl* self)
+    internal static sbyte* TunePath(libsidplayfp.SidTuneInfoImpl* self)
     {
         std.basic_string* text = (std.basic_string*)((nint)self + 48L);
         sbyte* result;
@@ -405,7 +405,7 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static sbyte* csz(libsidplayfp.SidTuneInfoImpl* self)
+    internal static sbyte* DataFileName(libsidplayfp.SidTuneInfoImpl* self)
     {
         std.basic_string* text = (std.basic_string*)((nint)self + 72L);
         sbyte* result;
@@ -422,7 +422,7 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static sbyte* cta(libsidplayfp.SidTuneInfoImpl* self)
+    internal static sbyte* InfoFileName(libsidplayfp.SidTuneInfoImpl* self)
     {
         sbyte* result;
         // Offset 112 is the length word of the string at offset 96. An empty string yields null
@@ -492,20 +492,20 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static libsidplayfp.SidTuneBase* cte(byte* sourceBuffer, uint bufferLen)
+    internal static libsidplayfp.SidTuneBase* ReadTune(byte* sourceBuffer, uint bufferLen)
     {
-        return ctm(sourceBuffer, bufferLen);
+        return LoadPsid(sourceBuffer, bufferLen);
     }
 
-    internal static SidTuneInfo* ctf(libsidplayfp.SidTuneBase* self)
+    internal static SidTuneInfo* GetTuneInfo(libsidplayfp.SidTuneBase* self)
     {
         return (SidTuneInfo*)(*(int*)((nint)self + 4L));
     }
 
-    internal static SidTuneInfo* ctf(libsidplayfp.SidTuneBase* self, uint songNum)
+    internal static SidTuneInfo* GetTuneInfo(libsidplayfp.SidTuneBase* self, uint songNum)
     {
-        // ctg selects the song first, so the returned info describes songNum.
-        ctg(self, songNum);
+        // SelectSong selects the song first, so the returned info describes songNum.
+        SelectSong(self, songNum);
         return (SidTuneInfo*)(*(int*)((nint)self + 4L));
     }
 
@@ -1664,7 +1664,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Reads a PSID or RSID tune; anything that is not a whole one gives null.
     /// </summary>
-    internal static libsidplayfp.SidTuneBase* ctm(byte* sourceBuffer, uint bufferLen)
+    internal static libsidplayfp.SidTuneBase* LoadPsid(byte* sourceBuffer, uint bufferLen)
     {
         if (bufferLen < 0x76u)
         {
@@ -1765,16 +1765,16 @@ internal unsafe partial class Module1
             bcd(infoString, text, length);
             *(int*)((nint)infoStrings + 4L) += 24;
         }
-        ctg(tune, 0);
+        SelectSong(tune, 0);
         return tune;
     }
 
-    internal static uint ctg(libsidplayfp.SidTuneBase* self, uint songNum)
+    internal static uint SelectSong(libsidplayfp.SidTuneBase* self, uint songNum)
     {
         libsidplayfp.SidTuneInfoImpl* info = (libsidplayfp.SidTuneInfoImpl*)(*(int*)((nint)self + 4L));
-        if (songNum == 0 || songNum > csf(info))
+        if (songNum == 0 || songNum > Songs(info))
         {
-            songNum = csg(info);
+            songNum = StartSong(info);
         }
         *(int*)((nint)info + 16L) = (int)songNum;
         // A set speed bit means the CIA timer (60 Hz unless the tune sets it), a clear one the
@@ -1794,7 +1794,7 @@ internal unsafe partial class Module1
         FreeVectorBlock(self);
     }
 
-    internal static void cpw(libsidplayfp.SidTuneInfoImpl* self)
+    internal static void DestroyInfo(libsidplayfp.SidTuneInfoImpl* self)
     {
         delete((void*)(*(int*)((nint)self + 4L)), 8);
         DestroyString((std.basic_string*)((nint)self + 48L));
@@ -1809,11 +1809,11 @@ internal unsafe partial class Module1
 
     /// <summary>
     /// The owners' deleting destructors: bit 0 of flags frees the object after it is destroyed.
-    /// cqw takes a tune, with its info and its copy of the file.
+    /// DeleteTune takes a tune, with its info and its copy of the file.
     /// </summary>
-    internal static void cqw(uint self, uint flags)
+    internal static void DeleteTune(uint self, uint flags)
     {
-        cpi((std.unique_ptr_SidTuneInfoImpl*)((nint)self + 4L));
+        DestroyInfoOwner((std.unique_ptr_SidTuneInfoImpl*)((nint)self + 4L));
         std.vector_uint8* data = (std.vector_uint8*)((nint)self + 8L);
         cps(data, (byte*)(*(int*)data), (byte*)(*(int*)((nint)data + 4L)));
         FreeVectorBlock(data);

@@ -42,9 +42,9 @@ public unsafe class TuneTests
         return bytes;
     }
 
-    static libsidplayfp.SidTuneBase* Read(byte[] bytes) => Module1.cte(Native.Bytes(bytes), (uint)bytes.Length);
+    static libsidplayfp.SidTuneBase* Read(byte[] bytes) => Module1.ReadTune(Native.Bytes(bytes), (uint)bytes.Length);
 
-    static libsidplayfp.SidTuneInfoImpl* Info(libsidplayfp.SidTuneBase* tune) => (libsidplayfp.SidTuneInfoImpl*)Module1.ctf(tune);
+    static libsidplayfp.SidTuneInfoImpl* Info(libsidplayfp.SidTuneBase* tune) => (libsidplayfp.SidTuneInfoImpl*)Module1.GetTuneInfo(tune);
 
     static int[] Vector(libsidplayfp.SidTuneInfoImpl* info, int at, int width)
     {
@@ -56,7 +56,7 @@ public unsafe class TuneTests
     {
         std.unique_ptr_SidTuneBase* owner = Native.Zeroed<std.unique_ptr_SidTuneBase>(4);
         *(int*)owner = (int)tune;
-        Module1.cqz(owner);
+        Module1.DestroyTuneOwner(owner);
     }
 
     [Fact]
@@ -67,21 +67,21 @@ public unsafe class TuneTests
         libsidplayfp.SidTuneBase* tune = Read(bytes);
         libsidplayfp.SidTuneInfoImpl* info = Info(tune);
 
-        Assert.Equal("PSID v3", new string(Module1.csw(info)));
-        Assert.Equal(new uint[] { 40, 2, 2 }, new[] { Module1.csf(info), Module1.csg(info), Module1.csh(info) });
-        Assert.Equal(60, Module1.csj(info));
-        Assert.Equal(SidTuneInfo.clock_t.PAL, Module1.csv(info));
-        Assert.Equal(SidTuneInfo.compatibility_t.PSID, Module1.csn(info));
-        Assert.Equal((uint)bytes.Length, Module1.cst(info));
-        Assert.Equal(10u, Module1.csu(info));
-        Assert.Equal(new[] { 0x1000, 0x1003, 0x1006 }, new int[] { Module1.csc(info), Module1.csd(info), Module1.cse(info) });
-        Assert.Equal(new[] { 0x20, 0x10 }, new int[] { Module1.csk(info), Module1.csl(info) });
-        Assert.Equal(new uint[] { 3, 0 }, new[] { Module1.cso(info), Module1.csq(info) });
+        Assert.Equal("PSID v3", new string(Module1.FormatString(info)));
+        Assert.Equal(new uint[] { 40, 2, 2 }, new[] { Module1.Songs(info), Module1.StartSong(info), Module1.CurrentSong(info) });
+        Assert.Equal(60, Module1.SongSpeed(info));
+        Assert.Equal(SidTuneInfo.clock_t.PAL, Module1.ClockSpeed(info));
+        Assert.Equal(SidTuneInfo.compatibility_t.PSID, Module1.Compatibility(info));
+        Assert.Equal((uint)bytes.Length, Module1.DataFileLength(info));
+        Assert.Equal(10u, Module1.C64DataLength(info));
+        Assert.Equal(new[] { 0x1000, 0x1003, 0x1006 }, new int[] { Module1.LoadAddress(info), Module1.InitAddress(info), Module1.PlayAddress(info) });
+        Assert.Equal(new[] { 0x20, 0x10 }, new int[] { Module1.RelocStartPage(info), Module1.RelocPages(info) });
+        Assert.Equal(new uint[] { 3, 0 }, new[] { Module1.InfoStringCount(info), Module1.CommentStringCount(info) });
         Assert.Equal("", new string(Module1.css(info)));
         Assert.False(Module1.csx(info));
-        Assert.Equal("", new string(Module1.csy(info)));
-        Assert.Equal("", new string(Module1.csz(info)));
-        Assert.True(Module1.cta(info) == null);
+        Assert.Equal("", new string(Module1.TunePath(info)));
+        Assert.Equal("", new string(Module1.DataFileName(info)));
+        Assert.True(Module1.InfoFileName(info) == null);
 
         int* strings = (int*)((nint)info + 144);
         string[] texts = Enumerable.Range(0, 3).Select(i => new string(Module1.cva((std.basic_string*)(strings[0] + 24 * i)))).ToArray();
@@ -101,12 +101,12 @@ public unsafe class TuneTests
         libsidplayfp.SidTuneBase* tune = Read(Tune("RSID", 4, 0, 0, 1, 1, 0, 0x13A, data, 0x43, 0xE0));
         libsidplayfp.SidTuneInfoImpl* info = Info(tune);
 
-        Assert.Equal("RSID v4", new string(Module1.csw(info)));
-        Assert.Equal(0x1000, Module1.csc(info));
-        Assert.Equal(0x1000, Module1.csd(info));
-        Assert.Equal(2u, Module1.csu(info));
-        Assert.Equal(SidTuneInfo.compatibility_t.BASIC, Module1.csn(info));
-        Assert.Equal(SidTuneInfo.clock_t.NTSC, Module1.csv(info));
+        Assert.Equal("RSID v4", new string(Module1.FormatString(info)));
+        Assert.Equal(0x1000, Module1.LoadAddress(info));
+        Assert.Equal(0x1000, Module1.InitAddress(info));
+        Assert.Equal(2u, Module1.C64DataLength(info));
+        Assert.Equal(SidTuneInfo.compatibility_t.BASIC, Module1.Compatibility(info));
+        Assert.Equal(SidTuneInfo.clock_t.NTSC, Module1.ClockSpeed(info));
         // An odd second address byte means no second SID; the third is at $DE00.
         Assert.Equal(new[] { (int)SidTuneInfo.model_t.Both, (int)SidTuneInfo.model_t.MOS6581 }, Vector(info, 120, 4));
         Assert.Equal(new[] { 0xD400, 0xDE00 }, Vector(info, 132, 2));
@@ -118,25 +118,25 @@ public unsafe class TuneTests
     {
         libsidplayfp.SidTuneBase* tune = Read(Tune("PSID", 1, 0x1000, 0, 3, 3, 0x1, 0, new byte[] { 0x60 }));
         libsidplayfp.SidTuneInfoImpl* info = Info(tune);
-        Assert.Equal(3u, Module1.csh(info));
-        Assert.Equal(0, Module1.csj(info));
-        Assert.True((libsidplayfp.SidTuneInfoImpl*)Module1.ctf(tune, 1) == info);
-        Assert.Equal(new uint[] { 1, 60 }, new[] { Module1.csh(info), (uint)Module1.csj(info) });
-        Module1.ctf(tune, 0);
-        Assert.Equal(3u, Module1.csh(info));
-        Module1.ctf(tune, 4);
-        Assert.Equal(3u, Module1.csh(info));
+        Assert.Equal(3u, Module1.CurrentSong(info));
+        Assert.Equal(0, Module1.SongSpeed(info));
+        Assert.True((libsidplayfp.SidTuneInfoImpl*)Module1.GetTuneInfo(tune, 1) == info);
+        Assert.Equal(new uint[] { 1, 60 }, new[] { Module1.CurrentSong(info), (uint)Module1.SongSpeed(info) });
+        Module1.GetTuneInfo(tune, 0);
+        Assert.Equal(3u, Module1.CurrentSong(info));
+        Module1.GetTuneInfo(tune, 4);
+        Assert.Equal(3u, Module1.CurrentSong(info));
         Release(tune);
 
         // Songs past 32 take bit 31.
         tune = Read(Tune("PSID", 2, 0x1000, 0, 40, 1, 0x80000000u, 0, new byte[] { 0x60 }));
         info = Info(tune);
-        Module1.ctf(tune, 32);
-        Assert.Equal(60, Module1.csj(info));
-        Module1.ctf(tune, 35);
-        Assert.Equal(60, Module1.csj(info));
-        Module1.ctf(tune, 31);
-        Assert.Equal(0, Module1.csj(info));
+        Module1.GetTuneInfo(tune, 32);
+        Assert.Equal(60, Module1.SongSpeed(info));
+        Module1.GetTuneInfo(tune, 35);
+        Assert.Equal(60, Module1.SongSpeed(info));
+        Module1.GetTuneInfo(tune, 31);
+        Assert.Equal(0, Module1.SongSpeed(info));
         Release(tune);
     }
 
