@@ -21,8 +21,8 @@ internal static unsafe class Example
         fixed (byte* name = path)
         fixed (byte* data = file)
         {
-            Console.WriteLine("File:      " + new string((sbyte*)name + Module1.cvu((sbyte*)name)));
-            Console.WriteLine("Extension: " + new string(Module1.cvw((sbyte*)name)));
+            Console.WriteLine("File:      " + new string((sbyte*)name + Module1.FileNameWithoutPath((sbyte*)name)));
+            Console.WriteLine("Extension: " + new string(Module1.FileExtensionOfPath((sbyte*)name)));
             tune = Module1.ReadTune(data, (uint)file.Length);
         }
         if (tune == null)
@@ -37,7 +37,7 @@ internal static unsafe class Example
         {
             std.basic_string* text = (std.basic_string*)(infoStrings[0] + 24 * i);
             // The header's texts are Latin-1.
-            Console.WriteLine("Info {0}:    {1}", i + 1, new string(Module1.cva(text), 0, *(int*)((nint)text + 16), Encoding.GetEncoding(28591)));
+            Console.WriteLine("Info {0}:    {1}", i + 1, new string(Module1.StringChars(text), 0, *(int*)((nint)text + 16), Encoding.GetEncoding(28591)));
         }
         Console.WriteLine("Songs:     {0} (start song {1})", Module1.Songs(info), Module1.StartSong(info));
         Console.WriteLine("Load:      ${0:X4}  Init: ${1:X4}  Play: ${2:X4}", Module1.LoadAddress(info), Module1.InitAddress(info), Module1.PlayAddress(info));

@@ -186,7 +186,7 @@ internal unsafe partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static bool crd(sbyte* s1, sbyte* s2)
+    internal static bool EqualIgnoringCase(sbyte* s1, sbyte* s2)
     {
         return _stricmp(s1, s2) == 0;
     }
@@ -447,7 +447,7 @@ internal unsafe partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static bool crd(sbyte* s1, sbyte* s2, uint n)
+    internal static bool EqualIgnoringCase(sbyte* s1, sbyte* s2, uint n)
     {
         bool result;
         // The same pointer, or a limit of zero, counts as equal. A single null pointer never
@@ -516,7 +516,7 @@ internal unsafe partial class Module1
         czd((std.dj*)inner);
     }
 
-    internal static void cto(std.basic_string* destString, sbyte* sourceName, sbyte* sourceExt)
+    internal static void ReplaceExtension(std.basic_string* destString, sbyte* sourceName, sbyte* sourceExt)
     {
         sbyte* nameEnd = sourceName;
         if (*sourceName != 0)
@@ -528,7 +528,7 @@ internal unsafe partial class Module1
             while (*nameEnd != 0);
         }
         uint nameLength = (uint)((int)((nint)nameEnd - (nint)sourceName));
-        bcd(destString, sourceName, nameLength);
+        AssignString(destString, sourceName, nameLength);
         uint size = (uint)(*(int*)((nint)destString + 16L));
         sbyte* chars;
         if (16u <= (uint)(*(int*)((nint)destString + 20L)))
@@ -541,14 +541,14 @@ internal unsafe partial class Module1
         }
         // Finds the last '.' in the copied name. The name is then cut there and sourceExt
         // appended, so "tune.mus" with ".str" becomes "tune.str".
-        uint dotPosition = cvi(chars, size, 4294967295u, 46);
+        uint dotPosition = FindLastChar(chars, size, 4294967295u, 46);
         // The cut position must not exceed the length. A name with no '.' yields 4294967295 and
-        // reaches crs().
+        // reaches ThrowInvalidStringPosition().
         if ((uint)(*(int*)((nint)destString + 16L)) < dotPosition)
         {
-            crs();
+            ThrowInvalidStringPosition();
         }
-        ciw(destString, dotPosition);
+        TruncateString(destString, dotPosition);
         sbyte* extEnd = sourceExt;
         if (*sourceExt != 0)
         {
@@ -559,7 +559,7 @@ internal unsafe partial class Module1
             while (*extEnd != 0);
         }
         uint extLength = (uint)((int)((nint)extEnd - (nint)sourceExt));
-        bce(destString, sourceExt, extLength);
+        AppendString(destString, sourceExt, extLength);
     }
 
     internal static void ctx(std.filebuf* self, std.locale* _Loc)
@@ -729,7 +729,7 @@ internal unsafe partial class Module1
         *(int*)((nint)_Right + 8L) = end;
     }
 
-    internal static sbyte* cva(std.basic_string* self)
+    internal static sbyte* StringChars(std.basic_string* self)
     {
         sbyte* result;
         sbyte* chars;
@@ -855,7 +855,7 @@ internal unsafe partial class Module1
         return (byte*)(byteCount + (nint)_Dest);
     }
 
-    internal static uint cvu(sbyte* s)
+    internal static uint FileNameWithoutPath(sbyte* s)
     {
         uint result;
         sbyte* end = s;
@@ -897,7 +897,7 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static uint cvv(sbyte* s)
+    internal static uint SlashedFileNameWithoutPath(sbyte* s)
     {
         uint result;
         sbyte* end = s;
@@ -937,7 +937,7 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static sbyte* cvw(sbyte* s)
+    internal static sbyte* FileExtensionOfPath(sbyte* s)
     {
         sbyte* end = s;
         if (*s != 0)
@@ -1474,34 +1474,34 @@ internal unsafe partial class Module1
         std.vector_uint8 block;
         cvq(&block, grown + 1);
         sbyte* chars = (sbyte*)(*(int*)&block);
-        memmove((void*)chars, (void*)cva(self), size + 1);
+        memmove((void*)chars, (void*)StringChars(self), size + 1);
         DestroyString(self);
         *(int*)self = (int)chars;
         *(int*)((nint)self + 16L) = (int)size;
         *(int*)((nint)self + 20L) = (int)grown;
     }
 
-    internal static std.basic_string* bcd(std.basic_string* self, sbyte* _Ptr, uint _Count)
+    internal static std.basic_string* AssignString(std.basic_string* self, sbyte* _Ptr, uint _Count)
     {
         if (_Count > (uint)(*(int*)((nint)self + 20L)))
         {
             StringGrow(self, _Count);
         }
-        sbyte* chars = cva(self);
+        sbyte* chars = StringChars(self);
         memmove((void*)chars, (void*)_Ptr, _Count);
         *(int*)((nint)self + 16L) = (int)_Count;
         *(sbyte*)((nint)chars + (int)_Count) = 0;
         return self;
     }
 
-    internal static std.basic_string* bce(std.basic_string* self, sbyte* _Ptr, uint _Count)
+    internal static std.basic_string* AppendString(std.basic_string* self, sbyte* _Ptr, uint _Count)
     {
         uint size = (uint)(*(int*)((nint)self + 16L));
         if (_Count > (uint)(*(int*)((nint)self + 20L)) - size)
         {
             StringGrow(self, size + _Count);
         }
-        sbyte* chars = cva(self);
+        sbyte* chars = StringChars(self);
         memmove((void*)((nint)chars + (int)size), (void*)_Ptr, _Count);
         size += _Count;
         *(int*)((nint)self + 16L) = (int)size;
@@ -1509,14 +1509,14 @@ internal unsafe partial class Module1
         return self;
     }
 
-    internal static void ciw(std.basic_string* self, uint _Newsize)
+    internal static void TruncateString(std.basic_string* self, uint _Newsize)
     {
         // Cuts the string at _Newsize; the caller has checked that it lies within the string.
         *(int*)((nint)self + 16L) = (int)_Newsize;
-        *(sbyte*)((nint)cva(self) + (int)_Newsize) = 0;
+        *(sbyte*)((nint)StringChars(self) + (int)_Newsize) = 0;
     }
 
-    internal static uint cvi(sbyte* _Haystack, uint _Hay_size, uint _Start_at, sbyte _Ch)
+    internal static uint FindLastChar(sbyte* _Haystack, uint _Hay_size, uint _Start_at, sbyte _Ch)
     {
         // The search runs back from _Start_at, or from the last character when that lies past it.
         if (_Hay_size != 0)
@@ -1534,7 +1534,7 @@ internal unsafe partial class Module1
         return 4294967295u;
     }
 
-    internal static void crs()
+    internal static void ThrowInvalidStringPosition()
     {
         throw new System.ArgumentOutOfRangeException(null, "invalid string position");
     }
@@ -1762,7 +1762,7 @@ internal unsafe partial class Module1
             }
             std.basic_string* infoString = (std.basic_string*)(*(int*)((nint)infoStrings + 4L));
             ConstructEmptyString(infoString);
-            bcd(infoString, text, length);
+            AssignString(infoString, text, length);
             *(int*)((nint)infoStrings + 4L) += 24;
         }
         SelectSong(tune, 0);

@@ -3,23 +3,23 @@ using Xunit;
 
 public unsafe class BufferTests
 {
-    static string Chars(std.basic_string* text) => new string(Module1.cva(text));
+    static string Chars(std.basic_string* text) => new string(Module1.StringChars(text));
 
     [Fact]
     public void SiblingNameReplacesTheExtension()
     {
         std.basic_string* name = Native.Zeroed<std.basic_string>(24);
         Module1.ConstructEmptyString(name);
-        Module1.cto(name, Native.Text("tune.mus"), Native.Text(".str"));
+        Module1.ReplaceExtension(name, Native.Text("tune.mus"), Native.Text(".str"));
         Assert.Equal("tune.str", Chars(name));
         // A long name moves to the heap; a long extension grows the string while appending.
-        Module1.cto(name, Native.Text("songs/a.long.tune.name.mus"), Native.Text(".str"));
+        Module1.ReplaceExtension(name, Native.Text("songs/a.long.tune.name.mus"), Native.Text(".str"));
         Assert.Equal("songs/a.long.tune.name.str", Chars(name));
-        Module1.cto(name, Native.Text("a.b"), Native.Text(".an-extension-longer-than-the-name-was-before"));
+        Module1.ReplaceExtension(name, Native.Text("a.b"), Native.Text(".an-extension-longer-than-the-name-was-before"));
         Assert.Equal("a.an-extension-longer-than-the-name-was-before", Chars(name));
         Module1.DestroyString(name);
 
-        var e = Assert.Throws<ArgumentOutOfRangeException>(() => Module1.cto(name, Native.Text("nodot"), Native.Text(".str")));
+        var e = Assert.Throws<ArgumentOutOfRangeException>(() => Module1.ReplaceExtension(name, Native.Text("nodot"), Native.Text(".str")));
         Assert.Contains("invalid string position", e.Message);
     }
 

@@ -84,7 +84,7 @@ public unsafe class TuneTests
         Assert.True(Module1.InfoFileName(info) == null);
 
         int* strings = (int*)((nint)info + 144);
-        string[] texts = Enumerable.Range(0, 3).Select(i => new string(Module1.cva((std.basic_string*)(strings[0] + 24 * i)))).ToArray();
+        string[] texts = Enumerable.Range(0, 3).Select(i => new string(Module1.StringChars((std.basic_string*)(strings[0] + 24 * i)))).ToArray();
         Assert.Equal(new[] { "A name that fills all 32 bytes!!", "Someone", "2026 Nobody" }, texts);
         // A v3 header has a second SID only: the third address byte is not read.
         Assert.Equal(new[] { (int)SidTuneInfo.model_t.MOS8580, (int)SidTuneInfo.model_t.MOS6581 }, Vector(info, 120, 4));
