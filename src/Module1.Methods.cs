@@ -191,12 +191,12 @@ internal unsafe partial class Module1
         return _stricmp(s1, s2) == 0;
     }
 
-    internal static void crf(std.unique_ptr_md5Internal* self)
+    internal static void DestroyMd5Owner(std.unique_ptr_md5Internal* self)
     {
         uint stored = (uint)(*(int*)self);
         if (stored != 0)
         {
-            crb(stored, 1u);
+            DeleteMd5(stored, 1u);
         }
     }
 
@@ -972,57 +972,57 @@ internal unsafe partial class Module1
         return (sbyte*)((int)dotIndex + (nint)s);
     }
 
-    internal static void cvz(libsidplayfp.md5Internal* self, void* data, int nbytes)
+    internal static void Md5Append(libsidplayfp.md5Internal* self, void* data, int nbytes)
     {
         // The MD5 state sits 4 bytes into the wrapper. All four forwarders depend on that offset.
-        cwo((MD5*)((nint)self + 4L), data, nbytes);
+        Md5Append((MD5*)((nint)self + 4L), data, nbytes);
     }
 
-    internal static void cwa(libsidplayfp.md5Internal* self)
+    internal static void Md5Finish(libsidplayfp.md5Internal* self)
     {
-        cwp((MD5*)((nint)self + 4L));
+        Md5Finish((MD5*)((nint)self + 4L));
     }
 
-    internal static byte* cwb(libsidplayfp.md5Internal* self)
+    internal static byte* Md5Digest(libsidplayfp.md5Internal* self)
     {
-        return cwq((MD5*)((nint)self + 4L));
+        return Md5Digest((MD5*)((nint)self + 4L));
     }
 
-    internal static void cwc(libsidplayfp.md5Internal* self)
+    internal static void Md5Reset(libsidplayfp.md5Internal* self)
     {
-        cwm((MD5*)((nint)self + 4L));
+        Md5Reset((MD5*)((nint)self + 4L));
     }
 
     /// <summary>
     /// These four are the MD5 round functions, applied to the three state words for each step.
     /// </summary>
-    internal static uint cwg(MD5* self, uint x, uint y, uint z)
+    internal static uint Md5F(MD5* self, uint x, uint y, uint z)
     {
         return ~x & z | x & y;
     }
 
-    internal static uint cwh(MD5* self, uint x, uint y, uint z)
+    internal static uint Md5G(MD5* self, uint x, uint y, uint z)
     {
         return ~z & y | x & z;
     }
 
-    internal static uint cwi(MD5* self, uint x, uint y, uint z)
+    internal static uint Md5H(MD5* self, uint x, uint y, uint z)
     {
         return x ^ y ^ z;
     }
 
-    internal static uint cwj(MD5* self, uint x, uint y, uint z)
+    internal static uint Md5I(MD5* self, uint x, uint y, uint z)
     {
         return (~z | x) ^ y;
     }
 
-    internal static MD5* cwl(MD5* self)
+    internal static MD5* ConstructMd5(MD5* self)
     {
-        cwm(self);
+        Md5Reset(self);
         return self;
     }
 
-    internal static byte* cwq(MD5* self)
+    internal static byte* Md5Digest(MD5* self)
     {
         return (byte*)((nint)self + 88L);
     }
@@ -1823,7 +1823,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void crb(uint self, uint flags)
+    internal static void DeleteMd5(uint self, uint flags)
     {
         // An md5Internal owns nothing beyond itself.
         if ((flags & 1) != 0)
@@ -1848,7 +1848,7 @@ internal unsafe partial class Module1
         delete((void*)self, 88);
     }
 
-    internal static void cwm(MD5* self)
+    internal static void Md5Reset(MD5* self)
     {
         // RFC 1321: no bits counted, and the four state words' starting values.
         *(uint*)self = 0;
@@ -1859,7 +1859,7 @@ internal unsafe partial class Module1
         *(uint*)((nint)self + 20L) = 0x10325476u;
     }
 
-    internal static void cwo(MD5* self, void* data, int nbytes)
+    internal static void Md5Append(MD5* self, void* data, int nbytes)
     {
         byte* input = (byte*)data;
         uint left = (uint)nbytes;
@@ -1897,7 +1897,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void cwp(MD5* self)
+    internal static void Md5Finish(MD5* self)
     {
         // 0x80 and zeros up to 56 bytes into a block, then the bit count from before the padding.
         byte* padding = stackalloc byte[64];
@@ -1907,9 +1907,9 @@ internal unsafe partial class Module1
         {
             length[i] = (byte)(*(uint*)((nint)self + (i >> 2) * 4) >> ((i & 3) * 8));
         }
-        cwo(self, padding, (int)(((55 - (*(uint*)self >> 3)) & 63) + 1));
-        cwo(self, length, 8);
-        byte* digest = cwq(self);
+        Md5Append(self, padding, (int)(((55 - (*(uint*)self >> 3)) & 63) + 1));
+        Md5Append(self, length, 8);
+        byte* digest = Md5Digest(self);
         for (int i = 0; i < 16; i++)
         {
             digest[i] = (byte)(*(uint*)((nint)self + 8 + (i >> 2) * 4) >> ((i & 3) * 8));
@@ -1931,7 +1931,7 @@ internal unsafe partial class Module1
     internal static readonly int[] Md5Shifts = { 7, 12, 17, 22, 5, 9, 14, 20, 4, 11, 16, 23, 6, 10, 15, 21 };
 
     /// <summary>
-    /// One 64-byte block through the four rounds of RFC 1321, with the round functions cwg..cwj.
+    /// One 64-byte block through the four rounds of RFC 1321, with the round functions Md5F..Md5I.
     /// </summary>
     internal static void ProcessBlock(MD5* self, byte* block)
     {
@@ -1947,19 +1947,19 @@ internal unsafe partial class Module1
             switch (step >> 4)
             {
             case 0:
-                f = cwg(self, b, c, d);
+                f = Md5F(self, b, c, d);
                 word = step;
                 break;
             case 1:
-                f = cwh(self, b, c, d);
+                f = Md5G(self, b, c, d);
                 word = (5 * step + 1) & 15;
                 break;
             case 2:
-                f = cwi(self, b, c, d);
+                f = Md5H(self, b, c, d);
                 word = (3 * step + 5) & 15;
                 break;
             default:
-                f = cwj(self, b, c, d);
+                f = Md5I(self, b, c, d);
                 word = (7 * step) & 15;
                 break;
             }

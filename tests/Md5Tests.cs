@@ -7,17 +7,17 @@ public unsafe class Md5Tests
     static string Digest(params string[] pieces)
     {
         libsidplayfp.md5Internal* md5 = (libsidplayfp.md5Internal*)Module1.@new(108);
-        Module1.cwc(md5);
+        Module1.Md5Reset(md5);
         foreach (string piece in pieces)
         {
-            Module1.cvz(md5, Native.Bytes(Encoding.ASCII.GetBytes(piece)), piece.Length);
+            Module1.Md5Append(md5, Native.Bytes(Encoding.ASCII.GetBytes(piece)), piece.Length);
         }
-        Module1.cwa(md5);
-        byte* digest = Module1.cwb(md5);
+        Module1.Md5Finish(md5);
+        byte* digest = Module1.Md5Digest(md5);
         string hex = string.Concat(Enumerable.Range(0, 16).Select(i => digest[i].ToString("x2")));
         std.unique_ptr_md5Internal* owner = Native.Zeroed<std.unique_ptr_md5Internal>(4);
         *(int*)owner = (int)md5;
-        Module1.crf(owner);
+        Module1.DestroyMd5Owner(owner);
         return hex;
     }
 
