@@ -17,34 +17,34 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void cpl(std.vector_uint16* self)
+    internal static void DestroyAddressVector(std.vector_uint16* self)
     {
-        cpt(self);
+        TidyAddressVector(self);
     }
 
-    internal static void cpm(std.vector_model_t* self)
+    internal static void DestroyModelVector(std.vector_model_t* self)
     {
-        cpv(self);
+        TidyModelVector(self);
     }
 
-    internal static void cps(std.vector_uint8* self, byte* _First, byte* _Last)
+    internal static void DestroyBytes(std.vector_uint8* self, byte* _First, byte* _Last)
     {
     }
 
-    internal static std.allocator_uint8* cpx(std.vector_uint8* self)
+    internal static std.allocator_uint8* GetByteAllocator(std.vector_uint8* self)
     {
         return (std.allocator_uint8*)self;
     }
 
-    internal static void cpz(std.vector_uint16* self, ushort* _First, ushort* _Last)
+    internal static void DestroyAddresses(std.vector_uint16* self, ushort* _First, ushort* _Last)
     {
     }
 
-    internal static void cqb(std.vector_model_t* self, SidTuneInfo.model_t* _First, SidTuneInfo.model_t* _Last)
+    internal static void DestroyModels(std.vector_model_t* self, SidTuneInfo.model_t* _First, SidTuneInfo.model_t* _Last)
     {
     }
 
-    internal static uint cqi(std.vector_uint16* self, uint _Newsize)
+    internal static uint CalculateAddressGrowth(std.vector_uint16* self, uint _Newsize)
     {
         // Capacity is counted in 2-byte elements, which is why the byte span is shifted right by
         // one.
@@ -74,22 +74,22 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static ushort* cqj(std.allocator_uint16* self, uint _Count)
+    internal static ushort* AllocateAddresses(std.allocator_uint16* self, uint _Count)
     {
-        // Counts above this limit would overflow the doubled byte count, so baz() is reached
+        // Counts above this limit would overflow the doubled byte count, so ThrowBadArrayNewLength() is reached
         // before any multiplication.
         if (_Count > 2147483647u)
         {
-            baz();
+            ThrowBadArrayNewLength();
         }
         uint byteCount = _Count * 2;
         void* memory;
-        // Blocks of 4096 bytes or more go through bcx and smaller ones through @new. Which
+        // Blocks of 4096 bytes or more go through AllocateBigBlock and smaller ones through @new. Which
         // function allocated a block decides how it must be freed. A zero count allocates nothing
         // and yields null.
         if (byteCount >= 4096u)
         {
-            memory = bcx(byteCount);
+            memory = AllocateBigBlock(byteCount);
         }
         else if (byteCount != 0)
         {
@@ -102,7 +102,7 @@ internal unsafe partial class Module1
         return (ushort*)memory;
     }
 
-    internal static ushort* cql(ushort* _First, ushort* _Last, ushort* _Dest, std.allocator_uint16* _Al)
+    internal static ushort* MoveAddresses(ushort* _First, ushort* _Last, ushort* _Dest, std.allocator_uint16* _Al)
     {
         int byteCount = (int)((nint)_Last - (nint)_First);
         memmove((void*)_Dest, (void*)_First, (uint)byteCount);
@@ -115,7 +115,7 @@ internal unsafe partial class Module1
     {
     }
 
-    internal static uint cqp(std.vector_uint8* self, uint _Newsize)
+    internal static uint CalculateByteGrowth(std.vector_uint8* self, uint _Newsize)
     {
         // This buffer holds bytes, so the capacity is the raw span and the limit is 2147483647
         // bytes.
@@ -142,12 +142,12 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static byte* cqq(std.vector_uint8* self, byte* _First, byte* _Last, byte* _Dest)
+    internal static byte* CopyIntoByteVector(std.vector_uint8* self, byte* _First, byte* _Last, byte* _Dest)
     {
-        return cqt(_First, _Last, _Dest, (std.allocator_uint8*)self);
+        return CopyBytes(_First, _Last, _Dest, (std.allocator_uint8*)self);
     }
 
-    internal static byte* cqr(byte* _First, byte* _Last, byte* _Dest)
+    internal static byte* CopyBytesBackward(byte* _First, byte* _Last, byte* _Dest)
     {
         uint byteCount = (uint)(int)((nint)_Last - (nint)_First);
         // This copies backward: the block ends at _Dest and the returned pointer is its new start.
@@ -155,14 +155,14 @@ internal unsafe partial class Module1
         return (byte*)memmove((void*)((nint)_Dest - (int)byteCount), (void*)_First, byteCount);
     }
 
-    internal static byte* cqs(byte* _First, byte* _Last, byte* _Dest)
+    internal static byte* CopyBytesForward(byte* _First, byte* _Last, byte* _Dest)
     {
         uint byteCount = (uint)(int)((nint)_Last - (nint)_First);
         memmove((void*)_Dest, (void*)_First, byteCount);
         return (byte*)((int)byteCount + (nint)_Dest);
     }
 
-    internal static byte* cqt(byte* _First, byte* _Last, byte* _Dest, std.allocator_uint8* _Al)
+    internal static byte* CopyBytes(byte* _First, byte* _Last, byte* _Dest, std.allocator_uint8* _Al)
     {
         int byteCount = (int)((nint)_Last - (nint)_First);
         memmove((void*)_Dest, (void*)_First, (uint)byteCount);
@@ -223,7 +223,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static uint crx(std.vector_model_t* self, uint _Newsize)
+    internal static uint CalculateModelGrowth(std.vector_model_t* self, uint _Newsize)
     {
         // Elements here are 4 bytes wide, so the span is shifted by two and the cap is 1073741823
         // elements.
@@ -250,18 +250,18 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static SidTuneInfo.model_t* cry(std.allocator_model_t* self, uint _Count)
+    internal static SidTuneInfo.model_t* AllocateModels(std.allocator_model_t* self, uint _Count)
     {
         // This limit keeps the byte count (_Count * 4) within 32 bits.
         if (_Count > 1073741823u)
         {
-            baz();
+            ThrowBadArrayNewLength();
         }
         uint byteCount = _Count * 4;
         void* memory;
         if (byteCount >= 4096u)
         {
-            memory = bcx(byteCount);
+            memory = AllocateBigBlock(byteCount);
         }
         else if (byteCount != 0)
         {
@@ -274,7 +274,7 @@ internal unsafe partial class Module1
         return (SidTuneInfo.model_t*)memory;
     }
 
-    internal static SidTuneInfo.model_t* crz(SidTuneInfo.model_t* _First, SidTuneInfo.model_t* _Last, SidTuneInfo.model_t* _Dest, std.allocator_model_t* _Al)
+    internal static SidTuneInfo.model_t* MoveModels(SidTuneInfo.model_t* _First, SidTuneInfo.model_t* _Last, SidTuneInfo.model_t* _Dest, std.allocator_model_t* _Al)
     {
         int byteCount = (int)((nint)_Last - (nint)_First);
         memmove((void*)_Dest, (void*)_First, (uint)byteCount);
@@ -675,17 +675,17 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void cuo(std.vector_uint8* self, uint _Newcapacity)
+    internal static void ReserveBytes(std.vector_uint8* self, uint _Newcapacity)
     {
         // Capacity only ever grows here. A request at or below the current size does nothing.
         if (_Newcapacity > (uint)(*(int*)((nint)self + 8) - *(int*)self))
         {
-            // Requests above 2147483647 bytes reach cqn() before any reallocation.
+            // Requests above 2147483647 bytes reach ThrowVectorTooLong() before any reallocation.
             if (_Newcapacity > 2147483647u)
             {
-                cqn();
+                ThrowVectorTooLong();
             }
-            cuz(self, _Newcapacity);
+            ReallocateBytes(self, _Newcapacity);
         }
     }
 
@@ -716,7 +716,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Swaps all three pointers (first, last, end) so both buffers stay consistent.
     /// </summary>
-    internal static void cuy(std.vector_storage* self, std.vector_storage* _Right)
+    internal static void SwapVectorStorage(std.vector_storage* self, std.vector_storage* _Right)
     {
         int first = *(int*)self;
         *(int*)self = *(int*)_Right;
@@ -784,13 +784,13 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static std.vector_uint8* cvf(std.vector_uint8* self, byte* _First, byte* _Last, std.allocator_uint8* _Al)
+    internal static std.vector_uint8* ConstructByteVector(std.vector_uint8* self, byte* _First, byte* _Last, std.allocator_uint8* _Al)
     {
         *(int*)self = 0;
         *(int*)((nint)self + 4L) = 0;
         *(int*)((nint)self + 8L) = 0;
         std.forward_iterator_tag tag = default(std.forward_iterator_tag);
-        cvo(self, _First, _Last, tag);
+        InitializeByteVector(self, _First, _Last, tag);
         return self;
     }
 
@@ -823,14 +823,14 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void cvq(std.vector_uint8* self, uint _Newcapacity)
+    internal static void AllocateByteVector(std.vector_uint8* self, uint _Newcapacity)
     {
         byte** lastPtr = (byte**)((nint)self + 4L);
         nint endAddress = (nint)((nint)self + 8L);
         void* memory;
         if (_Newcapacity >= 4096u)
         {
-            memory = bcx(_Newcapacity);
+            memory = AllocateBigBlock(_Newcapacity);
         }
         else if (_Newcapacity != 0)
         {
@@ -1472,7 +1472,7 @@ internal unsafe partial class Module1
             grown = capacity + (capacity >> 1);
         }
         std.vector_uint8 block;
-        cvq(&block, grown + 1);
+        AllocateByteVector(&block, grown + 1);
         sbyte* chars = (sbyte*)(*(int*)&block);
         memmove((void*)chars, (void*)StringChars(self), size + 1);
         DestroyString(self);
@@ -1539,24 +1539,24 @@ internal unsafe partial class Module1
         throw new System.ArgumentOutOfRangeException(null, "invalid string position");
     }
 
-    internal static void baz()
+    internal static void ThrowBadArrayNewLength()
     {
         throw new System.OverflowException("bad array new length");
     }
 
-    internal static void cqn()
+    internal static void ThrowVectorTooLong()
     {
         throw new System.OverflowException("vector too long");
     }
 
-    internal static void* bcx(uint _Bytes)
+    internal static void* AllocateBigBlock(uint _Bytes)
     {
         // Big blocks are aligned to 32 bytes. The block @new gave sits just before, and its
         // address in the word before the aligned block, for FreeBlock.
         uint blockSize = _Bytes + 39;
         if (blockSize <= _Bytes)
         {
-            baz();
+            ThrowBadArrayNewLength();
         }
         uint container = (uint)@new(blockSize);
         uint aligned = (container + 39) & ~31u;
@@ -1565,7 +1565,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Frees a block from cqj, cry or cvq. The byte count tells which allocator it came from, so
+    /// Frees a block from AllocateAddresses, AllocateModels or AllocateByteVector. The byte count tells which allocator it came from, so
     /// it must be the count the block was allocated with.
     /// </summary>
     internal static void FreeBlock(void* block, uint byteCount)
@@ -1592,39 +1592,39 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void cpt(std.vector_uint16* self)
+    internal static void TidyAddressVector(std.vector_uint16* self)
     {
-        cpz(self, (ushort*)(*(int*)self), (ushort*)(*(int*)((nint)self + 4L)));
+        DestroyAddresses(self, (ushort*)(*(int*)self), (ushort*)(*(int*)((nint)self + 4L)));
         FreeVectorBlock((std.vector_uint8*)self);
     }
 
-    internal static void cpv(std.vector_model_t* self)
+    internal static void TidyModelVector(std.vector_model_t* self)
     {
-        cqb(self, (SidTuneInfo.model_t*)(*(int*)self), (SidTuneInfo.model_t*)(*(int*)((nint)self + 4L)));
+        DestroyModels(self, (SidTuneInfo.model_t*)(*(int*)self), (SidTuneInfo.model_t*)(*(int*)((nint)self + 4L)));
         FreeVectorBlock((std.vector_uint8*)self);
     }
 
-    internal static void cvo(std.vector_uint8* self, byte* _First, byte* _Last, std.forward_iterator_tag _Tag)
+    internal static void InitializeByteVector(std.vector_uint8* self, byte* _First, byte* _Last, std.forward_iterator_tag _Tag)
     {
         uint count = (uint)(int)((nint)_Last - (nint)_First);
         if (count != 0)
         {
-            cvq(self, count);
-            *(int*)((nint)self + 4L) = (int)cqq(self, _First, _Last, (byte*)(*(int*)self));
+            AllocateByteVector(self, count);
+            *(int*)((nint)self + 4L) = (int)CopyIntoByteVector(self, _First, _Last, (byte*)(*(int*)self));
         }
     }
 
-    internal static void cuz(std.vector_uint8* self, uint _Newcapacity)
+    internal static void ReallocateBytes(std.vector_uint8* self, uint _Newcapacity)
     {
         // The bytes move to a block of exactly the new capacity, and the old block is freed.
         byte* first = (byte*)(*(int*)self);
         byte* last = (byte*)(*(int*)((nint)self + 4L));
         std.vector_uint8 grown;
-        cvq(&grown, _Newcapacity);
-        *(int*)((nint)(&grown) + 4L) = (int)cqt(first, last, (byte*)(*(int*)&grown), cpx(self));
-        cps(self, first, last);
+        AllocateByteVector(&grown, _Newcapacity);
+        *(int*)((nint)(&grown) + 4L) = (int)CopyBytes(first, last, (byte*)(*(int*)&grown), GetByteAllocator(self));
+        DestroyBytes(self, first, last);
         FreeVectorBlock(self);
-        cuy((std.vector_storage*)self, (std.vector_storage*)&grown);
+        SwapVectorStorage((std.vector_storage*)self, (std.vector_storage*)&grown);
     }
 
     internal static void PushSidAddress(std.vector_uint16* self, ushort address)
@@ -1633,10 +1633,10 @@ internal unsafe partial class Module1
         if ((nint)last == *(int*)((nint)self + 8L))
         {
             ushort* first = (ushort*)(*(int*)self);
-            uint capacity = cqi(self, (uint)(((nint)last - (nint)first) >> 1) + 1);
-            ushort* grown = cqj((std.allocator_uint16*)self, capacity);
-            last = cql(first, last, grown, (std.allocator_uint16*)self);
-            cpt(self);
+            uint capacity = CalculateAddressGrowth(self, (uint)(((nint)last - (nint)first) >> 1) + 1);
+            ushort* grown = AllocateAddresses((std.allocator_uint16*)self, capacity);
+            last = MoveAddresses(first, last, grown, (std.allocator_uint16*)self);
+            TidyAddressVector(self);
             *(int*)self = (int)grown;
             *(int*)((nint)self + 8L) = (int)(grown + capacity);
         }
@@ -1650,10 +1650,10 @@ internal unsafe partial class Module1
         if ((nint)last == *(int*)((nint)self + 8L))
         {
             SidTuneInfo.model_t* first = (SidTuneInfo.model_t*)(*(int*)self);
-            uint capacity = crx(self, (uint)(((nint)last - (nint)first) >> 2) + 1);
-            SidTuneInfo.model_t* grown = cry((std.allocator_model_t*)self, capacity);
-            last = crz(first, last, grown, (std.allocator_model_t*)self);
-            cpv(self);
+            uint capacity = CalculateModelGrowth(self, (uint)(((nint)last - (nint)first) >> 2) + 1);
+            SidTuneInfo.model_t* grown = AllocateModels((std.allocator_model_t*)self, capacity);
+            last = MoveModels(first, last, grown, (std.allocator_model_t*)self);
+            TidyModelVector(self);
             *(int*)self = (int)grown;
             *(int*)((nint)self + 8L) = (int)(grown + capacity);
         }
@@ -1702,7 +1702,7 @@ internal unsafe partial class Module1
         *(int*)tune = 0;
         *(int*)((nint)tune + 4L) = (int)info;
         std.vector_uint8* data = (std.vector_uint8*)((nint)tune + 8L);
-        cvf(data, sourceBuffer, sourceBuffer + bufferLen, cpx(data));
+        ConstructByteVector(data, sourceBuffer, sourceBuffer + bufferLen, GetByteAllocator(data));
         *(uint*)((nint)tune + 20L) = endian_big32(sourceBuffer + 0x12);
 
         // The format text, "PSID v2" and the like, is the info's own block.
@@ -1751,7 +1751,7 @@ internal unsafe partial class Module1
 
         // Name, author and released: 32 bytes each, NUL-padded.
         std.vector_uint8* infoStrings = (std.vector_uint8*)((nint)info + 144L);
-        cvq(infoStrings, 72);
+        AllocateByteVector(infoStrings, 72);
         for (uint field = 0; field < 3; field++)
         {
             sbyte* text = (sbyte*)(sourceBuffer + 0x16 + 32 * field);
@@ -1803,8 +1803,8 @@ internal unsafe partial class Module1
         DestroyString((std.basic_string*)((nint)self + 168L));
         DestroyStrings((std.vector_uint8*)((nint)self + 144L));
         DestroyStrings((std.vector_uint8*)((nint)self + 156L));
-        cpm((std.vector_model_t*)((nint)self + 120L));
-        cpl((std.vector_uint16*)((nint)self + 132L));
+        DestroyModelVector((std.vector_model_t*)((nint)self + 120L));
+        DestroyAddressVector((std.vector_uint16*)((nint)self + 132L));
     }
 
     /// <summary>
@@ -1815,7 +1815,7 @@ internal unsafe partial class Module1
     {
         DestroyInfoOwner((std.unique_ptr_SidTuneInfoImpl*)((nint)self + 4L));
         std.vector_uint8* data = (std.vector_uint8*)((nint)self + 8L);
-        cps(data, (byte*)(*(int*)data), (byte*)(*(int*)((nint)data + 4L)));
+        DestroyBytes(data, (byte*)(*(int*)data), (byte*)(*(int*)((nint)data + 4L)));
         FreeVectorBlock(data);
         if ((flags & 1) != 0)
         {

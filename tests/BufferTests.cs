@@ -33,14 +33,14 @@ public unsafe class BufferTests
         }
         byte* source = Native.Bytes(bytes);
         std.vector_uint8* buffer = Native.Zeroed<std.vector_uint8>(12);
-        Module1.cvf(buffer, source, source + 100, Module1.cpx(buffer));
+        Module1.ConstructByteVector(buffer, source, source + 100, Module1.GetByteAllocator(buffer));
         int* fields = (int*)buffer;
         Assert.Equal(100, fields[1] - fields[0]);
         Assert.Equal(100, fields[2] - fields[0]);
 
-        // Past 4096 bytes the block comes from bcx, aligned to 32 bytes.
-        Module1.cuo(buffer, 5000);
-        Module1.cuo(buffer, 50);
+        // Past 4096 bytes the block comes from AllocateBigBlock, aligned to 32 bytes.
+        Module1.ReserveBytes(buffer, 5000);
+        Module1.ReserveBytes(buffer, 50);
         Assert.Equal(0, fields[0] & 31);
         Assert.Equal(100, fields[1] - fields[0]);
         Assert.Equal(5000, fields[2] - fields[0]);
@@ -50,14 +50,14 @@ public unsafe class BufferTests
         }
 
         std.vector_uint8* other = Native.Zeroed<std.vector_uint8>(12);
-        Module1.cuy((std.vector_storage*)buffer, (std.vector_storage*)other);
+        Module1.SwapVectorStorage((std.vector_storage*)buffer, (std.vector_storage*)other);
         int block = ((int*)other)[0];
         Assert.Equal(new[] { 0, 0, 0 }, new[] { fields[0], fields[1], fields[2] });
         Assert.Equal(100, ((int*)other)[1] - block);
 
         // Freed the way it was allocated, the block is handed out again.
         Module1.FreeVectorBlock(other);
-        Module1.cuo(buffer, 5000);
+        Module1.ReserveBytes(buffer, 5000);
         Assert.Equal(block, fields[0]);
     }
 
@@ -67,26 +67,26 @@ public unsafe class BufferTests
         int* vector = Native.Zeroed<int>(12);
         vector[0] = 0x1000;
         vector[2] = 0x1000 + 40;
-        Assert.Equal(60u, Module1.cqp((std.vector_uint8*)vector, 41));
-        Assert.Equal(100u, Module1.cqp((std.vector_uint8*)vector, 100));
-        Assert.Equal(30u, Module1.cqi((std.vector_uint16*)vector, 21));
-        Assert.Equal(15u, Module1.crx((std.vector_model_t*)vector, 11));
-        Assert.Equal(20u, Module1.crx((std.vector_model_t*)vector, 20));
+        Assert.Equal(60u, Module1.CalculateByteGrowth((std.vector_uint8*)vector, 41));
+        Assert.Equal(100u, Module1.CalculateByteGrowth((std.vector_uint8*)vector, 100));
+        Assert.Equal(30u, Module1.CalculateAddressGrowth((std.vector_uint16*)vector, 21));
+        Assert.Equal(15u, Module1.CalculateModelGrowth((std.vector_model_t*)vector, 11));
+        Assert.Equal(20u, Module1.CalculateModelGrowth((std.vector_model_t*)vector, 20));
 
         // A span of 3,200,000,000 bytes is past the point where half again would pass each limit.
         vector[0] = -1600000000;
         vector[2] = 1600000000;
-        Assert.Equal(2147483647u, Module1.cqp((std.vector_uint8*)vector, 1));
-        Assert.Equal(2147483647u, Module1.cqi((std.vector_uint16*)vector, 1));
-        Assert.Equal(1073741823u, Module1.crx((std.vector_model_t*)vector, 1));
+        Assert.Equal(2147483647u, Module1.CalculateByteGrowth((std.vector_uint8*)vector, 1));
+        Assert.Equal(2147483647u, Module1.CalculateAddressGrowth((std.vector_uint16*)vector, 1));
+        Assert.Equal(1073741823u, Module1.CalculateModelGrowth((std.vector_model_t*)vector, 1));
     }
 
     [Fact]
     public void RequestsPastTheLimitsFail()
     {
-        Assert.Contains("bad array new length", Assert.Throws<OverflowException>(() => Module1.cqj(null, 2147483648u)).Message);
-        Assert.Contains("bad array new length", Assert.Throws<OverflowException>(() => Module1.cry(null, 1073741824u)).Message);
+        Assert.Contains("bad array new length", Assert.Throws<OverflowException>(() => Module1.AllocateAddresses(null, 2147483648u)).Message);
+        Assert.Contains("bad array new length", Assert.Throws<OverflowException>(() => Module1.AllocateModels(null, 1073741824u)).Message);
         std.vector_uint8* buffer = Native.Zeroed<std.vector_uint8>(12);
-        Assert.Contains("vector too long", Assert.Throws<OverflowException>(() => Module1.cuo(buffer, 2147483648u)).Message);
+        Assert.Contains("vector too long", Assert.Throws<OverflowException>(() => Module1.ReserveBytes(buffer, 2147483648u)).Message);
     }
 }
