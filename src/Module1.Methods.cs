@@ -214,12 +214,12 @@ internal unsafe partial class Module1
         return endian_32(*ptr, *(ptr + 1L), *(ptr + 2L), *(ptr + 3L));
     }
 
-    internal static void cro(std.unique_ptr_ifstream* self)
+    internal static void DestroyStreamOwner(std.unique_ptr_ifstream* self)
     {
         uint stored = (uint)(*(int*)self);
         if (stored != 0)
         {
-            crh(stored, 1u);
+            DeleteStream(stored, 1u);
         }
     }
 
@@ -509,10 +509,10 @@ internal unsafe partial class Module1
         return (SidTuneInfo*)(*(int*)((nint)self + 4L));
     }
 
-    internal static void ctj(std.ifstream* self)
+    internal static void DestroyStream(std.ifstream* self)
     {
         std.ifstream* inner = (std.ifstream*)((nint)self + 112L);
-        cum(inner);
+        DestroyFileBuffer(inner);
         czd((std.dj*)inner);
     }
 
@@ -539,10 +539,10 @@ internal unsafe partial class Module1
         {
             chars = (sbyte*)destString;
         }
-        // Finds the last '.' in the copied name. The name is then cut there and sourceExt
+        // Finds the last '.' in the copied name. The name is then ResetBackSlot there and sourceExt
         // appended, so "tune.mus" with ".str" becomes "tune.str".
         uint dotPosition = FindLastChar(chars, size, 4294967295u, 46);
-        // The cut position must not exceed the length. A name with no '.' yields 4294967295 and
+        // The ResetBackSlot position must not exceed the length. A name with no '.' yields 4294967295 and
         // reaches ThrowInvalidStringPosition().
         if ((uint)(*(int*)((nint)destString + 16L)) < dotPosition)
         {
@@ -562,23 +562,23 @@ internal unsafe partial class Module1
         AppendString(destString, sourceExt, extLength);
     }
 
-    internal static void ctx(std.filebuf* self, std.locale* _Loc)
+    internal static void InitConverter(std.filebuf* self, std.locale* _Loc)
     {
-        std.codecvt* converter = cvg(_Loc);
-        // When dah reports true, the converter slot is cleared. cug relies on a zero slot to push
+        std.codecvt* converter = GetConverter(_Loc);
+        // When always_noconv reports true, the converter slot is cleared. PutBack relies on a zero slot to push
         // characters straight back with ungetc.
-        if (dah((std.codecvt_base*)converter))
+        if (always_noconv((std.codecvt_base*)converter))
         {
             *(int*)((nint)self + 56L) = 0;
         }
         else
         {
             *(int*)((nint)self + 56L) = (int)converter;
-            day((std.streambuf*)self);
+            _Init((std.streambuf*)self);
         }
     }
 
-    internal static std.streambuf* ctz(std.filebuf* self, sbyte* _Buffer, long _Count)
+    internal static std.streambuf* SetBuffer(std.filebuf* self, sbyte* _Buffer, long _Count)
     {
         int mode;
         // A null buffer with zero count selects a different setvbuf mode than a supplied buffer
@@ -597,7 +597,7 @@ internal unsafe partial class Module1
         {
             // Only after setvbuf succeeds is the stream reinitialised on the same file. On
             // failure, or with no file, null is returned.
-            cuv(self, *(int*)((nint)self + 76L), std.filebuf._Initfl._Openfl);
+            InitFileBuffer(self, *(int*)((nint)self + 76L), std.filebuf._Initfl._Openfl);
             result = (std.streambuf*)self;
         }
         else
@@ -607,15 +607,15 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static int cug(std.filebuf* self, int _Meta)
+    internal static int PutBack(std.filebuf* self, int _Meta)
     {
         // If a character already lies before the read position and it equals _Meta (or _Meta is
         // end-of-file), the position simply steps back.
-        if (czo((std.streambuf*)self) != null && (nuint)(nint)czp((std.streambuf*)self) < (nuint)(nint)czo((std.streambuf*)self))
+        if (gptr((std.streambuf*)self) != null && (nuint)(nint)eback((std.streambuf*)self) < (nuint)(nint)gptr((std.streambuf*)self))
         {
-            if (_Meta == -1 || (byte)(*(sbyte*)((nint)czo((std.streambuf*)self) - 1)) == _Meta)
+            if (_Meta == -1 || (byte)(*(sbyte*)((nint)gptr((std.streambuf*)self) - 1)) == _Meta)
             {
-                dav((std.streambuf*)self);
+                _Gndec((std.streambuf*)self);
                 int result;
                 if (_Meta == -1)
                 {
@@ -646,10 +646,10 @@ internal unsafe partial class Module1
             std.filebuf* backChar = (std.filebuf*)((nint)self + 60L);
             // The one-byte slot at offset 60 holds a single put-back character. If the read area
             // already points at it, a second character is refused with -1.
-            if ((nint)czo((std.streambuf*)self) != (nint)backChar)
+            if ((nint)gptr((std.streambuf*)self) != (nint)backChar)
             {
                 *(sbyte*)backChar = (sbyte)_Meta;
-                cus(self);
+                SetBackSlot(self);
                 return _Meta;
             }
             return -1;
@@ -657,7 +657,7 @@ internal unsafe partial class Module1
         return -1;
     }
 
-    internal static void cui(std.filebuf* self)
+    internal static void UnlockFile(std.filebuf* self)
     {
         uint file = (uint)(*(int*)((nint)self + 76L));
         if (file != 0)
@@ -666,7 +666,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void cuj(std.filebuf* self)
+    internal static void LockFile(std.filebuf* self)
     {
         uint file = (uint)(*(int*)((nint)self + 76L));
         if (file != 0)
@@ -689,27 +689,27 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void cus(std.filebuf* self)
+    internal static void SetBackSlot(std.filebuf* self)
     {
         std.filebuf* backChar = (std.filebuf*)((nint)self + 60L);
         // The real read area is saved at offsets 80 and 84 only when it is not already the slot.
         // This keeps a repeated call from overwriting the saved range with the slot itself.
-        if ((nint)czp((std.streambuf*)self) != (nint)backChar)
+        if ((nint)eback((std.streambuf*)self) != (nint)backChar)
         {
-            *(int*)((nint)self + 80L) = (int)czp((std.streambuf*)self);
-            *(int*)((nint)self + 84L) = (int)czm((std.streambuf*)self);
+            *(int*)((nint)self + 80L) = (int)eback((std.streambuf*)self);
+            *(int*)((nint)self + 84L) = (int)egptr((std.streambuf*)self);
         }
         // The read area becomes the single byte at offset 60, ending at 61.
-        czk((std.streambuf*)self, (sbyte*)backChar, (sbyte*)backChar, (sbyte*)((nint)self + 61L));
+        setg((std.streambuf*)self, (sbyte*)backChar, (sbyte*)backChar, (sbyte*)((nint)self + 61L));
     }
 
-    internal static void cut(std.filebuf* self)
+    internal static void ResetBackSlot(std.filebuf* self)
     {
         // Restores the saved read area only while the one-byte slot is active.
-        if ((nint)czp((std.streambuf*)self) == (nint)self + 60L)
+        if ((nint)eback((std.streambuf*)self) == (nint)self + 60L)
         {
             int savedBegin = *(int*)((nint)self + 80L);
-            czk((std.streambuf*)self, (sbyte*)savedBegin, (sbyte*)savedBegin, (sbyte*)(*(int*)((nint)self + 84L)));
+            setg((std.streambuf*)self, (sbyte*)savedBegin, (sbyte*)savedBegin, (sbyte*)(*(int*)((nint)self + 84L)));
         }
     }
 
@@ -745,7 +745,7 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static sbyte cvb(std.istreambuf_iterator* self)
+    internal static sbyte IteratorPeek(std.istreambuf_iterator* self)
     {
         // A zero file pointer marks the end iterator. Reaching end-of-file turns this iterator
         // into one.
@@ -753,7 +753,7 @@ internal unsafe partial class Module1
         bool gotChar = false;
         if (file != 0)
         {
-            int ch = daz((std.streambuf*)file);
+            int ch = sgetc((std.streambuf*)file);
             if (ch != -1)
             {
                 *(sbyte*)((nint)self + 5L) = (sbyte)ch;
@@ -768,12 +768,12 @@ internal unsafe partial class Module1
         return *(sbyte*)((nint)self + 5L);
     }
 
-    internal static void cvc(std.istreambuf_iterator* self)
+    internal static void IteratorIncrement(std.istreambuf_iterator* self)
     {
         uint file = (uint)(*(int*)self);
         // A failed advance turns the iterator into the end iterator. Otherwise the cached
         // character is marked stale.
-        if (file == 0 || dba((std.streambuf*)file) == -1)
+        if (file == 0 || sbumpc((std.streambuf*)file) == -1)
         {
             *(int*)self = 0;
             *(sbyte*)((nint)self + 4L) = 1;
@@ -795,17 +795,17 @@ internal unsafe partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static bool cvl(std.istreambuf_iterator* self, std.istreambuf_iterator* _Right)
+    internal static bool IteratorEqual(std.istreambuf_iterator* self, std.istreambuf_iterator* _Right)
     {
         // Any pending read is forced first, so an iterator sitting at end-of-file compares equal
         // to the end iterator.
         if (*(byte*)((nint)self + 4L) == 0)
         {
-            cvb(self);
+            IteratorPeek(self);
         }
         if (*(byte*)((nint)_Right + 4L) == 0)
         {
-            cvb(_Right);
+            IteratorPeek(_Right);
         }
         bool selfAtEnd = *(int*)self == 0;
         bool rightAtEnd = *(int*)_Right == 0;
@@ -814,12 +814,12 @@ internal unsafe partial class Module1
         return selfAtEnd == rightAtEnd;
     }
 
-    internal static void cvp(std.unique_ptr_filebuf* self)
+    internal static void DestroyFileBufferOwner(std.unique_ptr_filebuf* self)
     {
         uint stored = (uint)(*(int*)self);
         if (stored != 0)
         {
-            cpr(stored);
+            DeleteFileBuffer(stored);
         }
     }
 
@@ -1832,18 +1832,18 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void crh(uint self, uint flags)
+    internal static void DeleteStream(uint self, uint flags)
     {
-        ctj((std.ifstream*)self);
+        DestroyStream((std.ifstream*)self);
         if ((flags & 1) != 0)
         {
             delete((void*)self, 200);
         }
     }
 
-    internal static void cpr(uint self)
+    internal static void DeleteFileBuffer(uint self)
     {
-        cum((std.ifstream*)self);
+        DestroyFileBuffer((std.ifstream*)self);
         czd((std.dj*)self);
         delete((void*)self, 88);
     }
@@ -2004,39 +2004,39 @@ internal unsafe partial class Module1
     internal static std.filebuf* ConstructFileBuffer(std.filebuf* self)
     {
         *(int*)self = fileBufferTable;
-        cuv(self, 0, std.filebuf._Initfl._Newfl);
+        InitFileBuffer(self, 0, std.filebuf._Initfl._Newfl);
         return self;
     }
 
     internal static int FileBufferUflow(std.filebuf* self)
     {
         // The runtime calls this once the read area is empty: a back slot that was in use is left
-        // (cut) before the file is read.
+        // (ResetBackSlot) before the file is read.
         uint file = (uint)(*(int*)((nint)self + 76L));
         if (file == 0)
         {
             return -1;
         }
-        cut(self);
+        ResetBackSlot(self);
         return fgetc((_iobuf*)file);
     }
 
     internal static int FileBufferUnderflow(std.filebuf* self)
     {
-        // A peek takes the next character and puts it back (cug), so the next take finds it again.
+        // A peek takes the next character and puts it back (PutBack), so the next take finds it again.
         int meta = FileBufferUflow(self);
         if (meta != -1)
         {
-            cug(self, meta);
+            PutBack(self, meta);
         }
         return meta;
     }
 
-    internal static void cuv(std.filebuf* self, int _File, std.filebuf._Initfl _Which)
+    internal static void InitFileBuffer(std.filebuf* self, int _File, std.filebuf._Initfl _Which)
     {
         // Binds the buffer to _File afresh: no converter, the back slot unused, nothing saved, and
         // the file closed by this buffer only when it was opened for it.
-        day((std.streambuf*)self);
+        _Init((std.streambuf*)self);
         *(int*)((nint)self + 56L) = 0;
         *(int*)((nint)self + 60L) = 0;
         *(int*)((nint)self + 72L) = _Which == std.filebuf._Initfl._Openfl ? 1 : 0;
@@ -2045,27 +2045,27 @@ internal unsafe partial class Module1
         *(int*)((nint)self + 84L) = 0;
     }
 
-    internal static void cum(std.ifstream* self)
+    internal static void DestroyFileBuffer(std.ifstream* self)
     {
-        // ctj hands in the stream's file buffer itself.
+        // DestroyStream hands in the stream's file buffer itself.
         std.filebuf* buffer = (std.filebuf*)self;
         uint file = (uint)(*(int*)((nint)buffer + 76L));
         if (file != 0)
         {
-            cut(buffer);
+            ResetBackSlot(buffer);
             if (*(int*)((nint)buffer + 72L) != 0)
             {
                 fclose((_iobuf*)file);
             }
         }
-        cuv(buffer, 0, std.filebuf._Initfl._Closefl);
+        InitFileBuffer(buffer, 0, std.filebuf._Initfl._Closefl);
     }
 
-    internal static std.codecvt* cvg(std.locale* _Loc)
+    internal static std.codecvt* GetConverter(std.locale* _Loc)
     {
-        // The runtime makes the locale's converter (dbd).
+        // The runtime makes the locale's converter (_Getcat).
         std.locale.facet* converter = null;
-        dbd(&converter, _Loc);
+        _Getcat(&converter, _Loc);
         return (std.codecvt*)converter;
     }
 }

@@ -200,7 +200,7 @@ internal unsafe partial class Module1
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void czk(std.streambuf* p0, sbyte* p1, sbyte* p2, sbyte* p3);
+	internal static extern void setg(std.streambuf* p0, sbyte* p1, sbyte* p2, sbyte* p3);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -210,7 +210,7 @@ internal unsafe partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	internal static extern sbyte* czm(std.streambuf* p0);
+	internal static extern sbyte* egptr(std.streambuf* p0);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -220,12 +220,12 @@ internal unsafe partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	internal static extern sbyte* czo(std.streambuf* p0);
+	internal static extern sbyte* gptr(std.streambuf* p0);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern sbyte* czp(std.streambuf* p0);
+	internal static extern sbyte* eback(std.streambuf* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -422,7 +422,7 @@ internal unsafe partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static extern bool dah(std.codecvt_base* p0);
+	internal static extern bool always_noconv(std.codecvt_base* p0);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -494,7 +494,7 @@ internal unsafe partial class Module1
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern sbyte* dav(std.streambuf* p0);
+	internal static extern sbyte* _Gndec(std.streambuf* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -509,22 +509,22 @@ internal unsafe partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern void day(std.streambuf* p0, sbyte** p1, sbyte** p2, int* p3, sbyte** p4, sbyte** p5, int* p6);
+	internal static extern void _Init(std.streambuf* p0, sbyte** p1, sbyte** p2, int* p3, sbyte** p4, sbyte** p5, int* p6);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void day(std.streambuf* p0);
+	internal static extern void _Init(std.streambuf* p0);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern int daz(std.streambuf* p0);
+	internal static extern int sgetc(std.streambuf* p0);
 
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern int dba(std.streambuf* p0);
+	internal static extern int sbumpc(std.streambuf* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -539,7 +539,7 @@ internal unsafe partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern uint dbd(std.locale.facet** p0, std.locale* p1);
+	internal static extern uint _Getcat(std.locale.facet** p0, std.locale* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
@@ -632,7 +632,7 @@ internal unsafe partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	[DllImport("msvcrt", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	internal static extern _iobuf* dbe(sbyte* p0, int p1, int p2);
+	internal static extern _iobuf* _Fiopen(sbyte* p0, int p1, int p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]

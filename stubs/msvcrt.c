@@ -117,23 +117,23 @@ int _stricmp(const char *s1, const char *s2)
 typedef struct streambuf { uint32_t table, eback, gptr, egptr, unused[10]; } streambuf;
 typedef struct streambuf_table { int (*underflow)(streambuf *self); int (*uflow)(streambuf *self); } streambuf_table;
 
-char *czo(streambuf *self) { return PTR(self->gptr); }
-char *czp(streambuf *self) { return PTR(self->eback); }
-char *czm(streambuf *self) { return PTR(self->egptr); }
+char *gptr(streambuf *self) { return PTR(self->gptr); }
+char *eback(streambuf *self) { return PTR(self->eback); }
+char *egptr(streambuf *self) { return PTR(self->egptr); }
 
-void czk(streambuf *self, char *first, char *next, char *last)
+void setg(streambuf *self, char *first, char *next, char *last)
 {
     self->eback = FIELD(first);
     self->gptr = FIELD(next);
     self->egptr = FIELD(last);
 }
 
-char *dav(streambuf *self)
+char *_Gndec(streambuf *self)
 {
     return PTR(--self->gptr);
 }
 
-void day(streambuf *self)
+void _Init(streambuf *self)
 {
     self->eback = self->gptr = self->egptr = 0;
     for (int i = 0; i < 10; i++)
@@ -141,14 +141,14 @@ void day(streambuf *self)
 }
 
 /* Peek and take: from the read area while it holds a character, else through the buffer. */
-int daz(streambuf *self)
+int sgetc(streambuf *self)
 {
     if (self->gptr && self->gptr < self->egptr)
         return *(unsigned char *)PTR(self->gptr);
     return ((streambuf_table *)PTR(self->table))->underflow(self);
 }
 
-int dba(streambuf *self)
+int sbumpc(streambuf *self)
 {
     if (self->gptr && self->gptr < self->egptr)
         return *(unsigned char *)PTR(self->gptr++);
@@ -157,14 +157,14 @@ int dba(streambuf *self)
 
 void czd(streambuf *self)
 {
-    day(self);
+    _Init(self);
     self->table = 0;
 }
 
 /* The one converter this runtime has is char to char, which never converts. */
 static uint32_t char_converter[2];
 
-uint32_t dbd(void **facet, void *locale)
+uint32_t _Getcat(void **facet, void *locale)
 {
     (void)locale;
     if (facet && !*facet)
@@ -172,7 +172,7 @@ uint32_t dbd(void **facet, void *locale)
     return 2;
 }
 
-int dah(void *converter)
+int always_noconv(void *converter)
 {
     (void)converter;
     return 1;
@@ -182,7 +182,7 @@ int dah(void *converter)
 typedef struct _iobuf { FILE *file; } _iobuf;
 
 /* Opens as the stream buffer's open does; mode bits: in 1, out 2, app 8, trunc 16, binary 32. */
-_iobuf *dbe(const char *name, int mode, int protection)
+_iobuf *_Fiopen(const char *name, int mode, int protection)
 {
     const char *how;
     (void)protection;

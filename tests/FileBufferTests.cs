@@ -9,7 +9,7 @@ public unsafe class FileBufferTests
         string path = Path.GetTempFileName();
         File.WriteAllText(path, text);
         Module1.ConstructFileBuffer(buffer);
-        Module1.cuv(buffer, (int)Module1.dbe(Native.Text(path), 1, 64), std.filebuf._Initfl._Openfl);
+        Module1.InitFileBuffer(buffer, (int)Module1._Fiopen(Native.Text(path), 1, 64), std.filebuf._Initfl._Openfl);
         return buffer;
     }
 
@@ -26,9 +26,9 @@ public unsafe class FileBufferTests
     {
         std.istreambuf_iterator* end = Native.Zeroed<std.istreambuf_iterator>(8);
         var text = new StringBuilder();
-        for (; !Module1.cvl(iterator, end); Module1.cvc(iterator))
+        for (; !Module1.IteratorEqual(iterator, end); Module1.IteratorIncrement(iterator))
         {
-            text.Append((char)Module1.cvb(iterator));
+            text.Append((char)Module1.IteratorPeek(iterator));
         }
         return text.ToString();
     }
@@ -37,7 +37,7 @@ public unsafe class FileBufferTests
     {
         std.unique_ptr_filebuf* owner = Native.Zeroed<std.unique_ptr_filebuf>(4);
         *(int*)owner = (int)buffer;
-        Module1.cvp(owner);
+        Module1.DestroyFileBufferOwner(owner);
     }
 
     static int OpenFiles() => Directory.GetFileSystemEntries("/proc/self/fd").Length;
@@ -49,17 +49,17 @@ public unsafe class FileBufferTests
         std.ifstream* stream = (std.ifstream*)Module1.@new(200);
         std.filebuf* buffer = Bind((std.filebuf*)((nint)stream + 112), "hello");
         std.istreambuf_iterator* iterator = Iterator(buffer);
-        Assert.Equal((sbyte)'h', Module1.cvb(iterator));
-        Module1.cvc(iterator);
-        Assert.Equal((sbyte)'e', Module1.cvb(iterator));
-        Module1.cvc(iterator);
+        Assert.Equal((sbyte)'h', Module1.IteratorPeek(iterator));
+        Module1.IteratorIncrement(iterator);
+        Assert.Equal((sbyte)'e', Module1.IteratorPeek(iterator));
+        Module1.IteratorIncrement(iterator);
         // No converter: the file itself takes the character back (ungetc).
-        Assert.Equal('e', Module1.cug(buffer, 'e'));
+        Assert.Equal('e', Module1.PutBack(buffer, 'e'));
         Assert.Equal("ello", ReadToEnd(iterator));
 
         std.unique_ptr_ifstream* owner = Native.Zeroed<std.unique_ptr_ifstream>(4);
         *(int*)owner = (int)stream;
-        Module1.cro(owner);
+        Module1.DestroyStreamOwner(owner);
         Assert.Equal(openBefore, OpenFiles());
     }
 
@@ -67,22 +67,22 @@ public unsafe class FileBufferTests
     public void SetbufLocaleAndLockOnABoundFile()
     {
         std.filebuf* buffer = NewBuffer();
-        Assert.True(Module1.ctz(buffer, null, 0) == null);
+        Assert.True(Module1.SetBuffer(buffer, null, 0) == null);
         Bind(buffer, "abc");
-        Assert.True(Module1.ctz(buffer, null, 0) == (std.streambuf*)buffer);
-        Assert.True(Module1.ctz(buffer, (sbyte*)Module1.@new(512), 512) == (std.streambuf*)buffer);
-        Module1.ctx(buffer, Native.Zeroed<std.locale>(4));
+        Assert.True(Module1.SetBuffer(buffer, null, 0) == (std.streambuf*)buffer);
+        Assert.True(Module1.SetBuffer(buffer, (sbyte*)Module1.@new(512), 512) == (std.streambuf*)buffer);
+        Module1.InitConverter(buffer, Native.Zeroed<std.locale>(4));
         Assert.Equal(0, *(int*)((nint)buffer + 56));
-        Module1.cuj(buffer);
+        Module1.LockFile(buffer);
         Assert.Equal("abc", ReadToEnd(Iterator(buffer)));
-        Module1.cui(buffer);
+        Module1.UnlockFile(buffer);
         Release(buffer);
     }
 
     [Fact]
     public void AMissingFileGivesNoFileAndTheEndAtOnce()
     {
-        Assert.True(Module1.dbe(Native.Text("/nonexistent/tune.sid"), 1, 64) == null);
+        Assert.True(Module1._Fiopen(Native.Text("/nonexistent/tune.sid"), 1, 64) == null);
         std.filebuf* buffer = NewBuffer();
         Assert.Equal("", ReadToEnd(Iterator(buffer)));
         Release(buffer);
@@ -92,15 +92,15 @@ public unsafe class FileBufferTests
     public void BackSlotHoldsOneCharacterUntilItIsRead()
     {
         std.filebuf* buffer = Bind(NewBuffer(), "xyz");
-        // With a converter stored, cug does not try ungetc and uses the one-byte slot.
+        // With a converter stored, PutBack does not try ungetc and uses the one-byte slot.
         *(int*)((nint)buffer + 56) = 1;
-        Assert.Equal('Q', Module1.cug(buffer, 'Q'));
-        Assert.True(Module1.czo((std.streambuf*)buffer) == (sbyte*)((nint)buffer + 60));
-        Assert.Equal(-1, Module1.cug(buffer, 'R'));
+        Assert.Equal('Q', Module1.PutBack(buffer, 'Q'));
+        Assert.True(Module1.gptr((std.streambuf*)buffer) == (sbyte*)((nint)buffer + 60));
+        Assert.Equal(-1, Module1.PutBack(buffer, 'R'));
         *(int*)((nint)buffer + 56) = 0;
-        Assert.Equal('Q', Module1.dba((std.streambuf*)buffer));
+        Assert.Equal('Q', Module1.sbumpc((std.streambuf*)buffer));
         // The character just read from the slot is put back by stepping back over it.
-        Assert.Equal('Q', Module1.cug(buffer, 'Q'));
+        Assert.Equal('Q', Module1.PutBack(buffer, 'Q'));
         Assert.Equal("Qxyz", ReadToEnd(Iterator(buffer)));
         Release(buffer);
     }
