@@ -1030,7 +1030,7 @@ internal unsafe partial class Module1
     [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
     [System.Security.SecurityCritical]
     [System.Security.Permissions.SecurityPermission(System.Security.Permissions.SecurityAction.Assert, UnmanagedCode = true)]
-    internal static int cwr(_EXCEPTION_POINTERS* pExPtrs)
+    internal static int TerminateOnCxxException(_EXCEPTION_POINTERS* pExPtrs)
     {
         int result;
         EHExceptionRecord* record = (EHExceptionRecord*)(*(int*)pExPtrs);
@@ -1053,28 +1053,28 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static void cws(System.Exception innerException, System.Exception nestedException)
+    internal static void ThrowNestedModuleLoadException(System.Exception innerException, System.Exception nestedException)
     {
         throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
     }
 
-    internal static void cwt(string errorMessage)
+    internal static void ThrowModuleLoadException(string errorMessage)
     {
         throw new CrtImplementationDetails.ModuleLoadException(errorMessage);
     }
 
-    internal static void cwt(string errorMessage, System.Exception innerException)
+    internal static void ThrowModuleLoadException(string errorMessage, System.Exception innerException)
     {
         throw new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
     }
 
-    internal static void cwu(System.EventHandler handler)
+    internal static void RegisterModuleUninitializer(System.EventHandler handler)
     {
         CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static System.Guid cwv(_GUID* guid)
+    internal static System.Guid ToGuid(_GUID* guid)
     {
         long data1 = *(int*)guid;
         long data2 = *(ushort*)((nint)guid + 4L);
@@ -1106,7 +1106,7 @@ internal unsafe partial class Module1
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static int cwy(void* cookie)
+    internal static int DoNothing(void* cookie)
     {
         System.GC.KeepAlive(int.MaxValue);
         return 0;
@@ -1114,10 +1114,10 @@ internal unsafe partial class Module1
 
     [System.Security.SecuritySafeCritical]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static bool cxb()
+    internal static bool NeedsInitialization()
     {
         int needsInit;
-        if (cwz() && !azl || cxa() && !azs && (int)__scrt_current_native_startup_state == 0)
+        if (HasPerProcessInitializers() && !perProcessInitialized || HasNativeRuntime() && !nativeInitialized && (int)__scrt_current_native_startup_state == 0)
         {
             needsInit = 1;
         }
@@ -1129,24 +1129,24 @@ internal unsafe partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static bool cxc()
+    internal static bool IsDefaultDomainStarted()
     {
-        return azj;
+        return defaultDomainStarted;
     }
 
-    internal static void cxe()
+    internal static void ResetDomainInitialized()
     {
-        azn = 0;
+        domainInitialized = 0;
     }
 
-    internal static void cxf()
+    internal static void ResetDomainUninitialized()
     {
-        azh = 0;
+        domainUninitialized = 0;
     }
 
-    internal static void cxg()
+    internal static void ResetIsDefaultDomain()
     {
-        azq = false;
+        isDefaultDomain = false;
     }
 
     internal static void cxh()
@@ -1170,61 +1170,61 @@ internal unsafe partial class Module1
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static void cxm(CrtImplementationDetails.LanguageSupport* self)
+    internal static void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* self)
     {
         // Each step first records its own failure message, so a failure names the stage that
         // broke.
-        cyb((gcroot*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        cxd();
+        SetGcRootTarget((gcroot*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        StartDefaultDomain();
     }
 
     [System.Diagnostics.DebuggerStepThrough]
     [System.Security.SecurityCritical]
-    internal static void cxq(CrtImplementationDetails.LanguageSupport* self)
+    internal static void InitializeUninitializer(CrtImplementationDetails.LanguageSupport* self)
     {
-        cyb((gcroot*)self, "The C++ module failed to load during registration for the unload events.\n");
-        cwu(cxv);
+        SetGcRootTarget((gcroot*)self, "The C++ module failed to load during registration for the unload events.\n");
+        RegisterModuleUninitializer(OnDomainUnload);
     }
 
     [System.Security.SecurityCritical]
-    internal static void cxs()
+    internal static void UninitializeAppDomain()
     {
         _app_exit_callback();
     }
 
     [System.Security.SecurityCritical]
-    internal static int cxt(void* cookie)
+    internal static int EndDefaultDomain(void* cookie)
     {
         // The exit callbacks run before any flag is cleared.
         _exit_callback();
-        azl = false;
-        // _cexit runs only when azp is set. The startup state is then reset to uninitialized so a
+        perProcessInitialized = false;
+        // _cexit runs only when nativeExitPending is set. The startup state is then reset to uninitialized so a
         // later load can start native code again.
-        if (azp)
+        if (nativeExitPending)
         {
             _cexit();
             __scrt_current_native_startup_state = __scrt_native_startup_state.uninitialized;
-            azp = false;
+            nativeExitPending = false;
         }
-        azs = false;
+        nativeInitialized = false;
         return 0;
     }
 
     [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
     [System.Security.SecurityCritical]
     [System.Runtime.ConstrainedExecution.PrePrepareMethod]
-    internal static void cxv(object sender, System.EventArgs e)
+    internal static void OnDomainUnload(object sender, System.EventArgs e)
     {
-        // The exchange on azh lets only one unload event run the cleanup, even if several events
+        // The exchange on domainUninitialized lets only one unload event run the cleanup, even if several events
         // fire.
-        if (azn != 0 && System.Threading.Interlocked.Exchange(ref azh, 1) == 0)
+        if (domainInitialized != 0 && System.Threading.Interlocked.Exchange(ref domainUninitialized, 1) == 0)
         {
-            // azm counts registered users. Only the caller that brings it to zero runs cxu.
-            bool isLast = System.Threading.Interlocked.Decrement(ref azm) == 0;
-            cxs();
+            // loadedModuleCount counts registered users. Only the caller that brings it to zero runs UninitializeDefaultDomain.
+            bool isLast = System.Threading.Interlocked.Decrement(ref loadedModuleCount) == 0;
+            UninitializeAppDomain();
             if (isLast)
             {
-                cxu();
+                UninitializeDefaultDomain();
             }
         }
     }
@@ -1232,86 +1232,86 @@ internal unsafe partial class Module1
     [System.Security.SecurityCritical]
     [System.Diagnostics.DebuggerStepThrough]
     [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
-    internal static void cxw(CrtImplementationDetails.LanguageSupport* self, System.Exception innerException)
+    internal static void CleanupFailedLoad(CrtImplementationDetails.LanguageSupport* self, System.Exception innerException)
     {
         try
         {
-            // This undoes the registration made in cxz after a failed load. A failure here is
+            // This undoes the registration made in InitializeLanguageSupport after a failed load. A failure here is
             // reported together with the original exception.
-            bool isLast = System.Threading.Interlocked.Decrement(ref azm) == 0;
-            cxs();
+            bool isLast = System.Threading.Interlocked.Decrement(ref loadedModuleCount) == 0;
+            UninitializeAppDomain();
             if (isLast)
             {
-                cxu();
+                UninitializeDefaultDomain();
             }
         }
         catch (System.Exception nestedException)
         {
-            cws(innerException, nestedException);
+            ThrowNestedModuleLoadException(innerException, nestedException);
         }
         catch
         {
-            cws(innerException, null);
+            ThrowNestedModuleLoadException(innerException, null);
         }
     }
 
     [System.Security.SecurityCritical]
-    internal static CrtImplementationDetails.LanguageSupport* cxx(CrtImplementationDetails.LanguageSupport* self)
+    internal static CrtImplementationDetails.LanguageSupport* ConstructLanguageSupport(CrtImplementationDetails.LanguageSupport* self)
     {
-        cyd((gcroot*)self);
+        ConstructGcRoot((gcroot*)self);
         return self;
     }
 
     [System.Security.SecurityCritical]
-    internal static void cxy(CrtImplementationDetails.LanguageSupport* self)
+    internal static void DestroyLanguageSupport(CrtImplementationDetails.LanguageSupport* self)
     {
-        cyc((gcroot*)self);
+        DestroyGcRoot((gcroot*)self);
     }
 
     [System.Runtime.ConstrainedExecution.ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
     [System.Diagnostics.DebuggerStepThrough]
     [System.Security.SecurityCritical]
-    internal static void cxz(CrtImplementationDetails.LanguageSupport* self)
+    internal static void InitializeLanguageSupport(CrtImplementationDetails.LanguageSupport* self)
     {
         bool registered = false;
         System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
         try
         {
-            // cyb records the message that is used if loading fails. cya reads it back in the
+            // SetGcRootTarget records the message that is used if loading fails. GetGcRootTarget reads it back in the
             // catch blocks.
-            cyb((gcroot*)self, "The C++ module failed to load.\n");
+            SetGcRootTarget((gcroot*)self, "The C++ module failed to load.\n");
             System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
             }
             finally
             {
-                System.Threading.Interlocked.Increment(ref azm);
+                System.Threading.Interlocked.Increment(ref loadedModuleCount);
                 registered = true;
             }
-            cxr(self);
+            RunInitializationSteps(self);
         }
         catch (System.Exception exception)
         {
             // The count is undone only if it was actually incremented.
             if (registered)
             {
-                cxw(self, exception);
+                CleanupFailedLoad(self, exception);
             }
-            cwt(cya((gcroot*)self), exception);
+            ThrowModuleLoadException(GetGcRootTarget((gcroot*)self), exception);
         }
         catch
         {
             if (registered)
             {
-                cxw(self, null);
+                CleanupFailedLoad(self, null);
             }
-            cwt(cya((gcroot*)self), null);
+            ThrowModuleLoadException(GetGcRootTarget((gcroot*)self), null);
         }
     }
 
     [System.Security.SecuritySafeCritical]
-    internal static string cya(gcroot* self)
+    internal static string GetGcRootTarget(gcroot* self)
     {
         // The first word holds a GCHandle to the stored message string.
         return (string)((System.Runtime.InteropServices.GCHandle)(new System.IntPtr(*(int*)self))).Target;
@@ -1323,31 +1323,31 @@ internal unsafe partial class Module1
     static Module1()
     {
         CrtImplementationDetails.LanguageSupport languageSupport;
-        cxx(&languageSupport);
+        ConstructLanguageSupport(&languageSupport);
         try
         {
-            cxz(&languageSupport);
+            InitializeLanguageSupport(&languageSupport);
         }
         finally
         {
-            cxy(&languageSupport);
+            DestroyLanguageSupport(&languageSupport);
         }
     }
 
     [System.Security.SecurityCritical]
-    internal static void cxr(CrtImplementationDetails.LanguageSupport* self)
+    internal static void RunInitializationSteps(CrtImplementationDetails.LanguageSupport* self)
     {
-        cxe();
-        cxf();
-        cxg();
+        ResetDomainInitialized();
+        ResetDomainUninitialized();
+        ResetIsDefaultDomain();
         cxh();
         cxi();
         cxj();
         cxk();
-        azq = System.AppDomain.CurrentDomain.IsDefaultAppDomain();
-        if (azq)
+        isDefaultDomain = System.AppDomain.CurrentDomain.IsDefaultAppDomain();
+        if (isDefaultDomain)
         {
-            cxm(self);
+            InitializeDefaultAppDomain(self);
         }
         // There are no vtables to fix up and no per-process or per-domain initialisers to run, so
         // the steps that these fields track finish as soon as they are reached.
@@ -1355,63 +1355,63 @@ internal unsafe partial class Module1
         azo = CrtImplementationDetails.Progress.Finished;
         azf = CrtImplementationDetails.Progress.Finished;
         azi = CrtImplementationDetails.Progress.Finished;
-        cxq(self);
-        azn = 1;
+        InitializeUninitializer(self);
+        domainInitialized = 1;
     }
 
     [System.Security.SecurityCritical]
-    internal static void cxd()
+    internal static void StartDefaultDomain()
     {
-        // The default domain starts the native runtime pieces, once a process; cxt ends them.
-        azj = true;
-        if (cxb())
+        // The default domain starts the native runtime pieces, once a process; EndDefaultDomain ends them.
+        defaultDomainStarted = true;
+        if (NeedsInitialization())
         {
             __scrt_current_native_startup_state = __scrt_native_startup_state.initialized;
-            azs = true;
-            azp = true;
+            nativeInitialized = true;
+            nativeExitPending = true;
         }
     }
 
     [System.Security.SecurityCritical]
-    internal static void cxu()
+    internal static void UninitializeDefaultDomain()
     {
-        // Only a domain that ran the default domain's start (cxd) ends it.
-        if (cxc())
+        // Only a domain that ran the default domain's start (StartDefaultDomain) ends it.
+        if (IsDefaultDomainStarted())
         {
-            cxt(null);
+            EndDefaultDomain(null);
         }
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static bool cwz()
+    internal static bool HasPerProcessInitializers()
     {
         // No per-process initialisers: all managed state of the module is per domain.
         return false;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static bool cxa()
+    internal static bool HasNativeRuntime()
     {
         // The module carries native runtime pieces, whose start belongs to the default domain.
         return true;
     }
 
     [System.Security.SecurityCritical]
-    internal static gcroot* cyd(gcroot* self)
+    internal static gcroot* ConstructGcRoot(gcroot* self)
     {
         *(int*)self = (int)(System.IntPtr)System.Runtime.InteropServices.GCHandle.Alloc(null);
         return self;
     }
 
     [System.Security.SecurityCritical]
-    internal static void cyb(gcroot* self, string message)
+    internal static void SetGcRootTarget(gcroot* self, string message)
     {
         System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)(new System.IntPtr(*(int*)self));
         handle.Target = message;
     }
 
     [System.Security.SecurityCritical]
-    internal static void cyc(gcroot* self)
+    internal static void DestroyGcRoot(gcroot* self)
     {
         ((System.Runtime.InteropServices.GCHandle)(new System.IntPtr(*(int*)self))).Free();
     }

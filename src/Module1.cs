@@ -762,19 +762,19 @@ internal unsafe partial class Module1
 	internal static CrtImplementationDetails.Progress azf;
 
 	[FixedAddressValueType]
-	internal static int azh;
+	internal static int domainUninitialized;
 
 	[FixedAddressValueType]
 	internal static CrtImplementationDetails.Progress azi;
 
 	[FixedAddressValueType]
-	internal static int azn;
+	internal static int domainInitialized;
 
 	[FixedAddressValueType]
 	internal static CrtImplementationDetails.Progress azo;
 
 	[FixedAddressValueType]
-	internal static bool azq;
+	internal static bool isDefaultDomain;
 
 	[FixedAddressValueType]
 	internal static CrtImplementationDetails.Progress azr;
@@ -799,19 +799,19 @@ internal unsafe partial class Module1
 	internal unsafe static void** __onexitbegin_app_domain;
 
 	[FixedAddressValueType]
-	internal static bool azj;
+	internal static bool defaultDomainStarted;
 
 	[FixedAddressValueType]
-	internal static bool azl;
+	internal static bool perProcessInitialized;
 
 	[FixedAddressValueType]
-	internal static int azm;
+	internal static int loadedModuleCount;
 
 	[FixedAddressValueType]
-	internal static bool azp;
+	internal static bool nativeExitPending;
 
 	[FixedAddressValueType]
-	internal static bool azs;
+	internal static bool nativeInitialized;
 
 	/// <summary>
 	/// The reason the native entry point is running; uint.MaxValue while it is not.
