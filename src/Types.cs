@@ -120,7 +120,7 @@ namespace std
 
 namespace libsidplayfp
 {
-	/// <summary>Tune info; the layout is given at Module1's getters (LoadAddress..InfoFileName).</summary>
+	/// <summary>Tune info; the layout is given at Module1's getters (LoadAddress, Songs, ...).</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 196)]
 	internal struct SidTuneInfoImpl { }
 
