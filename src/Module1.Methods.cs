@@ -346,7 +346,6 @@ internal unsafe partial class Module1
     internal static sbyte* css(libsidplayfp.SidTuneInfoImpl* self)
     {
         std.basic_string* text = (std.basic_string*)((nint)self + 168L);
-        sbyte* result;
         sbyte* chars;
         // Small-string layout: once the capacity at offset 20 reaches 16, the characters live on
         // the heap and the first word points to them. Below that they are stored inline.
@@ -358,8 +357,7 @@ internal unsafe partial class Module1
         {
             chars = (sbyte*)text;
         }
-        result = chars;
-        return result;
+        return chars;
     }
 
     internal static uint DataFileLength(libsidplayfp.SidTuneInfoImpl* self)
@@ -391,7 +389,6 @@ internal unsafe partial class Module1
     internal static sbyte* TunePath(libsidplayfp.SidTuneInfoImpl* self)
     {
         std.basic_string* text = (std.basic_string*)((nint)self + 48L);
-        sbyte* result;
         sbyte* chars;
         if (16u <= (uint)(*(int*)((nint)text + 20L)))
         {
@@ -401,14 +398,12 @@ internal unsafe partial class Module1
         {
             chars = (sbyte*)text;
         }
-        result = chars;
-        return result;
+        return chars;
     }
 
     internal static sbyte* DataFileName(libsidplayfp.SidTuneInfoImpl* self)
     {
         std.basic_string* text = (std.basic_string*)((nint)self + 72L);
-        sbyte* result;
         sbyte* chars;
         if (16u <= (uint)(*(int*)((nint)text + 20L)))
         {
@@ -418,13 +413,11 @@ internal unsafe partial class Module1
         {
             chars = (sbyte*)text;
         }
-        result = chars;
-        return result;
+        return chars;
     }
 
     internal static sbyte* InfoFileName(libsidplayfp.SidTuneInfoImpl* self)
     {
-        sbyte* result;
         // Offset 112 is the length word of the string at offset 96. An empty string yields null
         // rather than a pointer to "".
         if (*(int*)((nint)self + 112L) != 0)
@@ -439,11 +432,9 @@ internal unsafe partial class Module1
             {
                 chars = (sbyte*)text;
             }
-            result = chars;
-            return result;
+            return chars;
         }
-        result = null;
-        return result;
+        return null;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -731,7 +722,6 @@ internal unsafe partial class Module1
 
     internal static sbyte* StringChars(std.basic_string* self)
     {
-        sbyte* result;
         sbyte* chars;
         if (16u <= (uint)(*(int*)((nint)self + 20L)))
         {
@@ -741,8 +731,7 @@ internal unsafe partial class Module1
         {
             chars = (sbyte*)self;
         }
-        result = chars;
-        return result;
+        return chars;
     }
 
     internal static sbyte IteratorPeek(std.istreambuf_iterator* self)
@@ -857,7 +846,6 @@ internal unsafe partial class Module1
 
     internal static uint FileNameWithoutPath(sbyte* s)
     {
-        uint result;
         sbyte* end = s;
         if (*s != 0)
         {
@@ -874,8 +862,7 @@ internal unsafe partial class Module1
         uint lastSeparator = uint.MaxValue;
         if (0u >= length)
         {
-            result = lastSeparator + 1;
-            return result;
+            return lastSeparator + 1;
         }
         do
         {
@@ -893,13 +880,11 @@ internal unsafe partial class Module1
             index++;
         }
         while (index < length);
-        result = lastSeparator + 1;
-        return result;
+        return lastSeparator + 1;
     }
 
     internal static uint SlashedFileNameWithoutPath(sbyte* s)
     {
-        uint result;
         sbyte* end = s;
         if (*s != 0)
         {
@@ -914,8 +899,7 @@ internal unsafe partial class Module1
         uint lastSeparator = uint.MaxValue;
         if (0u >= length)
         {
-            result = lastSeparator + 1;
-            return result;
+            return lastSeparator + 1;
         }
         do
         {
@@ -933,8 +917,7 @@ internal unsafe partial class Module1
             index++;
         }
         while (index < length);
-        result = lastSeparator + 1;
-        return result;
+        return lastSeparator + 1;
     }
 
     internal static sbyte* FileExtensionOfPath(sbyte* s)
