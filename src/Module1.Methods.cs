@@ -49,7 +49,6 @@ internal unsafe partial class Module1
         // Capacity is counted in 2-byte elements, which is why the byte span is shifted right by
         // one.
         uint capacity = (uint)(*(int*)((nint)self + 8L) - *(int*)self) >> 1;
-        uint grown;
         uint growth = capacity >> 1;
         // Growth is 1.5 times the current capacity. If that would pass the element limit, the
         // limit is returned instead. For example, capacity 10 gives 15. A request for 20 gets 20,
@@ -60,17 +59,8 @@ internal unsafe partial class Module1
         }
         else
         {
-            grown = growth + capacity;
-            uint result;
-            if (grown >= _Newsize)
-            {
-                result = grown;
-            }
-            else
-            {
-                result = _Newsize;
-            }
-            return result;
+            uint grown = growth + capacity;
+            return grown >= _Newsize ? grown : _Newsize;
         }
     }
 
@@ -120,7 +110,6 @@ internal unsafe partial class Module1
         // This buffer holds bytes, so the capacity is the raw span and the limit is 2147483647
         // bytes.
         uint capacity = (uint)(*(int*)((nint)self + 8) - *(int*)self);
-        uint grown;
         uint growth = capacity >> 1;
         if (capacity > 2147483647u - growth)
         {
@@ -128,17 +117,8 @@ internal unsafe partial class Module1
         }
         else
         {
-            grown = growth + capacity;
-            uint result;
-            if (grown >= _Newsize)
-            {
-                result = grown;
-            }
-            else
-            {
-                result = _Newsize;
-            }
-            return result;
+            uint grown = growth + capacity;
+            return grown >= _Newsize ? grown : _Newsize;
         }
     }
 
@@ -228,7 +208,6 @@ internal unsafe partial class Module1
         // Elements here are 4 bytes wide, so the span is shifted by two and the cap is 1073741823
         // elements.
         uint capacity = (uint)(*(int*)((nint)self + 8L) - *(int*)self) >> 2;
-        uint grown;
         uint growth = capacity >> 1;
         if (capacity > 1073741823u - growth)
         {
@@ -236,17 +215,8 @@ internal unsafe partial class Module1
         }
         else
         {
-            grown = growth + capacity;
-            uint result;
-            if (grown >= _Newsize)
-            {
-                result = grown;
-            }
-            else
-            {
-                result = _Newsize;
-            }
-            return result;
+            uint grown = growth + capacity;
+            return grown >= _Newsize ? grown : _Newsize;
         }
     }
 
@@ -583,19 +553,17 @@ internal unsafe partial class Module1
             mode = 0;
         }
         uint file = (uint)(*(int*)((nint)self + 76L));
-        std.streambuf* result;
         if (file != 0 && setvbuf((_iobuf*)file, _Buffer, mode, (uint)_Count) == 0)
         {
             // Only after setvbuf succeeds is the stream reinitialised on the same file. On
             // failure, or with no file, null is returned.
             InitFileBuffer(self, *(int*)((nint)self + 76L), std.filebuf._Initfl._Openfl);
-            result = (std.streambuf*)self;
+            return (std.streambuf*)self;
         }
         else
         {
-            result = null;
+            return null;
         }
-        return result;
     }
 
     internal static int PutBack(std.filebuf* self, int _Meta)
@@ -607,18 +575,8 @@ internal unsafe partial class Module1
             if (_Meta == -1 || (byte)(*(sbyte*)((nint)gptr((std.streambuf*)self) - 1)) == _Meta)
             {
                 _Gndec((std.streambuf*)self);
-                int result;
-                if (_Meta == -1)
-                {
-                    // Putting back end-of-file reports 0 rather than -1, so the caller sees
-                    // success.
-                    result = 0;
-                }
-                else
-                {
-                    result = _Meta;
-                }
-                return result;
+                // Putting back end-of-file reports 0 rather than -1, so the caller sees success.
+                return _Meta == -1 ? 0 : _Meta;
             }
         }
         uint file = (uint)(*(int*)((nint)self + 76L));
