@@ -973,25 +973,16 @@ internal unsafe partial class Module1
     [System.Security.Permissions.SecurityPermission(System.Security.Permissions.SecurityAction.Assert, UnmanagedCode = true)]
     internal static int TerminateOnCxxException(_EXCEPTION_POINTERS* pExPtrs)
     {
-        int result;
         EHExceptionRecord* record = (EHExceptionRecord*)(*(int*)pExPtrs);
         // Only records whose code equals this value are recorded as the current exception before
         // terminate(). Any other code returns 0 and is left alone.
-        long isCppException = *(int*)record == -529697949 ? 1 : 0;
-        if (isCppException == 0)
+        if (*(int*)record == -529697949)
         {
-            result = 0;
-        }
-        else
-        {
-            EHExceptionRecord* current = record;
-            *(void**)__current_exception() = current;
-            int context = *(int*)((nint)pExPtrs + 4L);
-            *(int*)__current_exception_context() = context;
+            *(void**)__current_exception() = record;
+            *(int*)__current_exception_context() = *(int*)((nint)pExPtrs + 4L);
             terminate();
-            result = 0;
         }
-        return result;
+        return 0;
     }
 
     internal static void ThrowNestedModuleLoadException(System.Exception innerException, System.Exception nestedException)
@@ -1017,21 +1008,9 @@ internal unsafe partial class Module1
     [System.Security.SecuritySafeCritical]
     internal static System.Guid ToGuid(_GUID* guid)
     {
-        long data1 = *(int*)guid;
-        long data2 = *(ushort*)((nint)guid + 4L);
-        long data3 = *(ushort*)((nint)guid + 6L);
-        long byte0 = *(byte*)((nint)guid + 8L);
-        long byte1 = *(byte*)((nint)guid + 9L);
-        long byte2 = *(byte*)((nint)guid + 10L);
-        long byte3 = *(byte*)((nint)guid + 11L);
-        long byte4 = *(byte*)((nint)guid + 12L);
-        long byte5 = *(byte*)((nint)guid + 13L);
-        long byte6 = *(byte*)((nint)guid + 14L);
-        long byte7 = *(byte*)((nint)guid + 15L);
         // The native fields are copied one by one in GUID layout order: a 4-byte field, two 2-byte
         // fields, then eight single bytes.
-        System.Guid result = new System.Guid((uint)data1, (ushort)data2, (ushort)data3, (byte)byte0, (byte)byte1, (byte)byte2, (byte)byte3, (byte)byte4, (byte)byte5, (byte)byte6, (byte)byte7);
-        return result;
+        return new System.Guid(*(uint*)guid, *(ushort*)((nint)guid + 4L), *(ushort*)((nint)guid + 6L), *(byte*)((nint)guid + 8L), *(byte*)((nint)guid + 9L), *(byte*)((nint)guid + 10L), *(byte*)((nint)guid + 11L), *(byte*)((nint)guid + 12L), *(byte*)((nint)guid + 13L), *(byte*)((nint)guid + 14L), *(byte*)((nint)guid + 15L));
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -1057,16 +1036,7 @@ internal unsafe partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool NeedsInitialization()
     {
-        int needsInit;
-        if (HasPerProcessInitializers() && !perProcessInitialized || HasNativeRuntime() && !nativeInitialized && (int)__scrt_current_native_startup_state == 0)
-        {
-            needsInit = 1;
-        }
-        else
-        {
-            needsInit = 0;
-        }
-        return (byte)needsInit != 0;
+        return HasPerProcessInitializers() && !perProcessInitialized || HasNativeRuntime() && !nativeInitialized && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
