@@ -11,9 +11,8 @@ internal unsafe partial class Module1
         {
             libsidplayfp.SidTuneInfoImpl* info = (libsidplayfp.SidTuneInfoImpl*)stored;
             DestroyInfo(info);
-            uint size = 196;
             // DestroyInfo runs on the object before its memory is released, so it must come first.
-            delete((void*)info, size);
+            delete((void*)info, (uint)sizeof(libsidplayfp.SidTuneInfoImpl));
         }
     }
 
@@ -305,12 +304,12 @@ internal unsafe partial class Module1
     {
         // This is the element count of the vector whose begin and end pointers sit at offsets 144
         // and 148. Each element is 24 bytes.
-        return (uint)((*(int*)((nint)self + 144L + 4L) - *(int*)((nint)self + 144L)) / 24);
+        return (uint)((*(int*)((nint)self + 144L + 4L) - *(int*)((nint)self + 144L)) / sizeof(std.basic_string));
     }
 
     internal static uint CommentStringCount(libsidplayfp.SidTuneInfoImpl* self)
     {
-        return (uint)((*(int*)((nint)self + 156L + 4L) - *(int*)((nint)self + 156L)) / 24);
+        return (uint)((*(int*)((nint)self + 156L + 4L) - *(int*)((nint)self + 156L)) / sizeof(std.basic_string));
     }
 
     internal static sbyte* css(libsidplayfp.SidTuneInfoImpl* self)
@@ -502,7 +501,7 @@ internal unsafe partial class Module1
         }
         // Finds the last '.' in the copied name. The name is then ResetBackSlot there and sourceExt
         // appended, so "tune.mus" with ".str" becomes "tune.str".
-        uint dotPosition = FindLastChar(chars, size, 4294967295u, 46);
+        uint dotPosition = FindLastChar(chars, size, uint.MaxValue, 46);
         // The ResetBackSlot position must not exceed the length. A name with no '.' yields 4294967295 and
         // reaches ThrowInvalidStringPosition().
         if ((uint)(*(int*)((nint)destString + 16L)) < dotPosition)
@@ -586,8 +585,7 @@ internal unsafe partial class Module1
             // match the file's raw bytes.
             if (*(int*)((nint)self + 56L) == 0)
             {
-                int handle = (int)file;
-                if (ungetc((byte)_Meta, (_iobuf*)handle) != -1)
+                if (ungetc((byte)_Meta, (_iobuf*)file) != -1)
                 {
                     return _Meta;
                 }
@@ -1442,7 +1440,7 @@ internal unsafe partial class Module1
             }
             while (position-- != 0);
         }
-        return 4294967295u;
+        return uint.MaxValue;
     }
 
     internal static void ThrowInvalidStringPosition()
@@ -1604,9 +1602,9 @@ internal unsafe partial class Module1
         uint initAddress = endian_32(0, 0, sourceBuffer[0x0A], sourceBuffer[0x0B]);
         uint flags = version >= 2 ? endian_32(0, 0, sourceBuffer[0x76], sourceBuffer[0x77]) : 0;
 
-        libsidplayfp.SidTuneBase* tune = (libsidplayfp.SidTuneBase*)@new(24);
-        libsidplayfp.SidTuneInfoImpl* info = (libsidplayfp.SidTuneInfoImpl*)@new(196);
-        for (int offset = 0; offset < 196; offset += 4)
+        libsidplayfp.SidTuneBase* tune = (libsidplayfp.SidTuneBase*)@new((uint)sizeof(libsidplayfp.SidTuneBase));
+        libsidplayfp.SidTuneInfoImpl* info = (libsidplayfp.SidTuneInfoImpl*)@new((uint)sizeof(libsidplayfp.SidTuneInfoImpl));
+        for (int offset = 0; offset < sizeof(libsidplayfp.SidTuneInfoImpl); offset += 4)
         {
             *(int*)((nint)info + offset) = 0;
         }
@@ -1662,7 +1660,7 @@ internal unsafe partial class Module1
 
         // Name, author and released: 32 bytes each, NUL-padded.
         std.vector_uint8* infoStrings = (std.vector_uint8*)((nint)info + 144L);
-        AllocateByteVector(infoStrings, 72);
+        AllocateByteVector(infoStrings, 3 * (uint)sizeof(std.basic_string));
         for (uint field = 0; field < 3; field++)
         {
             sbyte* text = (sbyte*)(sourceBuffer + 0x16 + 32 * field);
@@ -1674,7 +1672,7 @@ internal unsafe partial class Module1
             std.basic_string* infoString = (std.basic_string*)(*(int*)((nint)infoStrings + 4L));
             ConstructEmptyString(infoString);
             AssignString(infoString, text, length);
-            *(int*)((nint)infoStrings + 4L) += 24;
+            *(int*)((nint)infoStrings + 4L) += sizeof(std.basic_string);
         }
         SelectSong(tune, 0);
         return tune;
@@ -1698,7 +1696,7 @@ internal unsafe partial class Module1
 
     internal static void DestroyStrings(std.vector_uint8* self)
     {
-        for (int text = *(int*)self; text != *(int*)((nint)self + 4L); text += 24)
+        for (int text = *(int*)self; text != *(int*)((nint)self + 4L); text += sizeof(std.basic_string))
         {
             DestroyString((std.basic_string*)text);
         }
@@ -1730,7 +1728,7 @@ internal unsafe partial class Module1
         FreeVectorBlock(data);
         if ((flags & 1) != 0)
         {
-            delete((void*)self, 24);
+            delete((void*)self, (uint)sizeof(libsidplayfp.SidTuneBase));
         }
     }
 
@@ -1739,7 +1737,7 @@ internal unsafe partial class Module1
         // An md5Internal owns nothing beyond itself.
         if ((flags & 1) != 0)
         {
-            delete((void*)self, 108);
+            delete((void*)self, (uint)sizeof(libsidplayfp.md5Internal));
         }
     }
 
@@ -1748,7 +1746,7 @@ internal unsafe partial class Module1
         DestroyStream((std.ifstream*)self);
         if ((flags & 1) != 0)
         {
-            delete((void*)self, 200);
+            delete((void*)self, (uint)sizeof(std.ifstream));
         }
     }
 
@@ -1756,7 +1754,7 @@ internal unsafe partial class Module1
     {
         DestroyFileBuffer((std.ifstream*)self);
         czd((std.dj*)self);
-        delete((void*)self, 88);
+        delete((void*)self, (uint)sizeof(std.filebuf));
     }
 
     internal static void Md5Reset(MD5* self)
