@@ -128,7 +128,7 @@ internal unsafe partial class Module1
 
     internal static byte* CopyBytesBackward(byte* _First, byte* _Last, byte* _Dest)
     {
-        uint byteCount = (uint)(int)((nint)_Last - (nint)_First);
+        uint byteCount = (uint)((nint)_Last - (nint)_First);
         // This copies backward: the block ends at _Dest and the returned pointer is its new start.
         // memmove is needed because source and destination may overlap.
         return (byte*)memmove((void*)((nint)_Dest - (int)byteCount), (void*)_First, byteCount);
@@ -136,7 +136,7 @@ internal unsafe partial class Module1
 
     internal static byte* CopyBytesForward(byte* _First, byte* _Last, byte* _Dest)
     {
-        uint byteCount = (uint)(int)((nint)_Last - (nint)_First);
+        uint byteCount = (uint)((nint)_Last - (nint)_First);
         memmove((void*)_Dest, (void*)_First, byteCount);
         return (byte*)((int)byteCount + (nint)_Dest);
     }
@@ -487,7 +487,7 @@ internal unsafe partial class Module1
             }
             while (*nameEnd != 0);
         }
-        uint nameLength = (uint)((int)((nint)nameEnd - (nint)sourceName));
+        uint nameLength = (uint)((nint)nameEnd - (nint)sourceName);
         AssignString(destString, sourceName, nameLength);
         uint size = (uint)(*(int*)((nint)destString + 16L));
         sbyte* chars;
@@ -518,7 +518,7 @@ internal unsafe partial class Module1
             }
             while (*extEnd != 0);
         }
-        uint extLength = (uint)((int)((nint)extEnd - (nint)sourceExt));
+        uint extLength = (uint)((nint)extEnd - (nint)sourceExt);
         AppendString(destString, sourceExt, extLength);
     }
 
@@ -569,7 +569,7 @@ internal unsafe partial class Module1
     {
         // If a character already lies before the read position and it equals _Meta (or _Meta is
         // end-of-file), the position simply steps back.
-        if (gptr((std.streambuf*)self) != null && (nuint)(nint)eback((std.streambuf*)self) < (nuint)(nint)gptr((std.streambuf*)self))
+        if (gptr((std.streambuf*)self) != null && eback((std.streambuf*)self) < gptr((std.streambuf*)self))
         {
             if (_Meta == -1 || (byte)(*(sbyte*)((nint)gptr((std.streambuf*)self) - 1)) == _Meta)
             {
@@ -811,12 +811,12 @@ internal unsafe partial class Module1
             }
             while (*end != 0);
         }
-        uint length = (uint)((int)((nint)end - (nint)s));
+        uint length = (uint)((nint)end - (nint)s);
         uint index = 0;
         // Starts at 4294967295 so that adding 1 wraps to 0 when no separator is found. An empty
         // string also gives 0.
         uint lastSeparator = uint.MaxValue;
-        if (0u >= length)
+        if (length == 0)
         {
             return lastSeparator + 1;
         }
@@ -850,10 +850,10 @@ internal unsafe partial class Module1
             }
             while (*end != 0);
         }
-        uint length = (uint)((int)((nint)end - (nint)s));
+        uint length = (uint)((nint)end - (nint)s);
         uint index = 0;
         uint lastSeparator = uint.MaxValue;
-        if (0u >= length)
+        if (length == 0)
         {
             return lastSeparator + 1;
         }
@@ -887,7 +887,7 @@ internal unsafe partial class Module1
             }
             while (*end != 0);
         }
-        uint length = (uint)((int)((nint)end - (nint)s));
+        uint length = (uint)((nint)end - (nint)s);
         uint dotIndex = length;
         if (length > 0)
         {
@@ -1515,7 +1515,7 @@ internal unsafe partial class Module1
 
     internal static void InitializeByteVector(std.vector_uint8* self, byte* _First, byte* _Last, std.forward_iterator_tag _Tag)
     {
-        uint count = (uint)(int)((nint)_Last - (nint)_First);
+        uint count = (uint)((nint)_Last - (nint)_First);
         if (count != 0)
         {
             AllocateByteVector(self, count);
