@@ -91,7 +91,7 @@ internal unsafe partial class Module1
         return (ushort*)memory;
     }
 
-    internal static ushort* MoveAddresses(ushort* _First, ushort* _Last, ushort* _Dest, std.allocator_uint16* _Al)
+    internal static ushort* CopyAddresses(ushort* _First, ushort* _Last, ushort* _Dest, std.allocator_uint16* _Al)
     {
         int byteCount = (int)((nint)_Last - (nint)_First);
         memmove((void*)_Dest, (void*)_First, (uint)byteCount);
@@ -243,7 +243,7 @@ internal unsafe partial class Module1
         return (SidTuneInfo.model_t*)memory;
     }
 
-    internal static SidTuneInfo.model_t* MoveModels(SidTuneInfo.model_t* _First, SidTuneInfo.model_t* _Last, SidTuneInfo.model_t* _Dest, std.allocator_model_t* _Al)
+    internal static SidTuneInfo.model_t* CopyModels(SidTuneInfo.model_t* _First, SidTuneInfo.model_t* _Last, SidTuneInfo.model_t* _Dest, std.allocator_model_t* _Al)
     {
         int byteCount = (int)((nint)_Last - (nint)_First);
         memmove((void*)_Dest, (void*)_First, (uint)byteCount);
@@ -499,10 +499,10 @@ internal unsafe partial class Module1
         {
             chars = (sbyte*)destString;
         }
-        // Finds the last '.' in the copied name. The name is then ResetBackSlot there and sourceExt
+        // Finds the last '.' in the copied name. The name is then cut there and sourceExt
         // appended, so "tune.mus" with ".str" becomes "tune.str".
         uint dotPosition = FindLastChar(chars, size, uint.MaxValue, 46);
-        // The ResetBackSlot position must not exceed the length. A name with no '.' yields 4294967295 and
+        // The cut position must not exceed the length. A name with no '.' yields 4294967295 and
         // reaches ThrowInvalidStringPosition().
         if ((uint)(*(int*)((nint)destString + 16L)) < dotPosition)
         {
@@ -692,13 +692,13 @@ internal unsafe partial class Module1
 
     internal static sbyte IteratorPeek(std.istreambuf_iterator* self)
     {
-        // A zero file pointer marks the end iterator. Reaching end-of-file turns this iterator
+        // A zero stream-buffer pointer marks the end iterator. Reaching end-of-file turns this iterator
         // into one.
-        uint file = (uint)(*(int*)self);
+        uint buffer = (uint)(*(int*)self);
         bool gotChar = false;
-        if (file != 0)
+        if (buffer != 0)
         {
-            int ch = sgetc((std.streambuf*)file);
+            int ch = sgetc((std.streambuf*)buffer);
             if (ch != -1)
             {
                 *(sbyte*)((nint)self + 5L) = (sbyte)ch;
@@ -715,10 +715,10 @@ internal unsafe partial class Module1
 
     internal static void IteratorIncrement(std.istreambuf_iterator* self)
     {
-        uint file = (uint)(*(int*)self);
+        uint buffer = (uint)(*(int*)self);
         // A failed advance turns the iterator into the end iterator. Otherwise the cached
         // character is marked stale.
-        if (file == 0 || sbumpc((std.streambuf*)file) == -1)
+        if (buffer == 0 || sbumpc((std.streambuf*)buffer) == -1)
         {
             *(int*)self = 0;
             *(sbyte*)((nint)self + 4L) = 1;
@@ -1544,7 +1544,7 @@ internal unsafe partial class Module1
             ushort* first = (ushort*)(*(int*)self);
             uint capacity = CalculateAddressGrowth(self, (uint)(((nint)last - (nint)first) >> 1) + 1);
             ushort* grown = AllocateAddresses((std.allocator_uint16*)self, capacity);
-            last = MoveAddresses(first, last, grown, (std.allocator_uint16*)self);
+            last = CopyAddresses(first, last, grown, (std.allocator_uint16*)self);
             TidyAddressVector(self);
             *(int*)self = (int)grown;
             *(int*)((nint)self + 8L) = (int)(grown + capacity);
@@ -1561,7 +1561,7 @@ internal unsafe partial class Module1
             SidTuneInfo.model_t* first = (SidTuneInfo.model_t*)(*(int*)self);
             uint capacity = CalculateModelGrowth(self, (uint)(((nint)last - (nint)first) >> 2) + 1);
             SidTuneInfo.model_t* grown = AllocateModels((std.allocator_model_t*)self, capacity);
-            last = MoveModels(first, last, grown, (std.allocator_model_t*)self);
+            last = CopyModels(first, last, grown, (std.allocator_model_t*)self);
             TidyModelVector(self);
             *(int*)self = (int)grown;
             *(int*)((nint)self + 8L) = (int)(grown + capacity);

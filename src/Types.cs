@@ -210,7 +210,7 @@ namespace CrtImplementationDetails
 		Finished
 	}
 
-	/// <summary>+0 an gcroot holding the message that a failing load reports.</summary>
+	/// <summary>+0 a gcroot holding the message that a failing load reports.</summary>
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	internal struct LanguageSupport { }
 

@@ -112,7 +112,7 @@ int _stricmp(const char *s1, const char *s2)
     return strcasecmp(s1, s2);
 }
 
-/* The stream-buffer base (std.dk, 56 bytes): +0 the table of the buffer's own underflow and
+/* The stream-buffer base (std.streambuf, 56 bytes): +0 the table of the buffer's own underflow and
  * uflow, then the read area: first, next and end. The write area is not used. */
 typedef struct streambuf { uint32_t table, eback, gptr, egptr, unused[10]; } streambuf;
 typedef struct streambuf_table { int (*underflow)(streambuf *self); int (*uflow)(streambuf *self); } streambuf_table;
