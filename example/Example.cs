@@ -35,7 +35,7 @@ internal static unsafe class Example
         int* infoStrings = (int*)((nint)info + 144);
         for (uint i = 0; i < Module1.InfoStringCount(info); i++)
         {
-            std.basic_string* text = (std.basic_string*)(infoStrings[0] + 24 * i);
+            std.basic_string* text = (std.basic_string*)(infoStrings[0] + sizeof(std.basic_string) * i);
             // The header's texts are Latin-1.
             Console.WriteLine("Info {0}:    {1}", i + 1, new string(Module1.StringChars(text), 0, *(int*)((nint)text + 16), Encoding.GetEncoding(28591)));
         }
@@ -55,7 +55,7 @@ internal static unsafe class Example
             Module1.GetTuneInfo(tune, song);
             Console.WriteLine("Song {0}:    speed {1}", Module1.CurrentSong(info), Module1.SongSpeed(info) == 0 ? "vertical blank" : "CIA timer");
         }
-        std.unique_ptr_SidTuneBase* owner = (std.unique_ptr_SidTuneBase*)Module1.@new(4);
+        std.unique_ptr_SidTuneBase* owner = (std.unique_ptr_SidTuneBase*)Module1.@new((uint)sizeof(std.unique_ptr_SidTuneBase));
         *(int*)owner = (int)tune;
         Module1.DestroyTuneOwner(owner);
         return 0;
